@@ -447,4 +447,14 @@ namespace DSCreatorDuo
             setTxtReturnDualDelegate(dualModelItems1, dualModelItems2);
         }
     }
+
+    /// <summary>
+    /// Zone content types as LayoutContentItem stores them: 0 text, 1 media, 2 web.
+    /// </summary>
+    public static class LayouType
+    {
+        public const int 文本 = 0;
+        public const int 媒体 = 1;
+        public const int 时间 = 2;
+    }
 }

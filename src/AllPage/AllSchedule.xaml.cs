@@ -547,4 +547,12 @@ namespace DSCreatorDuo.AllPage
         public string device_hdmi_status { get; set; }
         public string all_schedule_last_update_time { get; set; }
     }
+
+    /// <summary>
+    /// A device reply as the settings page keeps it: DeviceInfo and the page that asked.
+    /// </summary>
+    public class DeviceInformation : DeviceInfo
+    {
+        public string Classname { get; set; }
+    }
 }

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.Windows.Data;
-using akr.WPF.Controls.ColorPicker;
 using DSCreatorDuo.Dialog;
 using DSCreatorDuo.UDPAndTCP;
 
@@ -1258,5 +1257,33 @@ namespace DSCreatorDuo.AllPage
             TimeSlot_Back = true;
             AddTimeSlot_delegate();
         }
+    }
+
+    /// <summary>
+    /// One sleep period in a day's list; SleepTime and GridWidth are bound by name in the page.
+    /// </summary>
+    public class SleepTimeItem
+    {
+        public string SleepTime { get; set; }
+        public int Week { get; set; }
+        public int Start_time { get; set; }
+        public int End_time { get; set; }
+        public double GridWidth { get; set; }
+    }
+
+    /// <summary>
+    /// A found device and its settings; the settings keep the names of the device's reply keys.
+    /// </summary>
+    public class DeviceItem
+    {
+        public string IPAddress { get; set; }
+        public string DeviceName { get; set; }
+        public string Password { get; set; }
+        public string DeviceUUID { get; set; }
+        public bool audio_output_enable { get; set; }
+        public int audio_output_mode { get; set; }
+        public bool play_automatically_after_booting { get; set; }
+        public bool sleep_mode { get; set; }
+        public string sleep_schedule { get; set; }
     }
 }

@@ -1,11 +1,14 @@
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;
 using Newtonsoft.Json;
+using DSCreatorDuo.EntityItem;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 using System.Windows.Media;
 
 namespace DSCreatorDuo.AllPage
@@ -843,6 +846,132 @@ namespace DSCreatorDuo.AllPage
                     historyColor();
                     dualBackground2ColorCanvas.HexString = "#FF1967FF";
                 }
+            }
+        }
+    
+
+        /// <summary>
+        /// 预设颜色: MainWindow.color1 to color4 hold "#RRGGBB_#RRGGBB", text colour then
+        /// background colour, as SaveColorDelegate stores them. Each screen's four buttons show
+        /// them in that order; an empty slot hides its button.
+        /// </summary>
+        private void historyColor()
+        {
+            string[] colors = { MainWindow.color1, MainWindow.color2, MainWindow.color3, MainWindow.color4 };
+            Button[][] buttons =
+            {
+                new[] { tempColor1Button, tempColor2Button, tempColor3Button, tempColor4Button },
+                new[] { tempDualColor1Button, tempDualColor2Button, tempDualColor3Button, tempDualColor4Button },
+                new[] { tempDualColor5Button, tempDualColor6Button, tempDualColor7Button, tempDualColor8Button }
+            };
+            BrushConverter brushConverter = new BrushConverter();
+            foreach (Button[] screenButtons in buttons)
+            {
+                for (int i = 0; i < colors.Length; i++)
+                {
+                    if (string.IsNullOrEmpty(colors[i]))
+                    {
+                        screenButtons[i].Visibility = Visibility.Collapsed;
+                        continue;
+                    }
+                    screenButtons[i].Foreground = (Brush)brushConverter.ConvertFromString(colors[i].Substring(0, 7));
+                    screenButtons[i].Background = (Brush)brushConverter.ConvertFromString(colors[i].Substring(8));
+                    screenButtons[i].Visibility = Visibility.Visible;
+                }
+            }
+        }
+
+        private List<ModelTypeItem> zoneItems(int screen)
+        {
+            return screen == 0 ? modelItems : screen == 1 ? dualModelItems1 : dualModelItems2;
+        }
+
+        /// <summary>
+        /// 显示区域内容: shows the stored content of a zone in its editor. screen 0 is the single
+        /// screen, 1 and 2 the dual screens; zone is 1 to 3. The values are read before the editor
+        /// opens, because its handlers write every control change back into the current zone.
+        /// </summary>
+        private void setValueFunction(int screen, int zone)
+        {
+            LayoutContentItem content = zoneItems(screen)[zone - 1].ConentItem;
+            recordWhichAddBtn = screen;
+            recordWhichZone = zone;
+            if (content.type == 0)
+            {
+                string text = content.TextContent, textColor = content.TextTextColor, backgroundColor = content.TextBackgroundColor;
+                int size = content.TextSize, speed = content.TextSpeed, animated = content.TextAnimated;
+                ShowContenTextView(1);
+                historyColor();
+                new[] { speedComboBox, dualSpeedComboBox, dualSpeed2ComboBox }[screen].SelectedIndex = speed;
+                new[] { animatedComboBox, dualAnimatedComboBox, dualAnimated2ComboBox }[screen].SelectedIndex = animated;
+                new[] { textSizeTextBox, dualTextSizeTextBox, dualTextSize2TextBox }[screen].Text = size.ToString();
+                new[] { contentTextBox, dualContentTextBox, dualContent2TextBox }[screen].Text = text;
+                Button colorButton = new[] { textBackgroundColorButton, dualTextBackgroundColorButton, dualTextBackgroundColor2Button }[screen];
+                colorButton.Foreground = (Brush)new BrushConverter().ConvertFromString(textColor);
+                colorButton.Background = (Brush)new BrushConverter().ConvertFromString(backgroundColor);
+                new[] { textColorCanvas, dualTextColorCanvas, dualText2ColorCanvas }[screen].HexString = textColor;
+                new[] { backgroundColorCanvas, dualBackgroundColorCanvas, dualBackground2ColorCanvas }[screen].HexString = backgroundColor;
+            }
+            else if (content.type == 1)
+            {
+                int animated = content.MediaAnimated, speed = content.MediaSpeed;
+                bool mute = content.MediaMute;
+                ShowContenMediaView();
+                new[] { directionComboBox, dualDirectionComboBox, dualDirection2ComboBox }[screen].SelectedIndex = animated;
+                // The speed labels begin with their number of seconds.
+                ComboBox speedBox = new[] { mSpeedComboBox, dualmSpeedComboBox, dualmSpeed2ComboBox }[screen];
+                foreach (ComboBoxItem option in speedBox.Items)
+                {
+                    if (option.Content.ToString().StartsWith(speed + " "))
+                    {
+                        speedBox.SelectedItem = option;
+                    }
+                }
+                new[] { muteCheckBox, dualMuteCheckBox, dualMute2CheckBox }[screen].IsChecked = mute;
+                content.MediaAnimated = animated;
+                content.MediaSpeed = speed;
+                showMediaRows(content.MediaContent);
+            }
+            else if (content.type == 2)
+            {
+                string link = content.WebContent;
+                ShowContenWebView();
+                new[] { linkTextBox, dualLinkTextBox, dualLink2TextBox }[screen].Text = link;
+            }
+        }
+
+        /// <summary>
+        /// 选择区域: the clicked row's zone becomes the current one, on the screen whose list holds
+        /// it, and its content or the empty editor is shown.
+        /// </summary>
+        private void FirstItemGrid_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            selectZone((FrameworkElement)sender);
+        }
+
+        private void ModelTypeItemRadioButton_Checked(object sender, RoutedEventArgs e)
+        {
+            selectZone((FrameworkElement)sender);
+        }
+
+        private void selectZone(FrameworkElement row)
+        {
+            ModelTypeItem item = row.DataContext as ModelTypeItem;
+            // The rows of a hidden list are checked as they are built; only the list in view
+            // changes the current zone.
+            if (item == null || !row.IsVisible)
+            {
+                return;
+            }
+            recordWhichAddBtn = modelItems.Contains(item) ? 0 : dualModelItems1.Contains(item) ? 1 : 2;
+            recordWhichZone = int.Parse(item.ModelTypeIndex);
+            if (item.ConentItem != null)
+            {
+                setValueFunction(recordWhichAddBtn, recordWhichZone);
+            }
+            else
+            {
+                ClearContenView();
             }
         }
     }

@@ -2,7 +2,6 @@ using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DSCreatorDuo.AllWindow;
 using DSCreatorDuo.EntityItem;
 using System;
 using System.Collections.Generic;

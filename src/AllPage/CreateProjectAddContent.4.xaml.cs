@@ -1,10 +1,9 @@
-using DSCreatorDuo.ElementCanvase;
 using DSCreatorDuo.EntityItem;
-using DSCreatorDuo.ServerAPI;
-using DSCreatorDuo.UserControls;
-using DSCreatorDuo.Utility;
+using DSCreatorDuo.Security;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data.SQLite;
 using System.Drawing.Imaging;
 using System.IO;
@@ -693,6 +692,95 @@ namespace DSCreatorDuo.AllPage
                 Console.WriteLine(@"exception = {0}", e);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Removes the row's file from the current zone and from the rows. The button's Tag is the
+        /// row's MediaIndex n, and the file is MediaContent[n - 1], as in the reorder handlers.
+        /// </summary>
+        private void DeleteMediaButton_Click(object sender, RoutedEventArgs e)
+        {
+            Button btn = sender as Button;
+            ObservableCollection<ListViewMediaItem> rows = currentMediaRows();
+            currentMediaContent().RemoveAt(int.Parse(btn.Tag.ToString()) - 1);
+            foreach (ListViewMediaItem row in rows)
+            {
+                if (row.MediaIndex == btn.Tag.ToString())
+                {
+                    rows.Remove(row);
+                    break;
+                }
+            }
+            renumberMediaRows(rows);
+            sendMediaCount();
+        }
+
+        private List<MediaFileItem> currentMediaContent()
+        {
+            return zoneItems(recordWhichAddBtn)[recordWhichZone - 1].ConentItem.MediaContent;
+        }
+
+        private ObservableCollection<ListViewMediaItem> currentMediaRows()
+        {
+            return recordWhichAddBtn == 0 ? mediasItemlists : recordWhichAddBtn == 1 ? dualMediasItemlists : dualMedias2Itemlists;
+        }
+
+        /// <summary>
+        /// Shows a zone's files as rows after the add tile of the current screen's list.
+        /// </summary>
+        private void showMediaRows(List<MediaFileItem> files)
+        {
+            ObservableCollection<ListViewMediaItem> rows = currentMediaRows();
+            foreach (MediaFileItem file in files)
+            {
+                rows.Add(createMediaRow(file));
+            }
+            renumberMediaRows(rows);
+        }
+
+        /// <summary>
+        /// A row for one file: the image itself, or for a video the frame that ProcessMediaPath
+        /// saves in the temp media folder; a missing file shows the lost image.
+        /// </summary>
+        private ListViewMediaItem createMediaRow(MediaFileItem file)
+        {
+            string preview = file.file_path;
+            if (!file.FileType && checkMediaImageExist(file.file_path))
+            {
+                preview = Environment.ExpandEnvironmentVariables(tempMediaFolderPath) + @"\" + Path.GetFileNameWithoutExtension(file.file_path) + ".jpg";
+            }
+            return new ListViewMediaItem("", ImageFunction.ProcessImagePath(preview, 160), Path.GetFileName(file.file_path),
+                Visibility.Hidden, Visibility.Visible, Visibility.Visible);
+        }
+
+        /// <summary>
+        /// Keeps the numbering the reorder handlers expect: below 15 files the add tile is row 0
+        /// and the files are numbered from 1 at their own row index; with 15 files there is no
+        /// tile and row i is numbered i + 1.
+        /// </summary>
+        private void renumberMediaRows(ObservableCollection<ListViewMediaItem> rows)
+        {
+            bool hasAddTile = rows.Count > 0 && rows[0].AddVisibility == Visibility.Visible;
+            if (!hasAddTile && rows.Count < 15)
+            {
+                rows.Insert(0, GetInitMedia()[0]);
+            }
+            else if (hasAddTile && rows.Count > 15)
+            {
+                rows.RemoveAt(0);
+            }
+            int first = rows[0].AddVisibility == Visibility.Visible ? 0 : 1;
+            for (int i = 0; i < rows.Count; i++)
+            {
+                rows[i].MediaIndex = (i + first).ToString();
+            }
+        }
+
+        //通知 MainWindow 目前区域的媒体档案数, 以决定下一步按钮
+        private void sendMediaCount()
+        {
+            int count = currentMediaContent().Count;
+            mainWindowNextButtonMediaDelegate(recordWhichAddBtn == 2 ? 0 : count, recordWhichAddBtn == 2 ? count : 0);
         }
         #endregion
     }

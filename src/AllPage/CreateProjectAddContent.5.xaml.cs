@@ -10,7 +10,6 @@ using System.Windows.Interop;
 using Microsoft.Win32;
 using Microsoft.Web.WebView2.Core;
 using DSCreatorDuo.EntityItem;
-using DSCreatorDuo.myControls;
 using System.Diagnostics;
 using System.Reflection;
 using static System.Net.Mime.MediaTypeNames;

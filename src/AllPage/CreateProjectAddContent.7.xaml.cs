@@ -35,6 +35,40 @@ namespace DSCreatorDuo.AllPage
         //多媒体计数
         public delegate void MainWindowCreateProjectNextButtonMedia(int mediaCount1, int mediaCount2);
 
+        //页面元素, 由 InitializeComponent 建立
+        private bool _contentLoaded;
+        private Grid singleModeGrid, topBarGrid, projectModelGrid, emptyGrid, titleBarGrid, bottomBarGrid,
+            dualModeGrid, dualTopBarGrid, dualProjectModelGrid, dualEmptyGrid, dualHDMI_14Grid, dualHDMI_20Grid,
+            dualBottomBarGrid, dualTitleBarGrid, dualTitleBar2Grid;
+        private Button infoButton, deleteButton, textBackgroundColorButton, tempColor1Button, tempColor2Button,
+            tempColor3Button, tempColor4Button, changeLayoutButton, previewButton, addButton, dualInfoButton,
+            dualChangeLayoutButton, dualPreviewButton, dualAddButton, dualDeleteButton,
+            dualTextBackgroundColorButton, tempDualColor1Button, tempDualColor2Button, tempDualColor3Button,
+            tempDualColor4Button, dualDelete2Button, dualTextBackgroundColor2Button, tempDualColor5Button,
+            tempDualColor6Button, tempDualColor7Button, tempDualColor8Button;
+        private Line singleLine1, singleLine2, dualLine1, dualLine2;
+        private ListView modelListView, mediaSingleListView, dualModelListView1, dualModelListView2,
+            dualMediaListView, dualMedia2ListView;
+        private TextBlock contentTypeTitleText, textblockHint, textblockBig, textblockSmall, speedTextBlock,
+            animatedTextBlock, directionTextBlock, mSpeedTextBlock, dualContentTypeTitleText, dualTextblockHint,
+            dualTextblockBig, dualTextblockSmall, dualSpeedTextBlock, dualAnimatedTextBlock, dualDirectionTextBlock,
+            dualmSpeedTextBlock, dualContentTypeTitle2Text, dualTextblockHint2, dualTextblockBig2,
+            dualTextblockSmall2, dualSpeed2TextBlock, dualAnimated2TextBlock, dualDirection2TextBlock,
+            dualmSpeed2TextBlock;
+        private ComboBox textSizeComboBox, speedComboBox, animatedComboBox, directionComboBox, mSpeedComboBox,
+            dualTextSizeComboBox, dualSpeedComboBox, dualAnimatedComboBox, dualDirectionComboBox, dualmSpeedComboBox,
+            dualTextSize2ComboBox, dualSpeed2ComboBox, dualAnimated2ComboBox, dualDirection2ComboBox,
+            dualmSpeed2ComboBox;
+        private TextBox textSizeTextBox, contentTextBox, linkTextBox, dualTextSizeTextBox, dualContentTextBox,
+            dualLinkTextBox, dualTextSize2TextBox, dualContent2TextBox, dualLink2TextBox;
+        private ColorPicker textColorCanvas, backgroundColorCanvas, dualTextColorCanvas, dualBackgroundColorCanvas,
+            dualText2ColorCanvas, dualBackground2ColorCanvas;
+        private ScrollViewer textScrollViewer, mediaScrollViewer, linkScrollViewer, dualTextScrollViewer,
+            dualMediaScrollViewer, dualLinkScrollViewer, dualText2ScrollViewer, dualMedia2ScrollViewer,
+            dualLink2ScrollViewer;
+        private CheckBox muteCheckBox, dualMuteCheckBox, dualMute2CheckBox;
+        private RadioButton hdmi1RadioButton, hdmi2RadioButton;
+
         /// <summary>
         /// 构建页面布局
         /// </summary>

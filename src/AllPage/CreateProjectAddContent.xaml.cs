@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.SQLite;
+using System.IO;
 using System.Media;
 using System.Windows;
 using System.Windows.Controls;
@@ -79,31 +80,22 @@ namespace DSCreatorDuo.AllPage
         private bool dualLinkText2ChangeTag;
         private readonly string projectFilePath = @"%LOCALAPPDATA%\Northwind Systems";//path
         private readonly string tempMediaFolderPath = @"%LOCALAPPDATA%\Northwind Systems\tempMedia";//tempMedia folderpath
-        public delegate void SendLayoutTemplateForEditButton(string singleLayoutTemplate, string dualLayoutTemplate);
         public static event SendLayoutTemplateForEditButton sendLayoutTemplateForEditBtnDelegate;
 
-        public delegate void MainWindowCreateProjectNextButtonForEditButton(bool tApply);
         public static event MainWindowCreateProjectNextButtonForEditButton mainWindowNextBtnForEditBtnDelegate;
 
-        public delegate void MainWindowCreateProjectNextButton(String getContent, string getJson, int getZoneNum, bool getZoneIsNull);
         public static event MainWindowCreateProjectNextButton mainWindowNextButtonDelegate;
 
-        public delegate void MainWindowCreateProjectNextButtonMedia(List<ListViewMediaItem> getMediaData, int getMediaZoneNum);
         public static event MainWindowCreateProjectNextButtonMedia mainWindowNextButtonMediaDelegate;
 
-        public delegate void SendParameterToMainWindow(int getWhichScreenType, int getWhichAddBtn);
         public static event SendParameterToMainWindow sendParameterToMainWindowDelegate;
 
-        public delegate void MaskShow();
         public static event MaskShow maskShowDelegate;
 
-        public delegate void MaskDismiss();
         public static event MaskDismiss maskDismissDelegate;
 
-        public delegate void TxtLoadJsonSingle(List<ModelTypeItem> dataTxtResult);
         public static event TxtLoadJsonSingle setTxtReturnDelegate;
 
-        public delegate void TxtLoadJsonDual(List<ModelTypeItem> getData1, List<ModelTypeItem> getData2);
         public static event TxtLoadJsonDual setTxtReturnDualDelegate;
         public CreateProjectAddContent()
         {
@@ -617,6 +609,41 @@ namespace DSCreatorDuo.AllPage
             cDialog.whichAddButton = recordWhichAddBtn;
             cDialog.whichZoneNum = recordWhichZone;
             cDialog.ShowDialog();
+        }
+
+        //讀取專案檔案的內容, 無法讀取時為 null
+        private JObject getProjectContent(string projectName)
+        {
+            string projectPath = Environment.ExpandEnvironmentVariables(projectFilePath) + "\\" + projectName + ".txt";
+            try
+            {
+                if (File.Exists(projectPath))
+                {
+                    return JObject.Parse(File.ReadAllText(projectPath));
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("exception = {0}", ex);
+            }
+            return null;
+        }
+
+        //寫入目前專案的檔案, 如同 MainWindow 只寫入已存在的檔案
+        private void writeToTheFile(string json)
+        {
+            string filePath = Environment.ExpandEnvironmentVariables(projectFilePath) + "\\" + projectNameToPreviewButton + ".txt";
+            try
+            {
+                if (File.Exists(filePath))
+                {
+                    File.WriteAllText(filePath, json);
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("exception = {0}", ex);
+            }
         }
     }
 }

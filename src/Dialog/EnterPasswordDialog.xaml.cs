@@ -1,8 +1,4 @@
-using DSCreatorDuo.Config;
-using DSCreatorDuo.Patch;
-using DSCreatorDuo.Resource;
 using DSCreatorDuo.Security;
-using DSCreatorDuo.Style;
 using Newtonsoft.Json;
 using System;
 using System.Text.RegularExpressions;

@@ -83,32 +83,32 @@ namespace DSCreatorDuo.EntityItem
 
             return jsonStr;
         }
-        public static JObject changeToJSON_Text(int type, string content, int size, string text_color, string background_color, int animated, int speed)
+        public static JObject changeToJSON_Text(int type, string textContent, int textSize, string textColor, string bgColor, int textAnimated, int textSpeed)
         {
 
             JObject jsonStr = new JObject();
 
             jsonStr.Add(new JProperty("type", type));
-            jsonStr.Add(new JProperty("content", content));
-            jsonStr.Add(new JProperty("size", size
+            jsonStr.Add(new JProperty("content", textContent));
+            jsonStr.Add(new JProperty("size", textSize
                 ));
-            jsonStr.Add(new JProperty("text_color", text_color));
-            jsonStr.Add(new JProperty("background_color", background_color));
-            jsonStr.Add(new JProperty("animated", animated));
-            jsonStr.Add(new JProperty("speed", speed));
+            jsonStr.Add(new JProperty("text_color", textColor));
+            jsonStr.Add(new JProperty("background_color", bgColor));
+            jsonStr.Add(new JProperty("animated", textAnimated));
+            jsonStr.Add(new JProperty("speed", textSpeed));
 
             return jsonStr;
         }
-        public static JObject changeToJSON_Media(int type, int animated, int speed, bool mute, JArray content)
+        public static JObject changeToJSON_Media(int type, int mediaAnimated, int mediaSpeed, bool mute, JArray media_content)
         {
 
             JObject jsonStr = new JObject();
 
             jsonStr.Add(new JProperty("type", type));
-            jsonStr.Add(new JProperty("animated", animated));
-            jsonStr.Add(new JProperty("speed", speed));
+            jsonStr.Add(new JProperty("animated", mediaAnimated));
+            jsonStr.Add(new JProperty("speed", mediaSpeed));
             jsonStr.Add(new JProperty("mute", mute));
-            jsonStr.Add(new JProperty("content", content));
+            jsonStr.Add(new JProperty("content", media_content));
 
             return jsonStr;
         }

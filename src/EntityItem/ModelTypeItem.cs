@@ -16,7 +16,7 @@ namespace DSCreatorDuo.EntityItem
         public BitmapImage SelectModelTypeImageSource { get; set; }
         public LayoutContentItem ConentItem { get; set; }
 
-        public ModelTypeItem(bool isChecked,string index, string groupName, string imagePath, string selectImagePath, LayoutContentItem layoutConentItem)
+        public ModelTypeItem(bool isChecked,string index, string groupName, string imagePath, string selectImagePath, LayoutContentItem layoutConentItem = null)
         {
             ModelTypeIsChecked = isChecked;
             ModelTypeIndex = index;

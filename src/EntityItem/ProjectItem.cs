@@ -11,16 +11,16 @@ namespace DSCreatorDuo.EntityItem
         /// <summary>
         /// 轉換成單螢幕專案內容JSON
         /// </summary>
-        /// <param name="project_name"></param>
-        /// <param name="single_screen"></param>
+        /// <param name="projectName"></param>
+        /// <param name="screen_content"></param>
         /// <param name="play_time"></param>
         /// <returns></returns>
-        public static string changeSingleJSON(string project_name, JObject single_screen, JObject play_time)
+        public static string changeSingleJSON(string projectName, JObject screen_content, JObject play_time)
         {
             // 創建一個JSON對象
             JObject singleObject = new JObject(
-                new JProperty("project_name", project_name),
-                new JProperty("single_screen", single_screen),
+                new JProperty("project_name", projectName),
+                new JProperty("single_screen", screen_content),
                 new JProperty("play_time", play_time)
             );
             // The full project JSON is written to the console each time this runs.
@@ -33,18 +33,18 @@ namespace DSCreatorDuo.EntityItem
         /// <summary>
         /// 轉換成雙螢幕專案內容JSON
         /// </summary>
-        /// <param name="project_name"></param>
-        /// <param name="main_screen"></param>
-        /// <param name="sub_screen"></param>
+        /// <param name="projectName"></param>
+        /// <param name="screen2_content">main_screen</param>
+        /// <param name="screen1_content">sub_screen</param>
         /// <param name="play_time"></param>
         /// <returns></returns>
-        public static string changeDualJSON(string project_name, JObject main_screen, JObject sub_screen, JObject play_time)
+        public static string changeDualJSON(string projectName, JObject screen2_content, JObject screen1_content, JObject play_time)
         {
             // 創建一個JSON對象
             JObject dualObject = new JObject(
-                new JProperty("project_name", project_name),
-                new JProperty("main_screen", main_screen),
-                new JProperty("sub_screen", sub_screen),
+                new JProperty("project_name", projectName),
+                new JProperty("main_screen", screen2_content),
+                new JProperty("sub_screen", screen1_content),
                 new JProperty("play_time", play_time)
             );
             // The whole dual-screen JSON, including both screen objects, is echoed to the console.

@@ -1,4 +1,3 @@
-using DSCreatorDuo.Modules;
 using System;
 using System.IO;
 using System.Linq;
