@@ -655,6 +655,7 @@ public partial class MainWindow : Window
 		Console.WriteLine("InitParameter()");
 		whichPageNextButton = 0;
 		whichCreateProjectEditButton = 0;
+		isProjectEditBtn = false;
 		whereCalBtn = 0;
 		tempChangeButton = 0;
 		singleLayoutTemplate = "";
@@ -1455,6 +1456,11 @@ public partial class MainWindow : Window
 		// Any leave resets Next to model selection. Cases 0, 1 and 3 also set screenType to -1, so
 		// no screen type branch matches until a new one is chosen.
 		whichPageNextButton = 0;
+		// Leaving for the project list (every case but 2, the layout change) ends an edit.
+		if (whichBtn != 2)
+		{
+			isProjectEditBtn = false;
+		}
 		if (screenType == 1)
 		{
 			tempChangeButton = model;

@@ -136,7 +136,7 @@ namespace DSCreatorDuo {
         /// </summary>
         private void GetContent() {
             // Project files are "<name>.txt" JSON files in this folder.
-            String DS03Path = Environment.ExpandEnvironmentVariables("%LOCALAPPDATA%\\Example Vendor");
+            String DS03Path = Environment.ExpandEnvironmentVariables("%LOCALAPPDATA%\\Northwind Displays");
 
             String zone_1 = "",zone_2="",zone_3="",layout = "";
             DirectoryInfo Folder = new DirectoryInfo(DS03Path);

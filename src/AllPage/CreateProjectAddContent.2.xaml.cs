@@ -666,16 +666,13 @@ namespace DSCreatorDuo.AllPage
                 if (recordWhichAddBtn == 0)
                 {
                     textSizeTextBox.Text = "48";
-                    // SelectedItem is given a plain number, not an item from the list, so it
-                    // selects nothing unless the list actually holds that value. This differs from
-                    // the SelectedIndex calls in ShowContenTextView.
-                    speedComboBox.SelectedItem = 1;
-                    animatedComboBox.SelectedItem = 0;
+                    speedComboBox.SelectedIndex = 1;
+                    animatedComboBox.SelectedIndex = 0;
                     textBackgroundColorButton.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFFFF"));
                     textBackgroundColorButton.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1967FF"));
                     contentTextBox.Text = "";
-                    directionComboBox.SelectedItem = 0;
-                    mSpeedComboBox.SelectedItem = 0;
+                    directionComboBox.SelectedIndex = 0;
+                    mSpeedComboBox.SelectedIndex = 0;
                     muteCheckBox.IsChecked = false;
                     // The media list is emptied and then rebuilt by setInitMediaItems, so this
                     // order must stay.
@@ -688,13 +685,13 @@ namespace DSCreatorDuo.AllPage
                 else if (recordWhichAddBtn == 1)
                 {
                     dualTextSizeTextBox.Text = "48";
-                    dualSpeedComboBox.SelectedItem = 1;
-                    dualAnimatedComboBox.SelectedItem = 0;
+                    dualSpeedComboBox.SelectedIndex = 1;
+                    dualAnimatedComboBox.SelectedIndex = 0;
                     dualTextBackgroundColorButton.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFFFF"));
                     dualTextBackgroundColorButton.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1967FF"));
                     dualContentTextBox.Text = "";
-                    dualDirectionComboBox.SelectedItem = 0;
-                    dualmSpeedComboBox.SelectedItem = 0;
+                    dualDirectionComboBox.SelectedIndex = 0;
+                    dualmSpeedComboBox.SelectedIndex = 0;
                     dualMuteCheckBox.IsChecked = false;
                     dualMediaItems.Clear();
                     setInitMediaItems();
@@ -703,13 +700,13 @@ namespace DSCreatorDuo.AllPage
                 else if (recordWhichAddBtn == 2)
                 {
                     dualTextSize2TextBox.Text = "48";
-                    dualSpeed2ComboBox.SelectedItem = 1;
-                    dualAnimated2ComboBox.SelectedItem = 0;
+                    dualSpeed2ComboBox.SelectedIndex = 1;
+                    dualAnimated2ComboBox.SelectedIndex = 0;
                     dualTextBackgroundColor2Button.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFFFF"));
                     dualTextBackgroundColor2Button.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1967FF"));
                     dualContent2TextBox.Text = "";
-                    dualDirection2ComboBox.SelectedItem = 0;
-                    dualmSpeed2ComboBox.SelectedItem = 0;
+                    dualDirection2ComboBox.SelectedIndex = 0;
+                    dualmSpeed2ComboBox.SelectedIndex = 0;
                     dualMute2CheckBox.IsChecked = false;
                     dualMedia2Items.Clear();
                     setInitMediaItems();
@@ -721,13 +718,13 @@ namespace DSCreatorDuo.AllPage
                 if (recordWhichAddBtn == 0)
                 {
                     textSizeTextBox.Text = "48";
-                    speedComboBox.SelectedItem = 1;
-                    animatedComboBox.SelectedItem = 0;
+                    speedComboBox.SelectedIndex = 1;
+                    animatedComboBox.SelectedIndex = 0;
                     textBackgroundColorButton.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFFFF"));
                     textBackgroundColorButton.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1967FF"));
                     contentTextBox.Text = "";
-                    directionComboBox.SelectedItem = 0;
-                    mSpeedComboBox.SelectedItem = 0;
+                    directionComboBox.SelectedIndex = 0;
+                    mSpeedComboBox.SelectedIndex = 0;
                     muteCheckBox.IsChecked = false;
                     mediaItems.Clear();
                     setInitMediaItems();
@@ -736,25 +733,25 @@ namespace DSCreatorDuo.AllPage
                 else if (recordWhichAddBtn == 1 || recordWhichAddBtn == 2)
                 {
                     dualTextSizeTextBox.Text = "48";
-                    dualSpeedComboBox.SelectedItem = 1;
-                    dualAnimatedComboBox.SelectedItem = 0;
+                    dualSpeedComboBox.SelectedIndex = 1;
+                    dualAnimatedComboBox.SelectedIndex = 0;
                     dualTextBackgroundColorButton.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFFFF"));
                     dualTextBackgroundColorButton.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1967FF"));
                     dualContentTextBox.Text = "";
-                    dualDirectionComboBox.SelectedItem = 0;
-                    dualmSpeedComboBox.SelectedItem = 0;
+                    dualDirectionComboBox.SelectedIndex = 0;
+                    dualmSpeedComboBox.SelectedIndex = 0;
                     dualMuteCheckBox.IsChecked = false;
                     dualMediaItems.Clear();
                     setInitMediaItems();
                     dualLinkTextBox.Text = "";
                     dualTextSize2TextBox.Text = "48";
-                    dualSpeed2ComboBox.SelectedItem = 1;
-                    dualAnimated2ComboBox.SelectedItem = 0;
+                    dualSpeed2ComboBox.SelectedIndex = 1;
+                    dualAnimated2ComboBox.SelectedIndex = 0;
                     dualTextBackgroundColor2Button.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFFFF"));
                     dualTextBackgroundColor2Button.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1967FF"));
                     dualContent2TextBox.Text = "";
-                    dualDirection2ComboBox.SelectedItem = 0;
-                    dualmSpeed2ComboBox.SelectedItem = 0;
+                    dualDirection2ComboBox.SelectedIndex = 0;
+                    dualmSpeed2ComboBox.SelectedIndex = 0;
                     dualMute2CheckBox.IsChecked = false;
                     dualMedia2Items.Clear();
                     setInitMediaItems();

@@ -57,10 +57,10 @@ namespace DSCreatorDuo.AllPage
                 contentTypeTitleText.Text = this.FindResource("ContentTypeDialogOption2") as string;
                 //2.將各物件改為初始狀態
                 //媒體檔
-                directionComboBox.SelectedItem = 0; //媒體檔的放映方向：橫向
+                directionComboBox.SelectedIndex = 0; //媒體檔的放映方向：橫向
                 // The controls are reset every time the media view opens, so settings from earlier
                 // content never carry over to new content.
-                mSpeedComboBox.SelectedItem = 0;  //媒體檔的播放速度：正常
+                mSpeedComboBox.SelectedIndex = 0;  //媒體檔的播放速度：正常
                 muteCheckBox.IsChecked = false;  //媒體檔的聲音播放：有聲音
                 // The list is cleared before setInitMediaItems refills it, so items are not added
                 // twice when the view is opened again.
@@ -103,10 +103,10 @@ namespace DSCreatorDuo.AllPage
                 dualContentTypeTitleText.Text = this.FindResource("ContentTypeDialogOption2") as string;
                 //2.將各物件改為初始狀態
                 //媒體檔
-                dualDirectionComboBox.SelectedItem = 0; //媒體檔的放映方向：橫向
+                dualDirectionComboBox.SelectedIndex = 0; //媒體檔的放映方向：橫向
                 // Speed and direction start at their first choice and sound starts on, matching
                 // what a new media region expects.
-                dualmSpeedComboBox.SelectedItem = 0;  //媒體檔的播放速度：正常
+                dualmSpeedComboBox.SelectedIndex = 0;  //媒體檔的播放速度：正常
                 dualMuteCheckBox.IsChecked = false;  //媒體檔的聲音播放：有聲音
                 // Only screen 1's media list is cleared here. Screen 2's list keeps its items.
                 dualMediaItems.Clear(); //媒體檔列表
@@ -145,10 +145,10 @@ namespace DSCreatorDuo.AllPage
                 dualContentTypeTitle2Text.Text = this.FindResource("ContentTypeDialogOption2") as string;
                 //2.將各物件改為初始狀態
                 //媒體檔
-                dualDirection2ComboBox.SelectedItem = 0; //媒體檔的放映方向：橫向
+                dualDirection2ComboBox.SelectedIndex = 0; //媒體檔的放映方向：橫向
                 // Screen 2's speed, direction and mute controls reset on their own, separately
                 // from screen 1's.
-                dualmSpeed2ComboBox.SelectedItem = 0;  //媒體檔的播放速度：正常
+                dualmSpeed2ComboBox.SelectedIndex = 0;  //媒體檔的播放速度：正常
                 dualMute2CheckBox.IsChecked = false;  //媒體檔的聲音播放：有聲音
                 // Only screen 2's media list is cleared. Screen 1's media stays as it is.
                 dualMedia2Items.Clear(); //媒體檔列表

@@ -78,8 +78,8 @@ namespace DSCreatorDuo.AllPage
         private bool linkTextChangeTag;
         private bool dualLinkTextChangeTag;
         private bool dualLinkText2ChangeTag;
-        private readonly string projectFilePath = @"%LOCALAPPDATA%\Northwind Systems";//path
-        private readonly string tempMediaFolderPath = @"%LOCALAPPDATA%\Northwind Systems\tempMedia";//tempMedia folderpath
+        private readonly string projectFilePath = @"%LOCALAPPDATA%\Northwind Displays";//path
+        private readonly string tempMediaFolderPath = @"%LOCALAPPDATA%\Northwind Displays\tempMedia";//tempMedia folderpath
         public static event SendLayoutTemplateForEditButton sendLayoutTemplateForEditBtnDelegate;
 
         public static event MainWindowCreateProjectNextButtonForEditButton mainWindowNextBtnForEditBtnDelegate;

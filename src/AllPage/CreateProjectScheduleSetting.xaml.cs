@@ -28,7 +28,7 @@ namespace DSCreatorDuo.AllPage
         private bool saturday;
 
         private bool allday = true;
-        private readonly string projectFilePath = "%LOCALAPPDATA%\\Example Vendor";
+        private readonly string projectFilePath = "%LOCALAPPDATA%\\Northwind Displays";
         private int start_time;
         private int end_time;
         private string projectNameForTxt;

@@ -88,10 +88,10 @@ namespace DSCreatorDuo.AllPage
         {
             RadioButton selectButton = sender as RadioButton;
 
-                // Content holds the template name written in the XAML, such as "V_16_9", and that
-                // text is what the main window receives. Checked fires only when a button becomes
-                // checked, so unchecking never reports an empty value here.
-                chooseLayoutTemplate = (string)selectButton.Content;
+                // Tag holds the template code written in the XAML, such as "16_9_H_0" for the
+                // "V_16_9" button, and that code is what the main window receives. Checked fires
+                // only when a button becomes checked, so unchecking never reports an empty value here.
+                chooseLayoutTemplate = (string)selectButton.Tag;
             System.Console.WriteLine("single_screen layout_template = {0}", chooseLayoutTemplate);
             selectLayoutTemplateDelegate(chooseLayoutTemplate);
         }
@@ -123,10 +123,10 @@ namespace DSCreatorDuo.AllPage
         {
             RadioButton selectButton = sender as RadioButton;
             
-                dualChooseLayoutTemplate1 = (string)selectButton.Content;
+                dualChooseLayoutTemplate1 = (string)selectButton.Tag;
             System.Console.WriteLine("main_screen layout_template = {0}", dualChooseLayoutTemplate1);
             // The pair is always sent together. The side not yet picked is still "", for example
-            // ("H3", "") before any sub-screen choice.
+            // ("9_16_V_1", "") before any sub-screen choice.
             dualSelectLayoutTemplateDelegate(dualChooseLayoutTemplate1, dualChooseLayoutTemplate2);
         }
 
@@ -134,7 +134,7 @@ namespace DSCreatorDuo.AllPage
         {
             RadioButton selectButton = sender as RadioButton;
             
-                dualChooseLayoutTemplate2 = (string)selectButton.Content;
+                dualChooseLayoutTemplate2 = (string)selectButton.Tag;
             System.Console.WriteLine("sub_screen layout_template = {0}", dualChooseLayoutTemplate2);
             dualSelectLayoutTemplateDelegate(dualChooseLayoutTemplate1, dualChooseLayoutTemplate2);
         }

@@ -30,7 +30,7 @@ namespace DSCreatorDuo.AllPage
         /// <summary>
         /// Project folder root. Environment variables in it are expanded at each use.
         /// </summary>
-        private readonly string projectFilePath = @"%LOCALAPPDATA%\Northwind Signage";
+        private readonly string projectFilePath = @"%LOCALAPPDATA%\Northwind Displays";
 
         public delegate void ProjectEditToMainWindow(string projectName, int screenType);
         public delegate void ScreenTypeToMainWindow(int type);

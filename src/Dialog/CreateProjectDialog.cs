@@ -32,7 +32,7 @@ namespace DSCreatorDuo.Dialog
         /// switches it off for good.
         /// </summary>
         private bool fistTimeModify = true;
-        private readonly string projectFilePath = @"%LOCALAPPDATA%\DS Manager";
+        private readonly string projectFilePath = @"%LOCALAPPDATA%\Northwind Displays";
 
         public string originalProjectName;
         public int screenType = 0;

@@ -31,10 +31,10 @@ namespace DSCreatorDuo.Dialog
         private string name = string.Empty;
 
         /// <summary>
-        /// Expanded at delete time, so "%LOCALAPPDATA%\DS Manager" becomes the current user's local
-        /// app data folder plus "DS Manager".
+        /// Expanded at delete time, so "%LOCALAPPDATA%\Northwind Displays" becomes the current user's
+        /// local app data folder plus "Northwind Displays", the folder MainWindow creates.
         /// </summary>
-        private readonly string projectFilePath = @"%LOCALAPPDATA%\DS Manager";
+        private readonly string projectFilePath = @"%LOCALAPPDATA%\Northwind Displays";
 
         /// <summary>
         /// An empty ProjectName marks a zone delete sent through the event; any other name marks a

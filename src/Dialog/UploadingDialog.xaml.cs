@@ -29,7 +29,7 @@ namespace DSCreatorDuo.Dialog
 		private List<UploadDeviceItem> mUploadDeviceItems = new List<UploadDeviceItem>();
 		private List<UploadDeviceItem> mUploadResultItems = new List<UploadDeviceItem>();
 
-		private readonly string projectFilePath = "%LOCALAPPDATA%\\Contoso Labs";
+		private readonly string projectFilePath = "%LOCALAPPDATA%\\Northwind Displays";
 
 		int Deviceindex = -1;
 		private string projectName;
@@ -1172,6 +1172,8 @@ namespace DSCreatorDuo.Dialog
 			Console.WriteLine("ShowUploadResult");
 			uploadingGrid.Visibility = Visibility.Hidden;
 			uploadResultGrid.Visibility = Visibility.Visible;
+			// The transfer is over, so the mask shown for it comes down from the results.
+			mask.Visibility = Visibility.Hidden;
 
 			int failCount = 0;
 			for (int i = 0; i < mUploadResultItems.Count(); i++)
