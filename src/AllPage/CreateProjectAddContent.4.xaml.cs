@@ -715,6 +715,33 @@ namespace DSCreatorDuo.AllPage
             sendMediaCount();
         }
 
+        /// <summary>
+        /// The add tile: adds an image or video to the current zone, as a MediaFileItem whose
+        /// md5 name keeps the file's extension (the loaders tell videos by it), and shows its row.
+        /// The tile is gone at 15 files, the most the reorder handlers allow.
+        /// </summary>
+        private void AddMediaButton_Click(object sender, RoutedEventArgs e)
+        {
+            OpenFileDialog openFileDialog = new OpenFileDialog
+            {
+                Filter = "Images and videos|*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.mp4;*.mov;*.3gp"
+            };
+            if (openFileDialog.ShowDialog() != true)
+            {
+                return;
+            }
+            string path = openFileDialog.FileName;
+            string extension = Path.GetExtension(path).ToLower();
+            bool isImage = extension != ".mp4" && extension != ".mov" && extension != ".3gp";
+            List<MediaFileItem> files = currentMediaContent();
+            MediaFileItem file = new MediaFileItem(files.Count + 2, isImage, SecurityManager.GetMD5HashFromFile(path) + extension, path, new FileInfo(path).Length);
+            files.Add(file);
+            ObservableCollection<ListViewMediaItem> rows = currentMediaRows();
+            rows.Add(createMediaRow(file));
+            renumberMediaRows(rows);
+            sendMediaCount();
+        }
+
         private List<MediaFileItem> currentMediaContent()
         {
             return zoneItems(recordWhichAddBtn)[recordWhichZone - 1].ConentItem.MediaContent;

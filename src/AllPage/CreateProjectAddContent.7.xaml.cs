@@ -96,7 +96,7 @@ namespace DSCreatorDuo.AllPage
 
             //顶部栏
             topBarGrid = new Grid();
-            infoButton = new Button { HorizontalAlignment = HorizontalAlignment.Right };
+            infoButton = new Button { Content = "Info", HorizontalAlignment = HorizontalAlignment.Right };
             infoButton.Click += infoButton_Click;
             topBarGrid.Children.Add(infoButton);
             AddRow(singleModeGrid, topBarGrid, GridLength.Auto);
@@ -106,8 +106,7 @@ namespace DSCreatorDuo.AllPage
 
             //型号列表
             projectModelGrid = new Grid();
-            // Only this list gets an item template; the two dual-mode model lists are created
-            // without one, so their items render through the default ListView item presentation.
+            // The two dual-mode model lists use the same item template.
             modelListView = new ListView { ItemTemplate = CreateModelItemTemplate() };
             projectModelGrid.Children.Add(modelListView);
             // Star sizes here and on the content row give a 1:2 split of the leftover height. For
@@ -119,20 +118,26 @@ namespace DSCreatorDuo.AllPage
             AddRow(singleModeGrid, singleLine2, GridLength.Auto);
 
             //内容编辑
-            emptyGrid = new Grid();
+            // emptyGrid is the panel shown while the zone has no content; it shares the cell with
+            // the title bar and the three editors, which are shown and hidden on their own.
+            Grid contentGrid = new Grid();
+            emptyGrid = CreateEmptyPanel();
+            Grid.SetRowSpan(emptyGrid, 2);
+            contentGrid.Children.Add(emptyGrid);
             titleBarGrid = new Grid();
             contentTypeTitleText = new TextBlock();
-            deleteButton = new Button { HorizontalAlignment = HorizontalAlignment.Right };
+            deleteButton = new Button { Content = "Delete", HorizontalAlignment = HorizontalAlignment.Right };
             deleteButton.Click += deleteButton_Click;
             titleBarGrid.Children.Add(contentTypeTitleText);
             titleBarGrid.Children.Add(deleteButton);
-            AddRow(emptyGrid, titleBarGrid, GridLength.Auto);
+            AddRow(contentGrid, titleBarGrid, GridLength.Auto);
+            contentGrid.RowDefinitions.Add(new RowDefinition());
 
             //文本
-            textblockHint = new TextBlock();
-            textblockBig = new TextBlock();
-            textblockSmall = new TextBlock();
-            textSizeComboBox = new ComboBox();
+            textblockHint = new TextBlock { Text = "Text size: 24 to 160" };
+            textblockBig = new TextBlock { Text = "Too large: at most 160" };
+            textblockSmall = new TextBlock { Text = "Too small: at least 24" };
+            textSizeComboBox = CreateComboBox(TextSizes);
             textSizeComboBox.SelectionChanged += textSizeComboBox_SelectionChanged;
             textSizeTextBox = new TextBox();
             // PreviewTextInput runs before the text changes, so filtering in that handler can
@@ -141,24 +146,24 @@ namespace DSCreatorDuo.AllPage
             textSizeTextBox.LostFocus += textSizeTextBox_LostFocus;
             textSizeTextBox.TextChanged += textSizeTextBox_TextChanged;
             speedTextBlock = new TextBlock();
-            speedComboBox = new ComboBox();
+            speedComboBox = CreateComboBox(TextSpeeds);
             speedComboBox.SelectionChanged += speedComboBox_SelectionChanged;
             animatedTextBlock = new TextBlock();
-            animatedComboBox = new ComboBox();
+            animatedComboBox = CreateComboBox(TextAnimations);
             animatedComboBox.SelectionChanged += animatedComboBox_SelectionChanged;
             contentTextBox = new TextBox();
             contentTextBox.GotFocus += contentTextBox_GotFocus;
             // GotFocus and TextChanged are both wired, so any placeholder handling on focus has to
             // allow for TextChanged firing when the text is set from code.
             contentTextBox.TextChanged += contentTextBox_TextChanged;
-            textBackgroundColorButton = new Button();
-            tempColor1Button = new Button();
+            textBackgroundColorButton = new Button { Content = "Aa" };
+            tempColor1Button = new Button { Content = "Aa" };
             tempColor1Button.Click += tempColor1Button_Click;
-            tempColor2Button = new Button();
+            tempColor2Button = new Button { Content = "Aa" };
             tempColor2Button.Click += tempColor2Button_Click;
-            tempColor3Button = new Button();
+            tempColor3Button = new Button { Content = "Aa" };
             tempColor3Button.Click += tempColor3Button_Click;
-            tempColor4Button = new Button();
+            tempColor4Button = new Button { Content = "Aa" };
             tempColor4Button.Click += tempColor4Button_Click;
             textColorCanvas = new ColorPicker();
             textColorCanvas.SelectedColorChanged += textColorCanvas_SelectedColorChanged;
@@ -171,19 +176,19 @@ namespace DSCreatorDuo.AllPage
                     textBackgroundColorButton, tempColor1Button, tempColor2Button, tempColor3Button, tempColor4Button,
                     textColorCanvas, backgroundColorCanvas)
             };
-            // Text, media and link viewers all share row 1 of emptyGrid and overlap there; which
+            // Text, media and link viewers all share row 1 of contentGrid and overlap there; which
             // one shows has to be decided by visibility elsewhere, since all three are added
             // unconditionally.
-            AddToRow(emptyGrid, textScrollViewer, 1);
+            AddToRow(contentGrid, textScrollViewer, 1);
 
             //媒体
             directionTextBlock = new TextBlock();
-            directionComboBox = new ComboBox();
+            directionComboBox = CreateComboBox(MediaAnimations);
             directionComboBox.SelectionChanged += directionComboBox_SelectionChanged;
             mSpeedTextBlock = new TextBlock();
-            mSpeedComboBox = new ComboBox();
+            mSpeedComboBox = CreateComboBox(MediaSpeeds);
             mSpeedComboBox.SelectionChanged += mSpeedComboBox_SelectionChanged;
-            muteCheckBox = new CheckBox();
+            muteCheckBox = new CheckBox { Content = "Mute" };
             // Click is used rather than Checked/Unchecked, so only user clicks reach the handler.
             // Setting IsChecked from code does not raise it.
             muteCheckBox.Click += muteCheckBox_Click;
@@ -196,7 +201,7 @@ namespace DSCreatorDuo.AllPage
             // Same row 1 as the text viewer; whichever of the overlapping children has the higher
             // index among visible ones is drawn on top, so the order of these AddToRow calls
             // matters when more than one is visible.
-            AddToRow(emptyGrid, mediaScrollViewer, 1);
+            AddToRow(contentGrid, mediaScrollViewer, 1);
 
             //链接
             linkTextBox = new TextBox();
@@ -205,24 +210,26 @@ namespace DSCreatorDuo.AllPage
             linkScrollViewer = new ScrollViewer { Content = linkTextBox };
             // Third occupant of row 1; because it is added last, it sits on top if text, media and
             // link are all visible together.
-            AddToRow(emptyGrid, linkScrollViewer, 1);
+            AddToRow(contentGrid, linkScrollViewer, 1);
 
             // The content area takes 2 of the 3 star shares; the dual layout uses the same 1:2
             // ratio so both modes look alike.
-            AddRow(singleModeGrid, emptyGrid, new GridLength(2, GridUnitType.Star));
+            AddRow(singleModeGrid, contentGrid, new GridLength(2, GridUnitType.Star));
 
             //底部栏
-            bottomBarGrid = new Grid();
-            changeLayoutButton = new Button { HorizontalAlignment = HorizontalAlignment.Left };
+            // The page places the bottom bar and the add button by their top and left margins
+            // (Page_SizeChanged and the init views), so both lie over all rows, aligned top-left.
+            bottomBarGrid = new Grid { VerticalAlignment = VerticalAlignment.Top };
+            changeLayoutButton = new Button { Content = "Change layout", HorizontalAlignment = HorizontalAlignment.Left };
             changeLayoutButton.Click += changeLayoutButton_Click;
-            previewButton = new Button { HorizontalAlignment = HorizontalAlignment.Center };
+            previewButton = new Button { Content = "Preview", HorizontalAlignment = HorizontalAlignment.Center };
             previewButton.Click += previewButton_Click;
-            addButton = new Button { HorizontalAlignment = HorizontalAlignment.Right };
+            addButton = new Button { Content = "Add", HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = VerticalAlignment.Top };
             addButton.Click += addButton_Click;
             bottomBarGrid.Children.Add(changeLayoutButton);
             bottomBarGrid.Children.Add(previewButton);
-            bottomBarGrid.Children.Add(addButton);
-            AddRow(singleModeGrid, bottomBarGrid, GridLength.Auto);
+            AddOverRows(singleModeGrid, bottomBarGrid);
+            AddOverRows(singleModeGrid, addButton);
 
             return singleModeGrid;
         }
@@ -235,11 +242,11 @@ namespace DSCreatorDuo.AllPage
 
             //顶部栏
             dualTopBarGrid = new Grid();
-            hdmi1RadioButton = new RadioButton();
+            hdmi1RadioButton = new RadioButton { Content = "HDMI 1.4" };
             hdmi1RadioButton.Checked += hdmi1RadioButton_Checked;
-            hdmi2RadioButton = new RadioButton();
+            hdmi2RadioButton = new RadioButton { Content = "HDMI 2.0" };
             hdmi2RadioButton.Checked += hdmi2RadioButton_Checked;
-            dualInfoButton = new Button { HorizontalAlignment = HorizontalAlignment.Right };
+            dualInfoButton = new Button { Content = "Info", HorizontalAlignment = HorizontalAlignment.Right };
             dualInfoButton.Click += dualInfoButton_Click;
             // The two output selectors are laid out horizontally; the info button sits in the same
             // cell aligned right, so the two overlap if the window is narrow.
@@ -258,8 +265,8 @@ namespace DSCreatorDuo.AllPage
             // matches its output.
             dualProjectModelGrid.ColumnDefinitions.Add(new ColumnDefinition());
             dualProjectModelGrid.ColumnDefinitions.Add(new ColumnDefinition());
-            dualModelListView1 = new ListView();
-            dualModelListView2 = new ListView();
+            dualModelListView1 = new ListView { ItemTemplate = CreateModelItemTemplate() };
+            dualModelListView2 = new ListView { ItemTemplate = CreateModelItemTemplate() };
             // Only the second list gets a column set; the first stays in the default column 0.
             Grid.SetColumn(dualModelListView2, 1);
             dualProjectModelGrid.Children.Add(dualModelListView1);
@@ -270,32 +277,33 @@ namespace DSCreatorDuo.AllPage
             AddRow(dualModeGrid, dualLine2, GridLength.Auto);
 
             //内容编辑
-            dualEmptyGrid = new Grid();
-            dualEmptyGrid.ColumnDefinitions.Add(new ColumnDefinition());
-            dualEmptyGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            // dualEmptyGrid is the panel shown while the zone has no content. It shares the cell
+            // with the two outputs' editors, of which the code shows one at a time.
+            Grid dualContentGrid = new Grid();
+            dualEmptyGrid = CreateEmptyPanel();
             // The builders assign their fields as they run, so the titles and controls for both
             // outputs exist once these two calls return.
             dualHDMI_14Grid = CreateDualFirstContent();
             dualHDMI_20Grid = CreateDualSecondContent();
-            // Output one's content is in column 0 by default, output two's in column 1, so both
-            // are edited side by side.
-            Grid.SetColumn(dualHDMI_20Grid, 1);
-            dualEmptyGrid.Children.Add(dualHDMI_14Grid);
-            dualEmptyGrid.Children.Add(dualHDMI_20Grid);
-            AddRow(dualModeGrid, dualEmptyGrid, new GridLength(2, GridUnitType.Star));
+            dualContentGrid.Children.Add(dualEmptyGrid);
+            dualContentGrid.Children.Add(dualHDMI_14Grid);
+            dualContentGrid.Children.Add(dualHDMI_20Grid);
+            AddRow(dualModeGrid, dualContentGrid, new GridLength(2, GridUnitType.Star));
 
             //底部栏
-            dualBottomBarGrid = new Grid();
-            dualChangeLayoutButton = new Button { HorizontalAlignment = HorizontalAlignment.Left };
+            // The page places the bottom bar and the add button by their top and left margins
+            // (Page_SizeChanged and the init views), so both lie over all rows, aligned top-left.
+            dualBottomBarGrid = new Grid { VerticalAlignment = VerticalAlignment.Top };
+            dualChangeLayoutButton = new Button { Content = "Change layout", HorizontalAlignment = HorizontalAlignment.Left };
             dualChangeLayoutButton.Click += dualChangeLayoutButton_Click;
-            dualPreviewButton = new Button { HorizontalAlignment = HorizontalAlignment.Center };
+            dualPreviewButton = new Button { Content = "Preview", HorizontalAlignment = HorizontalAlignment.Center };
             dualPreviewButton.Click += dualPreviewButton_Click;
-            dualAddButton = new Button { HorizontalAlignment = HorizontalAlignment.Right };
+            dualAddButton = new Button { Content = "Add", HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = VerticalAlignment.Top };
             dualAddButton.Click += dualAddButton_Click;
             dualBottomBarGrid.Children.Add(dualChangeLayoutButton);
             dualBottomBarGrid.Children.Add(dualPreviewButton);
-            dualBottomBarGrid.Children.Add(dualAddButton);
-            AddRow(dualModeGrid, dualBottomBarGrid, GridLength.Auto);
+            AddOverRows(dualModeGrid, dualBottomBarGrid);
+            AddOverRows(dualModeGrid, dualAddButton);
 
             return dualModeGrid;
         }
@@ -309,39 +317,40 @@ namespace DSCreatorDuo.AllPage
             // twice would overwrite the references to the first set of controls.
             dualTitleBarGrid = new Grid();
             dualContentTypeTitleText = new TextBlock();
-            dualDeleteButton = new Button { HorizontalAlignment = HorizontalAlignment.Right };
+            dualDeleteButton = new Button { Content = "Delete", HorizontalAlignment = HorizontalAlignment.Right };
             dualDeleteButton.Click += dualDeleteButton_Click;
             dualTitleBarGrid.Children.Add(dualContentTypeTitleText);
             dualTitleBarGrid.Children.Add(dualDeleteButton);
             AddRow(contentGrid, dualTitleBarGrid, GridLength.Auto);
+            contentGrid.RowDefinitions.Add(new RowDefinition());
 
             //文本
-            dualTextblockHint = new TextBlock();
-            dualTextblockBig = new TextBlock();
-            dualTextblockSmall = new TextBlock();
-            dualTextSizeComboBox = new ComboBox();
+            dualTextblockHint = new TextBlock { Text = "Text size: 24 to 160" };
+            dualTextblockBig = new TextBlock { Text = "Too large: at most 160" };
+            dualTextblockSmall = new TextBlock { Text = "Too small: at least 24" };
+            dualTextSizeComboBox = CreateComboBox(TextSizes);
             dualTextSizeComboBox.SelectionChanged += dualTextSizeComboBox_SelectionChanged;
             dualTextSizeTextBox = new TextBox();
             dualTextSizeTextBox.PreviewTextInput += dualTextSizeTextBox_PreviewTextInput;
             dualTextSizeTextBox.LostFocus += dualTextSizeTextBox_LostFocus;
             dualTextSizeTextBox.TextChanged += dualTextSizeTextBox_TextChanged;
             dualSpeedTextBlock = new TextBlock();
-            dualSpeedComboBox = new ComboBox();
+            dualSpeedComboBox = CreateComboBox(TextSpeeds);
             dualSpeedComboBox.SelectionChanged += dualSpeedComboBox_SelectionChanged;
             dualAnimatedTextBlock = new TextBlock();
-            dualAnimatedComboBox = new ComboBox();
+            dualAnimatedComboBox = CreateComboBox(TextAnimations);
             dualAnimatedComboBox.SelectionChanged += dualAnimatedComboBox_SelectionChanged;
             dualContentTextBox = new TextBox();
             dualContentTextBox.GotFocus += dualContentTextBox_GotFocus;
             dualContentTextBox.TextChanged += dualContentTextBox_TextChanged;
-            dualTextBackgroundColorButton = new Button();
-            tempDualColor1Button = new Button();
+            dualTextBackgroundColorButton = new Button { Content = "Aa" };
+            tempDualColor1Button = new Button { Content = "Aa" };
             tempDualColor1Button.Click += tempDualColor1Button_Click;
-            tempDualColor2Button = new Button();
+            tempDualColor2Button = new Button { Content = "Aa" };
             tempDualColor2Button.Click += tempDualColor2Button_Click;
-            tempDualColor3Button = new Button();
+            tempDualColor3Button = new Button { Content = "Aa" };
             tempDualColor3Button.Click += tempDualColor3Button_Click;
-            tempDualColor4Button = new Button();
+            tempDualColor4Button = new Button { Content = "Aa" };
             tempDualColor4Button.Click += tempDualColor4Button_Click;
             dualTextColorCanvas = new ColorPicker();
             dualTextColorCanvas.SelectedColorChanged += dualTextColorCanvas_SelectedColorChanged;
@@ -358,14 +367,14 @@ namespace DSCreatorDuo.AllPage
 
             //媒体
             dualDirectionTextBlock = new TextBlock();
-            dualDirectionComboBox = new ComboBox();
+            dualDirectionComboBox = CreateComboBox(MediaAnimations);
             dualDirectionComboBox.SelectionChanged += dualDirectionComboBox_SelectionChanged;
             dualmSpeedTextBlock = new TextBlock();
-            dualmSpeedComboBox = new ComboBox();
+            dualmSpeedComboBox = CreateComboBox(MediaSpeeds);
             dualmSpeedComboBox.SelectionChanged += dualmSpeedComboBox_SelectionChanged;
-            dualMuteCheckBox = new CheckBox();
+            dualMuteCheckBox = new CheckBox { Content = "Mute" };
             dualMuteCheckBox.Click += dualMuteCheckBox_Click;
-            dualMediaListView = new ListView();
+            dualMediaListView = new ListView { ItemTemplate = CreateMediaItemTemplate() };
             dualMediaScrollViewer = new ScrollViewer
             {
                 Content = CreatePanel(dualDirectionTextBlock, dualDirectionComboBox, dualmSpeedTextBlock,
@@ -392,39 +401,40 @@ namespace DSCreatorDuo.AllPage
             // change there usually needs the same change here.
             dualTitleBar2Grid = new Grid();
             dualContentTypeTitle2Text = new TextBlock();
-            dualDelete2Button = new Button { HorizontalAlignment = HorizontalAlignment.Right };
+            dualDelete2Button = new Button { Content = "Delete", HorizontalAlignment = HorizontalAlignment.Right };
             dualDelete2Button.Click += dualDelete2Button_Click;
             dualTitleBar2Grid.Children.Add(dualContentTypeTitle2Text);
             dualTitleBar2Grid.Children.Add(dualDelete2Button);
             AddRow(contentGrid, dualTitleBar2Grid, GridLength.Auto);
+            contentGrid.RowDefinitions.Add(new RowDefinition());
 
             //文本
-            dualTextblockHint2 = new TextBlock();
-            dualTextblockBig2 = new TextBlock();
-            dualTextblockSmall2 = new TextBlock();
-            dualTextSize2ComboBox = new ComboBox();
+            dualTextblockHint2 = new TextBlock { Text = "Text size: 24 to 160" };
+            dualTextblockBig2 = new TextBlock { Text = "Too large: at most 160" };
+            dualTextblockSmall2 = new TextBlock { Text = "Too small: at least 24" };
+            dualTextSize2ComboBox = CreateComboBox(TextSizes);
             dualTextSize2ComboBox.SelectionChanged += dualTextSize2ComboBox_SelectionChanged;
             dualTextSize2TextBox = new TextBox();
             dualTextSize2TextBox.PreviewTextInput += dualTextSize2TextBox_PreviewTextInput;
             dualTextSize2TextBox.LostFocus += dualTextSize2TextBox_LostFocus;
             dualTextSize2TextBox.TextChanged += dualTextSize2TextBox_TextChanged;
             dualSpeed2TextBlock = new TextBlock();
-            dualSpeed2ComboBox = new ComboBox();
+            dualSpeed2ComboBox = CreateComboBox(TextSpeeds);
             dualSpeed2ComboBox.SelectionChanged += dualSpeed2ComboBox_SelectionChanged;
             dualAnimated2TextBlock = new TextBlock();
-            dualAnimated2ComboBox = new ComboBox();
+            dualAnimated2ComboBox = CreateComboBox(TextAnimations);
             dualAnimated2ComboBox.SelectionChanged += dualAnimated2ComboBox_SelectionChanged;
             dualContent2TextBox = new TextBox();
             dualContent2TextBox.GotFocus += dualContent2TextBox_GotFocus;
             dualContent2TextBox.TextChanged += dualContent2TextBox_TextChanged;
-            dualTextBackgroundColor2Button = new Button();
-            tempDualColor5Button = new Button();
+            dualTextBackgroundColor2Button = new Button { Content = "Aa" };
+            tempDualColor5Button = new Button { Content = "Aa" };
             tempDualColor5Button.Click += tempDualColor5Button_Click;
-            tempDualColor6Button = new Button();
+            tempDualColor6Button = new Button { Content = "Aa" };
             tempDualColor6Button.Click += tempDualColor6Button_Click;
-            tempDualColor7Button = new Button();
+            tempDualColor7Button = new Button { Content = "Aa" };
             tempDualColor7Button.Click += tempDualColor7Button_Click;
-            tempDualColor8Button = new Button();
+            tempDualColor8Button = new Button { Content = "Aa" };
             tempDualColor8Button.Click += tempDualColor8Button_Click;
             dualText2ColorCanvas = new ColorPicker();
             dualText2ColorCanvas.SelectedColorChanged += dualText2ColorCanvas_SelectedColorChanged;
@@ -441,14 +451,14 @@ namespace DSCreatorDuo.AllPage
 
             //媒体
             dualDirection2TextBlock = new TextBlock();
-            dualDirection2ComboBox = new ComboBox();
+            dualDirection2ComboBox = CreateComboBox(MediaAnimations);
             dualDirection2ComboBox.SelectionChanged += dualDirection2ComboBox_SelectionChanged;
             dualmSpeed2TextBlock = new TextBlock();
-            dualmSpeed2ComboBox = new ComboBox();
+            dualmSpeed2ComboBox = CreateComboBox(MediaSpeeds);
             dualmSpeed2ComboBox.SelectionChanged += dualmSpeed2ComboBox_SelectionChanged;
-            dualMute2CheckBox = new CheckBox();
+            dualMute2CheckBox = new CheckBox { Content = "Mute" };
             dualMute2CheckBox.Click += dualMute2CheckBox_Click;
-            dualMedia2ListView = new ListView();
+            dualMedia2ListView = new ListView { ItemTemplate = CreateMediaItemTemplate() };
             dualMedia2ScrollViewer = new ScrollViewer
             {
                 Content = CreatePanel(dualDirection2TextBlock, dualDirection2ComboBox, dualmSpeed2TextBlock,
@@ -474,25 +484,33 @@ namespace DSCreatorDuo.AllPage
         private DataTemplate CreateModelItemTemplate()
         {
             FrameworkElementFactory itemGrid = new FrameworkElementFactory(typeof(Grid));
-            // The handler is attached to the template's root Grid, so every generated row raises
-            // FirstItemGrid_MouseDown, including clicks that land on the RadioButton itself.
+            // The handler is attached to the template's root Grid, so a click on the row outside
+            // the RadioButton raises FirstItemGrid_MouseDown.
             itemGrid.AddHandler(UIElement.MouseDownEvent, new MouseButtonEventHandler(FirstItemGrid_MouseDown));
 
-            FrameworkElementFactory radioButton = new FrameworkElementFactory(typeof(RadioButton));
-            radioButton.SetBinding(ContentControl.ContentProperty, new Binding("ModelName"));
-            // IsChecked is bound to SelectedRadioButton using the default binding mode for that
-            // property, so a check made in the UI can write back into the ModelTypeItem as well as
-            // reflect it.
-            radioButton.SetBinding(ToggleButton.IsCheckedProperty, new Binding("SelectedRadioButton"));
+            // The zone's image is the radio button's content; the selected image replaces it while
+            // the button is checked.
+            FrameworkElementFactory zoneImage = new FrameworkElementFactory(typeof(Image), "zoneImage");
+            zoneImage.SetValue(FrameworkElement.HeightProperty, 60.0);
+            zoneImage.SetBinding(Image.SourceProperty, new Binding("ModelTypeImageSource"));
+
+            FrameworkElementFactory radioButton = new FrameworkElementFactory(typeof(RadioButton), "zoneRadioButton");
+            // Rows of one list share one group, so checking a zone unchecks the others of its list.
+            radioButton.SetBinding(RadioButton.GroupNameProperty, new Binding("ModelTypeGroupName"));
+            // IsChecked writes back into ModelTypeIsChecked, which the hdmi handlers read to find
+            // the current zone.
+            radioButton.SetBinding(ToggleButton.IsCheckedProperty, new Binding("ModelTypeIsChecked") { Mode = BindingMode.TwoWay });
             // Checked fires both for a user click and when the binding sets IsChecked to true from
-            // the data, so this handler also runs when items are loaded with SelectedRadioButton
-            // already true.
+            // the data, so this handler also runs when the rows are built.
             radioButton.AddHandler(ToggleButton.CheckedEvent, new RoutedEventHandler(ModelTypeItemRadioButton_Checked));
+            radioButton.AppendChild(zoneImage);
             itemGrid.AppendChild(radioButton);
 
-            // The DataType is ModelTypeItem, matching the items the TxtLoadJson and
-            // SendParameterToMainWindow delegates pass around.
-            return new DataTemplate(typeof(ModelTypeItem)) { VisualTree = itemGrid };
+            DataTemplate template = new DataTemplate(typeof(ModelTypeItem)) { VisualTree = itemGrid };
+            Trigger checkedTrigger = new Trigger { SourceName = "zoneRadioButton", Property = ToggleButton.IsCheckedProperty, Value = true };
+            checkedTrigger.Setters.Add(new Setter(Image.SourceProperty, new Binding("SelectModelTypeImageSource"), "zoneImage"));
+            template.Triggers.Add(checkedTrigger);
+            return template;
         }
 
         /// <summary>
@@ -502,32 +520,93 @@ namespace DSCreatorDuo.AllPage
         {
             FrameworkElementFactory itemPanel = new FrameworkElementFactory(typeof(StackPanel));
             itemPanel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
-            // Three buttons in a fixed order: delete, move back, move forward. The handlers are
-            // shared across all rows, so each must work out its item from the sender's
-            // DataContext.
-            itemPanel.AppendChild(CreateTemplateButton(DeleteMediaButton_Click));
-            itemPanel.AppendChild(CreateTemplateButton(MediaIndexBackButton_Click));
-            itemPanel.AppendChild(CreateTemplateButton(MediaIndexForwardButton_Click));
 
-            // Only mediaSingleListView uses this template; dualMediaListView and
-            // dualMedia2ListView are created without one.
+            // The add tile: only the placeholder row (MediaIndex "0") shows it.
+            FrameworkElementFactory addButton = CreateTemplateButton(AddMediaButton_Click, "Add image or video");
+            addButton.SetBinding(UIElement.VisibilityProperty, new Binding("AddVisibility"));
+            itemPanel.AppendChild(addButton);
+
+            // The media part: number, thumbnail and file name.
+            FrameworkElementFactory mediaPanel = new FrameworkElementFactory(typeof(StackPanel));
+            mediaPanel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            mediaPanel.SetBinding(UIElement.VisibilityProperty, new Binding("MediaVisibility"));
+            FrameworkElementFactory indexText = new FrameworkElementFactory(typeof(TextBlock));
+            indexText.SetBinding(TextBlock.TextProperty, new Binding("MediaIndex"));
+            indexText.SetValue(FrameworkElement.WidthProperty, 24.0);
+            FrameworkElementFactory thumbnail = new FrameworkElementFactory(typeof(Image));
+            thumbnail.SetBinding(Image.SourceProperty, new Binding("MediaImageSource"));
+            thumbnail.SetValue(FrameworkElement.HeightProperty, 60.0);
+            FrameworkElementFactory fileText = new FrameworkElementFactory(typeof(TextBlock));
+            fileText.SetBinding(TextBlock.TextProperty, new Binding("MediaFileName"));
+            fileText.SetValue(FrameworkElement.MarginProperty, new Thickness(8, 0, 8, 0));
+            mediaPanel.AppendChild(indexText);
+            mediaPanel.AppendChild(thumbnail);
+            mediaPanel.AppendChild(fileText);
+            itemPanel.AppendChild(mediaPanel);
+
+            // Three buttons in a fixed order: delete, move back, move forward. The handlers are
+            // shared across all rows and read the row's MediaIndex from the button's Tag.
+            FrameworkElementFactory buttonPanel = new FrameworkElementFactory(typeof(StackPanel));
+            buttonPanel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            buttonPanel.SetBinding(UIElement.VisibilityProperty, new Binding("ButtonVisibility"));
+            buttonPanel.AppendChild(CreateTemplateButton(DeleteMediaButton_Click, "Delete"));
+            buttonPanel.AppendChild(CreateTemplateButton(MediaIndexBackButton_Click, "Move up"));
+            buttonPanel.AppendChild(CreateTemplateButton(MediaIndexForwardButton_Click, "Move down"));
+            itemPanel.AppendChild(buttonPanel);
+
+            // mediaSingleListView, dualMediaListView and dualMedia2ListView all use this template.
             return new DataTemplate(typeof(ListViewMediaItem)) { VisualTree = itemPanel };
         }
 
-        private static FrameworkElementFactory CreateTemplateButton(RoutedEventHandler handler)
+        private static FrameworkElementFactory CreateTemplateButton(RoutedEventHandler handler, string text)
         {
             FrameworkElementFactory button = new FrameworkElementFactory(typeof(Button));
+            button.SetValue(ContentControl.ContentProperty, text);
+            button.SetValue(FrameworkElement.MarginProperty, new Thickness(2));
+            button.SetBinding(FrameworkElement.TagProperty, new Binding("MediaIndex"));
             button.AddHandler(ButtonBase.ClickEvent, handler);
             return button;
         }
         #endregion
 
         #region 布局工具
+        // Combo box items, in the order of the indexes the code stores: the text size list has
+        // "48" at index 2; text speed 0 to 3 and direction 0 (left) or 1 (right), as the preview
+        // reads them; media animation 0 (fade) or 1 (slide); media speed labels begin with their
+        // number of seconds, which is what the page stores.
+        private static readonly string[] TextSizes = { "24", "36", "48", "60", "72", "96", "120", "160" };
+        private static readonly string[] TextSpeeds = { "Slow", "Normal", "Fast", "Fastest" };
+        private static readonly string[] TextAnimations = { "Scroll left", "Scroll right" };
+        private static readonly string[] MediaAnimations = { "Fade", "Slide" };
+        private static readonly string[] MediaSpeeds = { "5 seconds", "10 seconds", "15 seconds", "20 seconds" };
+
+        private static ComboBox CreateComboBox(string[] items)
+        {
+            ComboBox comboBox = new ComboBox();
+            foreach (string item in items)
+            {
+                comboBox.Items.Add(new ComboBoxItem { Content = item });
+            }
+            return comboBox;
+        }
+
+        private static Grid CreateEmptyPanel()
+        {
+            Grid panel = new Grid();
+            panel.Children.Add(new TextBlock
+            {
+                Text = "This zone has no content yet. Press Add to give it text, media or a web page.",
+                HorizontalAlignment = HorizontalAlignment.Center,
+                VerticalAlignment = VerticalAlignment.Center
+            });
+            return panel;
+        }
+
         private static void AddRow(Grid grid, UIElement element, GridLength height)
         {
             // A new row is appended for each call, so the order of AddRow calls in the builders is
             // the top-to-bottom order of the page. For example, singleModeGrid ends up with top
-            // bar, line, model list, line, content, bottom bar in rows 0 to 5.
+            // bar, line, model list, line, content in rows 0 to 4.
             grid.RowDefinitions.Add(new RowDefinition { Height = height });
             // The index is Count - 1 after the add, so the element goes into the row just created.
             // Calling this with zero rows would never happen here, because the Add comes first.
@@ -543,6 +622,12 @@ namespace DSCreatorDuo.AllPage
             // Grid.SetRow is an attached property. When several elements are given the same row,
             // as the three content viewers are, they overlap in that cell rather than stacking.
             Grid.SetRow(element, row);
+            grid.Children.Add(element);
+        }
+
+        private static void AddOverRows(Grid grid, UIElement element)
+        {
+            Grid.SetRowSpan(element, grid.RowDefinitions.Count);
             grid.Children.Add(element);
         }
 
