@@ -21,7 +21,10 @@ namespace DSCreatorDuo.UDPAndTCP
             {
                 UDPSocket.EnableBroadcast = true;
                 UDPSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-                IPEndPoint iep = new IPEndPoint(IPAddress.Broadcast, 27880);
+                // DEVICE_SEARCH_ADDRESS, when set (e.g. 127.0.0.1), replaces the broadcast address.
+                string searchAddress = Environment.GetEnvironmentVariable("DEVICE_SEARCH_ADDRESS");
+                IPAddress target = string.IsNullOrEmpty(searchAddress) ? IPAddress.Broadcast : IPAddress.Parse(searchAddress);
+                IPEndPoint iep = new IPEndPoint(target, 27880);
                 UDPSocket.SendTo(Encoding.UTF8.GetBytes(UDPBroadcast.ToString()), iep);
                 UDPSocket.Close();
             }
