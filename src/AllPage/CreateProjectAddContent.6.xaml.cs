@@ -414,10 +414,12 @@ namespace DSCreatorDuo.AllPage
 		{
 			Console.WriteLine("ClearAddContentDelegate");
 			ClearContenView();      // 예전 값 지워줌
-			ClearContenValue(2);    // 예전 값 지워줌
 			modelItems.Clear();     // ModelTypeItem 지워줌 
 			dualModelItems1.Clear();
 			dualModelItems2.Clear();
+			// The zones are emptied first: resetting the combo boxes raises their handlers, which
+			// write into the current zone while the lists still hold it, and it may have no content.
+			ClearContenValue(2);    // 예전 값 지워줌
 			// backToAddContentTag marks a return from the next page; it is cleared here and set in
 			// ParameterBackDelegate.
 			backToAddContentTag = false;

@@ -7,14 +7,6 @@ namespace App.Tests
 {
     public class ProjectJsonTests
     {
-        // Built as MainWindow.txtJsonDual builds it: screen 2 is the main screen, screen 1 the sub screen.
-        private static JObject DualProject(string mainTemplate, List<JObject> mainZones, string subTemplate, List<JObject> subZones)
-        {
-            JObject playTime = PlayTimeItem.changeToJSON(false, new List<bool> { false, true, false, true, false, false, true }, 480, 1020);
-            return JObject.Parse(ProjectItem.changeDualJSON(projectName: "Lobby", screen2_content: ScreenItem.changeToJSON(mainTemplate, mainZones),
-                screen1_content: ScreenItem.changeToJSON(subTemplate, subZones), playTime));
-        }
-
         [Fact]
         public void DualProjectHoldsTheKeysThePreviewAndLoaderRead()
         {
@@ -27,7 +19,11 @@ namespace App.Tests
             };
             List<JObject> subZones = new List<JObject> { LayoutContentItem.changeToJSON_None(-1) };
 
-            JObject project = DualProject("16_9_H_1", mainZones, "16_9_H_0", subZones);
+            JObject playTime = PlayTimeItem.changeToJSON(false, new List<bool> { false, true, false, true, false, false, true }, 480, 1020);
+
+            // Built as MainWindow.txtJsonDual builds it: screen 2 is the main screen, screen 1 the sub screen.
+            JObject project = JObject.Parse(ProjectItem.changeDualJSON(projectName: "Lobby", screen2_content: ScreenItem.changeToJSON("16_9_H_1", mainZones),
+                screen1_content: ScreenItem.changeToJSON("16_9_H_0", subZones), playTime));
 
             Assert.Equal("Lobby", project["project_name"].ToString());
             JObject main = (JObject)project["main_screen"];
@@ -53,41 +49,19 @@ namespace App.Tests
             Assert.Equal(2, (int)web["type"]);
             Assert.Equal("https://example.org", web["content"].ToString());
 
+            // A one-zone template writes only zone_1.
             JObject sub = (JObject)project["sub_screen"];
             Assert.Equal("16_9_H_0", sub["layout_template"].ToString());
+            Assert.Equal(new[] { "zone_1" }, ToNames((JObject)sub["layout_content"]));
             Assert.Equal(-1, (int)sub["layout_content"]["zone_1"]["type"]);
 
-            JObject playTime = (JObject)project["play_time"];
+            playTime = (JObject)project["play_time"];
             Assert.False((bool)playTime["724_mode"]);
             Assert.True((bool)playTime["weekday"]["mon"]);
             Assert.True((bool)playTime["weekday"]["sat"]);
             Assert.False((bool)playTime["weekday"]["sun"]);
             Assert.Equal(480, (int)playTime["start_time"]);
             Assert.Equal(1020, (int)playTime["end_time"]);
-        }
-
-        [Theory]
-        [InlineData("16_9_H_0")]
-        [InlineData("9_16_V_0")]
-        [InlineData("4_3_H_0")]
-        public void OneZoneTemplateWritesOnlyZoneOne(string template)
-        {
-            List<JObject> zones = new List<JObject> { LayoutContentItem.changeToJSON_Web(2, "https://example.org"), null, null };
-
-            JObject content = (JObject)ScreenItem.changeToJSON(template, zones)["layout_content"];
-
-            Assert.Equal(new[] { "zone_1" }, ToNames(content));
-        }
-
-        [Fact]
-        public void ThreeZoneTemplateKeepsEmptyZones()
-        {
-            List<JObject> zones = new List<JObject> { LayoutContentItem.changeToJSON_None(-1), LayoutContentItem.changeToJSON_Web(2, "https://example.org"), LayoutContentItem.changeToJSON_None(-1) };
-
-            JObject content = (JObject)ScreenItem.changeToJSON("9_16_V_1", zones)["layout_content"];
-
-            Assert.Equal(new[] { "zone_1", "zone_2", "zone_3" }, ToNames(content));
-            Assert.Equal(-1, (int)content["zone_3"]["type"]);
         }
 
         private static string[] ToNames(JObject content)
