@@ -736,9 +736,7 @@ namespace DSCreatorDuo.AllPage
             List<MediaFileItem> files = currentMediaContent();
             MediaFileItem file = new MediaFileItem(files.Count + 2, isImage, SecurityManager.GetMD5HashFromFile(path) + extension, path, new FileInfo(path).Length);
             files.Add(file);
-            ObservableCollection<ListViewMediaItem> rows = currentMediaRows();
-            rows.Add(createMediaRow(file));
-            renumberMediaRows(rows);
+            showMediaRows(new List<MediaFileItem> { file });
             sendMediaCount();
         }
 
@@ -753,7 +751,7 @@ namespace DSCreatorDuo.AllPage
         }
 
         /// <summary>
-        /// Shows a zone's files as rows after the add tile of the current screen's list.
+        /// Shows files as rows at the end of the current screen's list.
         /// </summary>
         private void showMediaRows(List<MediaFileItem> files)
         {
