@@ -405,9 +405,10 @@ public partial class MainWindow : Window
 		    || TimeslotSettingsbar.Visibility == Visibility.Visible)
 		{
 			CloseWindowDialog closeWindowDialog = new CloseWindowDialog();
-			closeWindowDialog.ShowDialog();
 			// CloseWindowDialog reports its choice through CloseWindow_delegate before ShowDialog
-			// returns. True here keeps the window open.
+			// returns. True here keeps the window open, also when the dialog is closed unanswered.
+			ClosingWindowResult = true;
+			closeWindowDialog.ShowDialog();
 			if (this.ClosingWindowResult)
 			{
 				e.Cancel = true;
@@ -724,7 +725,7 @@ public partial class MainWindow : Window
 		string screenHeight = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height.ToString();
 		Console.WriteLine("螢幕解析度 :" + screenResolution + "\n Width = " + screenWidth + "\n Height = " + screenHeight);
 		// The size before maximizing is kept in tempWidth/tempHeight, and every other state
-		// restores it. Width and Height are then forced to the primary monitor's full pixel size,
+		// restores it once one has been kept. Width and Height are then forced to the primary monitor's full pixel size,
 		// not the work area.
 		if (WindowState.ToString() == "Maximized")
 		{
@@ -733,7 +734,7 @@ public partial class MainWindow : Window
 			Width = double.Parse(screenWidth);
 			Height = double.Parse(screenHeight);
 		}
-		else
+		else if (tempWidth > 0)
 		{
 			Width = tempWidth;
 			Height = tempHeight;
@@ -1019,9 +1020,13 @@ public partial class MainWindow : Window
 		{
 			if (dualLayoutTemplate1 == "16_9_H_0" || dualLayoutTemplate1 == "9_16_V_0" || dualLayoutTemplate1 == "4_3_H_0")
 			{
-				int type = tempItem1[0].ConentItem.type;
+				// A screen never filled is read back with no content in its one area.
+				int type = tempItem1[0].ConentItem == null ? -1 : tempItem1[0].ConentItem.type;
 				switch (type)
 				{
+					case -1:
+						screen1List.Insert(0, LayoutContentItem.changeToJSON_None(-1));
+						break;
 					case 0:
 						screen1List.Insert(0, LayoutContentItem.changeToJSON_Text(textContent: tempItem1[0].ConentItem.TextContent, type: 0, textSize: tempItem1[0].ConentItem.TextSize, textColor: tempItem1[0].ConentItem.TextTextColor, bgColor: tempItem1[0].ConentItem.TextBackgroundColor,
 							textAnimated: tempItem1[0].ConentItem.TextAnimated, textSpeed: tempItem1[0].ConentItem.TextSpeed));
@@ -1148,9 +1153,13 @@ public partial class MainWindow : Window
 		{
 			if (dualLayoutTemplate2 == "16_9_H_0" || dualLayoutTemplate2 == "9_16_V_0" || dualLayoutTemplate2 == "4_3_H_0")
 			{
-				int type = tempItem2[0].ConentItem.type;
+				// A screen never filled is read back with no content in its one area.
+				int type = tempItem2[0].ConentItem == null ? -1 : tempItem2[0].ConentItem.type;
 				switch (type)
 				{
+					case -1:
+						screen2List.Insert(0, LayoutContentItem.changeToJSON_None(-1));
+						break;
 					case 0:
 						screen2List.Insert(0, LayoutContentItem.changeToJSON_Text(textContent: tempItem2[0].ConentItem.TextContent, type: 0, textSize: tempItem2[0].ConentItem.TextSize, textColor: tempItem2[0].ConentItem.TextTextColor, bgColor: tempItem2[0].ConentItem.TextBackgroundColor,
 							textAnimated: tempItem2[0].ConentItem.TextAnimated, textSpeed: tempItem2[0].ConentItem.TextSpeed));

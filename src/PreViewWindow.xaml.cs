@@ -1748,7 +1748,7 @@ namespace DSCreatorDuo {
         double tempWidth, tempHeight;
         /// <summary>
         /// When maximized, the window takes the primary monitor size in pixels and remembers its
-        /// earlier size. Any other state puts the remembered size back.
+        /// earlier size. Any other state puts the remembered size back, once one has been remembered.
         /// </summary>
         private void Window_StateChanged(object sender, EventArgs e)
         {
@@ -1768,7 +1768,7 @@ namespace DSCreatorDuo {
                 this.Width = double.Parse(WindowMonitorSize_Width);
                 this.Height = double.Parse(WindowMonitorSize_Height);
             }
-            else {
+            else if (tempWidth > 0) {
                 this.Width = tempWidth;
                 this.Height = tempHeight;
             }
@@ -1816,7 +1816,7 @@ namespace DSCreatorDuo {
                 HDMI_2_0.Source = LoadImage("pack://application:,,,/Image/ic_hdmi-2.0_d@2x.png");
                 // Raised before GetContent so pages already playing can react before the other
                 // screen's pages are loaded into the same frames.
-                MuteEnable_delegate();
+                MuteEnable_delegate?.Invoke();
                 GetContent();
             }
            
@@ -1835,7 +1835,7 @@ namespace DSCreatorDuo {
                 HDMI_2_0.Source = LoadImage("pack://application:,,,/Image/ic_hdmi-2.0_f@2x.png");
                 // Same order as the other output button: the mute notice goes out first, then the
                 // frames are refilled from the file.
-                MuteEnable_delegate();
+                MuteEnable_delegate?.Invoke();
                 GetContent();
             }
         }

@@ -893,6 +893,7 @@ namespace DSCreatorDuo.AllPage
             LayoutContentItem content = zoneItems(screen)[zone - 1].ConentItem;
             recordWhichAddBtn = screen;
             recordWhichZone = zone;
+            ClearContenView();
             if (content.type == 0)
             {
                 string text = content.TextContent, textColor = content.TextTextColor, backgroundColor = content.TextBackgroundColor;

@@ -456,11 +456,15 @@ namespace DSCreatorDuo.AllPage
             // three positions.
             if (dualModelItems1.Count != 0)
             {
-                // With a non-empty list and a single-region mode, only index 0 is read, and its
-                // ConentItem must not be null.
+                // With a non-empty list and a single-region mode, only index 0 is read; a null
+                // ConentItem (a screen never filled) becomes a type -1 placeholder.
                 if (dualModeTypeTemp1 == "16_9_H_0" || dualModeTypeTemp1 == "9_16_V_0" || dualModeTypeTemp1 == "4_3_H_0")
                 {
-                    if (dualModelItems1[0].ConentItem.type == 0)
+                    if (dualModelItems1[0].ConentItem == null)
+                    {
+                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_None(-1));
+                    }
+                    else if (dualModelItems1[0].ConentItem.type == 0)
                     {
                         dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Text(0,
                                                                                  dualModelItems1[0].ConentItem.TextContent,
@@ -633,11 +637,15 @@ namespace DSCreatorDuo.AllPage
             // dualModeTypeTemp2.
             if (dualModelItems2.Count != 0)
             {
-                // With a single-region mode, dualModelItems2[0].ConentItem must be set, because no
-                // null check is made here.
+                // With a single-region mode, a null dualModelItems2[0].ConentItem becomes a type -1
+                // placeholder, as for screen 1.
                 if (dualModeTypeTemp2 == "16_9_H_0" || dualModeTypeTemp2 == "9_16_V_0" || dualModeTypeTemp2 == "4_3_H_0")
                 {
-                    if (dualModelItems2[0].ConentItem.type == 0)
+                    if (dualModelItems2[0].ConentItem == null)
+                    {
+                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_None(-1));
+                    }
+                    else if (dualModelItems2[0].ConentItem.type == 0)
                     {
                         dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Text(0,
                                                                                  dualModelItems2[0].ConentItem.TextContent,

@@ -182,12 +182,18 @@ namespace DSCreatorDuo.AllPage
                 // only a fresh entry rebuilds the single or dual layout.
                 if (!backToAddContentTag)
                 {
+                    // A new project starts at zone 1 of its first screen, with no editor shown.
+                    recordWhichZone = 1;
                     if (screenType == 1)//單螢幕
                     {
+                        recordWhichAddBtn = 0;
+                        ClearContenView();
                         singleInitView();
                     }
                     else if (screenType == 2)//雙螢幕
                     {
+                        recordWhichAddBtn = 1;
+                        ClearContenView();
                         dualInitView();
                     }
                 }

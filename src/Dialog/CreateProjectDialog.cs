@@ -251,8 +251,8 @@ namespace DSCreatorDuo.Dialog
         }
 
         /// <summary>
-        /// Looks for a file named after the typed name plus ".txt" in the project folder. Equals is
-        /// ordinal and case-sensitive, so "Demo" does not clash with "demo.txt". GetFiles throws if
+        /// Looks for a file named after the typed name plus ".txt" in the project folder. Case is
+        /// ignored, as on the Windows file system, so "Demo" clashes with "demo.txt". GetFiles throws if
         /// the folder does not exist.
         /// </summary>
         private bool CheckFileNameIsExist()
@@ -263,7 +263,7 @@ namespace DSCreatorDuo.Dialog
             {
                 Console.WriteLine("file.Name = {0}", file.Name);
 
-                if (file.Name.Equals(projectNameTextBox.Text + ".txt"))
+                if (file.Name.Equals(projectNameTextBox.Text + ".txt", StringComparison.OrdinalIgnoreCase))
                     return true;
             }
 

@@ -78,12 +78,7 @@ namespace DSCreatorDuo.PreViewPage
             animtr.RepeatBehavior = RepeatBehavior.Forever;
             Console.WriteLine(Math.Round(Duration, 2));
 
-            if (Duration < 60)
-                animtr.Duration = new Duration(TimeSpan.Parse("0:0:" + Math.Round(Duration, 2).ToString()));
-            else if (Duration < 120 && Duration > 60)
-                animtr.Duration = new Duration(TimeSpan.Parse("0:1:" + Math.Round((Duration - 60), 2).ToString()));
-            else
-                animtr.Duration = new Duration(TimeSpan.Parse("0:2:" + Math.Round((Duration - 120), 2).ToString()));
+            animtr.Duration = new Duration(TimeSpan.FromSeconds(Math.Round(Duration, 2)));
             MarqueeText.BeginAnimation(Canvas.LeftProperty, animtr);
             #endregion
         }
@@ -98,12 +93,7 @@ namespace DSCreatorDuo.PreViewPage
             animtr.RepeatBehavior = RepeatBehavior.Forever;
 
 
-            if (Duration < 60)
-                animtr.Duration = new Duration(TimeSpan.Parse("0:0:" + Math.Round(Duration, 2).ToString()));
-            else if (Duration < 120 && Duration > 60)
-                animtr.Duration = new Duration(TimeSpan.Parse("0:1:" + Math.Round((Duration - 60), 2).ToString()));
-            else
-                animtr.Duration = new Duration(TimeSpan.Parse("0:2:" + Math.Round((Duration - 120), 2).ToString()));
+            animtr.Duration = new Duration(TimeSpan.FromSeconds(Math.Round(Duration, 2)));
             MarqueeText.BeginAnimation(Canvas.LeftProperty, animtr);
             #endregion
         }
