@@ -243,6 +243,8 @@ namespace DSCreatorDuo.AllPage
             // schedule request depends on.
             resetBarGrid.Visibility = Visibility.Visible;
             TimeSettings.Visibility = Visibility.Hidden;
+            // An all-day slot needs no time, so it can always be confirmed.
+            mainWindowTimeSlotConfirmButtonDelegate(true);
         }
 
         private void allDayCheckBox_Unchecked(object sender, RoutedEventArgs e) // 取消 全時段 核取方塊
@@ -259,6 +261,7 @@ namespace DSCreatorDuo.AllPage
 
             TimeSettings.Visibility = Visibility.Visible;
             resetBarGrid.Visibility = Visibility.Hidden;
+            checkTimeClockConditions();
         }
 
         #endregion

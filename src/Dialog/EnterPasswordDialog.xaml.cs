@@ -250,12 +250,12 @@ namespace DSCreatorDuo.Dialog
 
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
-            buttonClick = true;
             string aesPassword = SecurityManager.aesDecryptBase64(SecurityManager.AES_Key, SecurityManager.AES_IV, devicePassword);
             if (confirmPasswordBox.Visibility == Visibility.Visible)
             {
                 if (confirmPasswordBox.Password == aesPassword)
                 {
+                    buttonClick = true;
                         MainWindow.mSQLiteDataBase.InsertUUID(deviceUUID);
 
                     if (selectDeviceIndex != -1 && selectDeviceIndex != -2)
@@ -290,6 +290,7 @@ namespace DSCreatorDuo.Dialog
             {
                 if (confirmPasswordTextBox.Text == aesPassword)
                 {
+                    buttonClick = true;
                         MainWindow.mSQLiteDataBase.InsertUUID(deviceUUID);
 
                     if (selectDeviceIndex != -1 && selectDeviceIndex != -2)

@@ -224,8 +224,8 @@ namespace DSCreatorDuo.Dialog
 				int unCheckedIndex = deviceListview.SelectedIndex;
 				Console.WriteLine("Unchecked index = {0}", unCheckedIndex);
 				// Removal matches on the displayed name, so every selected entry with that name is
-				// dropped. After RemoveAt(i), the next entry shifts into i and is skipped by ++i.
-				for (int i = 0; i < selectDevicesItem.Count; ++i)
+				// dropped. The walk goes from the end, so a RemoveAt skips no entry.
+				for (int i = selectDevicesItem.Count - 1; i >= 0; --i)
 				{
 					if (selectDevicesItem[i].DeviceName == (string)checkbox.Content)
 					{
@@ -398,6 +398,7 @@ namespace DSCreatorDuo.Dialog
 				{
 
 					deviceListview.ItemsSource = devicesItem;
+					System.Windows.Data.CollectionViewSource.GetDefaultView(devicesItem).Refresh();
 
 				}), null);
 
@@ -444,7 +445,7 @@ namespace DSCreatorDuo.Dialog
 			setPasswordIsCancel = true;
 		}
 
-		private void SettingPasswordOkBtnDelegate(string oldName, string newName, string deviceIp)
+		private void SettingPasswordOkBtnDelegate(string oldName, string newName, string deviceIp, string devicePassword)
 		{
 			setPasswordIsCancel = false;
 			//更新device list的設備名稱
@@ -454,9 +455,9 @@ namespace DSCreatorDuo.Dialog
 				if (devicesItem[i].DeviceName == oldName
 					&& devicesItem[i].DeviceIpAddress == deviceIp)
 				{
-					// Any non-empty value marks the device as having a password, so the next edit
-					// click skips SettingPasswordDialog.
-					devicesItem[i].DevicePassword = "Success";
+					// The Base64 AES text the device now holds: the next edit click skips
+					// SettingPasswordDialog and RenameDeviceDialog checks against it.
+					devicesItem[i].DevicePassword = devicePassword;
 					devicesItem[i].EditImageSource = LoadImage("pack://application:,,,/Image/ic_edit_bk_24@2x.png");
 					devicesItem[i].DeviceName = newName;
 					break;
@@ -465,6 +466,7 @@ namespace DSCreatorDuo.Dialog
 			this.Dispatcher.BeginInvoke(new Action(delegate
 			{
 				deviceListview.ItemsSource = devicesItem;
+				System.Windows.Data.CollectionViewSource.GetDefaultView(devicesItem).Refresh();
 			}), null);
 		}
 
@@ -495,6 +497,7 @@ namespace DSCreatorDuo.Dialog
 			this.Dispatcher.BeginInvoke(new Action(delegate
 			{
 				deviceListview.ItemsSource = devicesItem;
+				System.Windows.Data.CollectionViewSource.GetDefaultView(devicesItem).Refresh();
 			}), null);
 		}
 	}

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
+using DSCreatorDuo.Security;
 using DSCreatorDuo.UDPAndTCP;
 using System.Text.RegularExpressions;
 
@@ -47,7 +48,7 @@ namespace DSCreatorDuo.Dialog
         public delegate void TellSelectDeviceCancel();
         public static event TellSelectDeviceCancel tellSelectDeviceCancelDelegate;
 
-        public delegate void TellSelectDeviceOk(String oldName, String newName, String deviceIp);
+        public delegate void TellSelectDeviceOk(String oldName, String newName, String deviceIp, String devicePassword);
         public static event TellSelectDeviceOk tellSelectDeviceOkDelegate;
 
         public delegate void UploadingDialogMaskShow();
@@ -73,9 +74,9 @@ namespace DSCreatorDuo.Dialog
         int passwordMaskInt = 0;
         int cPasswordMaskInt = 0;
         /// <summary>
-        /// Set by OK and Cancel before they close the window, so Window_Closed does not send the
-        /// cancel notifications a second time. It stays false only when the window is closed some
-        /// other way, such as the title bar.
+        /// Set by Cancel, and by OK once the passwords match, before they close the window, so
+        /// Window_Closed does not send the cancel notifications a second time. It stays false when
+        /// the window is closed some other way, such as the title bar.
         /// </summary>
         bool buttonClick = false;
 
@@ -571,7 +572,6 @@ namespace DSCreatorDuo.Dialog
         /// </summary>
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
-            buttonClick = true;
             if (passwordBox.Visibility == Visibility.Visible && confirmPasswordBox.Visibility == Visibility.Visible) // both are mask
             {
                 if (false == (passwordBox.Password.Equals(confirmPasswordBox.Password)))
@@ -698,6 +698,7 @@ namespace DSCreatorDuo.Dialog
         /// </summary>
         private void successFlow(bool confirmPasswordBoxVisible)
         {
+            buttonClick = true;
             TCPChangeDeviceName tcpChangeDeviceName = new TCPChangeDeviceName();
             tcpChangeDeviceName.StartTCPChangeDeviceName(deviceIp, deviceNameTextBox.Text);
 
@@ -722,8 +723,9 @@ namespace DSCreatorDuo.Dialog
             {
                 dialogMaskDismissDelegate_SelectDevice();
                 // The old name from the constructor is passed with the new one, so the owner can
-                // find the entry to rename.
-                tellSelectDeviceOkDelegate(deviceName, deviceNameTextBox.Text, deviceIp);
+                // find the entry to rename, and the password as the device now holds it.
+                tellSelectDeviceOkDelegate(deviceName, deviceNameTextBox.Text, deviceIp, SecurityManager.aesEncryptBase64(SecurityManager.AES_Key, SecurityManager.AES_IV,
+                    confirmPasswordBoxVisible ? confirmPasswordBox.Password : confirmPasswordTextBox.Text));
             }
             else if (type == 2)
             {
