@@ -725,8 +725,8 @@ public partial class MainWindow : Window
 		string screenHeight = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height.ToString();
 		Console.WriteLine("螢幕解析度 :" + screenResolution + "\n Width = " + screenWidth + "\n Height = " + screenHeight);
 		// The size before maximizing is kept in tempWidth/tempHeight, and every other state
-		// restores it once one has been kept. Width and Height are then forced to the primary monitor's full pixel size,
-		// not the work area.
+		// restores it once one has been kept. Width and Height are then forced to the primary
+		// monitor's full pixel size, not the work area.
 		if (WindowState.ToString() == "Maximized")
 		{
 			tempWidth = Width;
