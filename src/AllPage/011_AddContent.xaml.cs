@@ -180,18 +180,18 @@ namespace DSCreatorDuo.AllPage
         /// </summary>
         private void textSizeTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // For empty text, the hint visibility is left as it was. The range check only runs
-            // when there is something to parse.
-            if(textSizeTextBox.Text != "")
+            // For empty text, or text that is not a whole number such as a space or a pasted word,
+            // the hint visibility is left as it was. The range check only runs on a number.
+            if(int.TryParse(textSizeTextBox.Text, out int size))
             {
                 // Below 24, only the "too small" hint shows. For example, 12 shows it.
-                if (int.Parse(textSizeTextBox.Text) < 24)
+                if (size < 24)
                 {
                     textblockHint.Visibility = Visibility.Collapsed;
                     textblockBig.Visibility = Visibility.Collapsed;
                     textblockSmall.Visibility = Visibility.Visible;
                 }
-                else if (int.Parse(textSizeTextBox.Text) > 160)
+                else if (size > 160)
                 {
                     textblockHint.Visibility = Visibility.Collapsed;
                     textblockBig.Visibility = Visibility.Visible;
@@ -212,17 +212,17 @@ namespace DSCreatorDuo.AllPage
         /// </summary>
         private void textSizeTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Empty or out-of-range text is reset to 48 when the box loses focus. Because of the
-            // || short-circuit, empty text is never parsed.
-            if(textSizeTextBox.Text == ""
-                || int.Parse(textSizeTextBox.Text) < 24
-                || int.Parse(textSizeTextBox.Text) > 160)
+            // Empty, non-numeric or out-of-range text is reset to 48 when the box loses focus.
+            if(!int.TryParse(textSizeTextBox.Text, out int size)
+                || size < 24
+                || size > 160)
             {
                 textSizeTextBox.Text = "48";
                 // Index 2 is the combo entry paired with the 48 fallback. Setting it raises
-                // SelectionChanged only if the index actually changes, and that handler then
-                // stores the size.
+                // SelectionChanged only if the index actually changes, so that handler is run
+                // here too, to store the size when the index was already 2.
                 textSizeComboBox.SelectedIndex = 2;
+                textSizeComboBox_SelectionChanged(textSizeComboBox, null);
             }
             else
             {
@@ -529,17 +529,17 @@ namespace DSCreatorDuo.AllPage
         /// </summary>
         private void dualTextSizeTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Empty text leaves the screen-1 hints untouched, and 24 to 160 inclusive counts as
-            // valid.
-            if (dualTextSizeTextBox.Text != "")
+            // Empty or non-numeric text leaves the screen-1 hints untouched, and 24 to 160
+            // inclusive counts as valid.
+            if (int.TryParse(dualTextSizeTextBox.Text, out int size))
             {
-                if (int.Parse(dualTextSizeTextBox.Text) < 24)
+                if (size < 24)
                 {
                     dualTextblockHint.Visibility = Visibility.Collapsed;
                     dualTextblockBig.Visibility = Visibility.Collapsed;
                     dualTextblockSmall.Visibility = Visibility.Visible;
                 }
-                else if (int.Parse(dualTextSizeTextBox.Text) > 160)
+                else if (size > 160)
                 {
                     dualTextblockHint.Visibility = Visibility.Collapsed;
                     dualTextblockBig.Visibility = Visibility.Visible;
@@ -559,14 +559,15 @@ namespace DSCreatorDuo.AllPage
         /// </summary>
         private void dualTextSizeTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            // These are the screen-1 dual-mode size rules: empty or out-of-range text falls back
-            // to 48 and combo index 2.
-            if (dualTextSizeTextBox.Text == ""
-               || int.Parse(dualTextSizeTextBox.Text) < 24
-               || int.Parse(dualTextSizeTextBox.Text) > 160)
+            // These are the screen-1 dual-mode size rules: empty, non-numeric or out-of-range text
+            // falls back to 48 and combo index 2, whose handler stores it.
+            if (!int.TryParse(dualTextSizeTextBox.Text, out int size)
+               || size < 24
+               || size > 160)
             {
                 dualTextSizeTextBox.Text = "48";
                 dualTextSizeComboBox.SelectedIndex = 2;
+                dualTextSizeComboBox_SelectionChanged(dualTextSizeComboBox, null);
             }
             else
             {
@@ -847,17 +848,17 @@ namespace DSCreatorDuo.AllPage
         /// </summary>
         private void dualTextSize2TextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // The screen-2 hints follow the same rules: nothing changes on empty text, and below
-            // 24 or above 160 shows the matching warning.
-            if (dualTextSize2TextBox.Text != "")
+            // The screen-2 hints follow the same rules: nothing changes on empty or non-numeric
+            // text, and below 24 or above 160 shows the matching warning.
+            if (int.TryParse(dualTextSize2TextBox.Text, out int size))
             {
-                if (int.Parse(dualTextSize2TextBox.Text) < 24)
+                if (size < 24)
                 {
                     dualTextblockHint2.Visibility = Visibility.Collapsed;
                     dualTextblockBig2.Visibility = Visibility.Collapsed;
                     dualTextblockSmall2.Visibility = Visibility.Visible;
                 }
-                else if (int.Parse(dualTextSize2TextBox.Text) > 160)
+                else if (size > 160)
                 {
                     dualTextblockHint2.Visibility = Visibility.Collapsed;
                     dualTextblockBig2.Visibility = Visibility.Visible;
@@ -879,12 +880,13 @@ namespace DSCreatorDuo.AllPage
         {
             // The screen-2 size box uses the same 24 to 160 rule and the same 48 / index 2
             // fallback.
-            if (dualTextSize2TextBox.Text == ""
-               || int.Parse(dualTextSize2TextBox.Text) < 24
-               || int.Parse(dualTextSize2TextBox.Text) > 160)
+            if (!int.TryParse(dualTextSize2TextBox.Text, out int size)
+               || size < 24
+               || size > 160)
             {
                 dualTextSize2TextBox.Text = "48";
                 dualTextSize2ComboBox.SelectedIndex = 2;
+                dualTextSize2ComboBox_SelectionChanged(dualTextSize2ComboBox, null);
             }
             else
             {

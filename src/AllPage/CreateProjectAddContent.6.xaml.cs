@@ -250,9 +250,7 @@ namespace DSCreatorDuo.AllPage
 				}
 				else if (modelItems.Count == 2)
 				{
-					if ((modelItems[0].ConentItem == null && modelItems[1].ConentItem == null) ||
-						(modelItems[0].ConentItem == null && modelItems[2].ConentItem == null) ||
-						(modelItems[2].ConentItem == null && modelItems[3].ConentItem == null))
+					if (modelItems[0].ConentItem == null && modelItems[1].ConentItem == null)
 					{
 						previewButton.IsEnabled = false;
 						return;
@@ -293,9 +291,7 @@ namespace DSCreatorDuo.AllPage
 				}
 				else if (dualModelItems1.Count == 2)
 				{
-					if ((dualModelItems1[0].ConentItem == null && dualModelItems1[1].ConentItem == null)
-						|| (dualModelItems1[0].ConentItem == null && dualModelItems1[2].ConentItem == null)
-						|| (dualModelItems1[2].ConentItem == null && dualModelItems1[3].ConentItem == null))
+					if (dualModelItems1[0].ConentItem == null && dualModelItems1[1].ConentItem == null)
 					{
 						dualPreviewButton.IsEnabled = false;
 						return;
@@ -335,9 +331,7 @@ namespace DSCreatorDuo.AllPage
 				}
 				else if (dualModelItems2.Count == 2)
 				{
-					if ((dualModelItems2[0].ConentItem == null && dualModelItems2[1].ConentItem == null) ||
-						(dualModelItems2[0].ConentItem == null && dualModelItems2[2].ConentItem == null) ||
-						(dualModelItems2[2].ConentItem == null && dualModelItems2[3].ConentItem == null))
+					if (dualModelItems2[0].ConentItem == null && dualModelItems2[1].ConentItem == null)
 					{
 						dualPreviewButton.IsEnabled = false;
 						return;

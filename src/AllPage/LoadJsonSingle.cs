@@ -76,10 +76,10 @@ namespace DSCreatorDuo.AllPage
                             modelItems[0].ConentItem = new LayoutContentItem(1, Int32.Parse(zone1Object["animated"].ToString()), Int32.Parse(zone1Object["speed"].ToString()), mute, new List<MediaFileItem>() { });
                             foreach (JObject item in mediaObject)
                             {
-                                // Only the last four characters are compared, case-sensitively. So
-                                // ".MP4" is treated as an image, and a name shorter than four
-                                // characters throws.
-                                if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                                // Only the last four characters are compared, in lower case, so
+                                // ".MP4" is a video too; a name shorter than four characters
+                                // throws.
+                                if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                                 {
                                     ((LayoutContentItem)modelItems[0].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
@@ -127,7 +127,7 @@ namespace DSCreatorDuo.AllPage
                             {
                                 // The extension test and index numbering match zone 1. Video files
                                 // get false and everything else gets true.
-                                if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                                if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                                 {
                                     ((LayoutContentItem)modelItems[1].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
@@ -173,7 +173,7 @@ namespace DSCreatorDuo.AllPage
                             {
                                 // This is the same suffix rule as the other zones; keep all three
                                 // in step when changing accepted extensions.
-                                if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                                if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                                 {
                                     ((LayoutContentItem)modelItems[2].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
