@@ -91,12 +91,12 @@ namespace DSCreatorDuo
                         foreach (JObject item in jarr)
                         {
                             // The type is taken from the last four characters of the file name,
-                            // compared case-sensitively. ".mp4", ".mov" and ".3gp" count as video
-                            // (false). Anything else, including ".MP4" or ".jpeg", is passed as
+                            // in lower case. ".mp4", ".mov" and ".3gp" (".MP4" too) count as video
+                            // (false). Anything else, such as ".jpeg", is passed as
                             // true. A name shorter than four characters makes Substring throw.
-                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                             {
                                 // The first parameter is the array position plus two. For example,
                                 // the first file gets 2 and the third gets 4. IndexOf searches for
@@ -158,10 +158,10 @@ namespace DSCreatorDuo
                         foreach (JObject item in jarr)
                         {
                             // Same extension rule as zone_1: the last four characters,
-                            // case-sensitive, and names under four characters throw.
-                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                            // in lower case, and names under four characters throw.
+                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                             {
                                 // Numbering again starts at 2 for this zone's first file. It is
                                 // independent of the other zones.
@@ -225,10 +225,10 @@ namespace DSCreatorDuo
                         foreach (JObject item in jarr)
                         {
                             // Same extension rule as zone_1: the last four characters,
-                            // case-sensitive, and names under four characters throw.
-                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                            // in lower case, and names under four characters throw.
+                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                             {
                                 dualModelItems2[2].ConentItem.MediaContent.Add(new MediaFileItem(jarr.IndexOf(item) + 2, false,
                                 item["file_md5_name"].ToString(),
@@ -294,10 +294,10 @@ namespace DSCreatorDuo
                         foreach (JObject item in jarr)
                         {
                             // Same extension rule as the main screen: the last four characters,
-                            // case-sensitive, and names under four characters throw.
-                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                            // in lower case, and names under four characters throw.
+                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                             {
                                 // Numbering starts at 2 for the first file of this zone.
                                 dualModelItems1[0].ConentItem.MediaContent.Add(new MediaFileItem(jarr.IndexOf(item) + 2, false,
@@ -351,11 +351,11 @@ namespace DSCreatorDuo
 
                         foreach (JObject item in jarr)
                         {
-                            // Same extension rule: the last four characters, case-sensitive, and
+                            // Same extension rule: the last four characters, in lower case, and
                             // names under four characters throw.
-                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                             {
                                 dualModelItems1[1].ConentItem.MediaContent.Add(new MediaFileItem(jarr.IndexOf(item) + 2, false,
                                 item["file_md5_name"].ToString(),
@@ -409,11 +409,11 @@ namespace DSCreatorDuo
 
                         foreach (JObject item in jarr)
                         {
-                            // Same extension rule: the last four characters, case-sensitive, and
+                            // Same extension rule: the last four characters, in lower case, and
                             // names under four characters throw.
-                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mp4" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".mov" ||
-                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4) == ".3gp")
+                            if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" ||
+                                item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                             {
                                 dualModelItems1[2].ConentItem.MediaContent.Add(new MediaFileItem(jarr.IndexOf(item) + 2, false,
                                 item["file_md5_name"].ToString(),
