@@ -100,16 +100,16 @@ namespace DSCreatorDuo.AllPage
 
                     TCPGetAllSchedule tCPGetAllSchedule = new TCPGetAllSchedule();
                     String response = tCPGetAllSchedule.StartTCPGetAllSchedule(client.device_ip_address);
-                    // Parsing sits outside the try block, so a reply that is not JSON throws out
-                    // of the Tick handler.
-                    JObject result = JObject.Parse(response);
+                    // No reply, or a reply that is not JSON, skips this device.
+                    JObject result;
+                    try { result = JObject.Parse(response); } catch { continue; }
                     Console.WriteLine(result);
 
-                    // A result of "0" ends the whole pass, not just this device. SetItemSource is
-                    // then never reached, so the lists keep whatever they showed before.
+                    // A result of "0" skips this device only; the schedules of the others are
+                    // still shown.
                     if (result["result"].ToString().Equals("0"))
                     {
-                        return;
+                        continue;
                     }
 
                     try
@@ -469,9 +469,8 @@ namespace DSCreatorDuo.AllPage
         }
 
         /// <summary>
-        /// An unknown or null code falls back to the same English strings as "en". Each call adds
-        /// one more merged dictionary without removing the earlier ones. Lookups use the dictionary
-        /// added last.
+        /// An unknown or null code falls back to the same English strings as "en". Each call
+        /// replaces the merged dictionary of the last call.
         /// </summary>
         public void SetLanguage(string language)
         {
@@ -506,6 +505,7 @@ namespace DSCreatorDuo.AllPage
                     languageResource.Source = new Uri("..\\Language\\Strings.xaml", UriKind.Relative);
                     break;
             }
+            this.Resources.MergedDictionaries.Clear();
             this.Resources.MergedDictionaries.Add(languageResource);
         }
 

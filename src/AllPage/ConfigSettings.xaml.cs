@@ -73,6 +73,7 @@ namespace DSCreatorDuo.AllPage
                     dict.Source = new Uri("..\\Language\\Strings.xaml", UriKind.Relative);
                     break;
             }
+            this.Resources.MergedDictionaries.Clear();
             this.Resources.MergedDictionaries.Add(dict);
         }
 
@@ -164,17 +165,18 @@ namespace DSCreatorDuo.AllPage
                     int end_time = int.Parse((string)content["end_time"]);
 
                     outputarray.Add(content);
-                    foreach (JObject c_content in inputarray_s_sun)
+                    foreach (JObject c_content in inputarray_s_sun.ToList())
                     {
                         int c_start_time = int.Parse((string)c_content["start_time"]);
                         int c_end_time = int.Parse((string)c_content["end_time"]);
 
-                        if (!CompareTime(start_time, end_time, c_start_time, c_end_time))
+                        if (CompareTime(start_time, end_time, c_start_time, c_end_time))
                         {
-                            outputarray.Add(c_content);
+                            inputarray_s_sun.Remove(c_content);
                         }
                     }
                 }
+                outputarray.Merge(inputarray_s_sun);
                 OutputJson.Add("sun", outputarray);
             }
             else
@@ -197,17 +199,18 @@ namespace DSCreatorDuo.AllPage
                     int end_time = int.Parse((string)content["end_time"]);
 
                     outputarray.Add(content);
-                    foreach (JObject c_content in inputarray_s_mon)
+                    foreach (JObject c_content in inputarray_s_mon.ToList())
                     {
                         int c_start_time = int.Parse((string)c_content["start_time"]);
                         int c_end_time = int.Parse((string)c_content["end_time"]);
 
-                        if (!CompareTime(start_time, end_time, c_start_time, c_end_time))
+                        if (CompareTime(start_time, end_time, c_start_time, c_end_time))
                         {
-                            outputarray.Add(c_content);
+                            inputarray_s_mon.Remove(c_content);
                         }
                     }
                 }
+                outputarray.Merge(inputarray_s_mon);
                 OutputJson.Add("mon", outputarray);
             }
             else
@@ -230,17 +233,18 @@ namespace DSCreatorDuo.AllPage
                     int end_time = int.Parse((string)content["end_time"]);
 
                     outputarray.Add(content);
-                    foreach (JObject c_content in inputarray_s_tue)
+                    foreach (JObject c_content in inputarray_s_tue.ToList())
                     {
                         int c_start_time = int.Parse((string)c_content["start_time"]);
                         int c_end_time = int.Parse((string)c_content["end_time"]);
 
-                        if (!CompareTime(start_time, end_time, c_start_time, c_end_time))
+                        if (CompareTime(start_time, end_time, c_start_time, c_end_time))
                         {
-                            outputarray.Add(c_content);
+                            inputarray_s_tue.Remove(c_content);
                         }
                     }
                 }
+                outputarray.Merge(inputarray_s_tue);
                 OutputJson.Add("tue", outputarray);
             }
             else
@@ -262,17 +266,18 @@ namespace DSCreatorDuo.AllPage
                     int end_time = int.Parse((string)content["end_time"]);
 
                     outputarray.Add(content);
-                    foreach (JObject c_content in inputarray_s_wed)
+                    foreach (JObject c_content in inputarray_s_wed.ToList())
                     {
                         int c_start_time = int.Parse((string)c_content["start_time"]);
                         int c_end_time = int.Parse((string)c_content["end_time"]);
 
-                        if (!CompareTime(start_time, end_time, c_start_time, c_end_time))
+                        if (CompareTime(start_time, end_time, c_start_time, c_end_time))
                         {
-                            outputarray.Add(c_content);
+                            inputarray_s_wed.Remove(c_content);
                         }
                     }
                 }
+                outputarray.Merge(inputarray_s_wed);
                 OutputJson.Add("wed", outputarray);
             }
             else
@@ -294,17 +299,18 @@ namespace DSCreatorDuo.AllPage
                     int end_time = int.Parse((string)content["end_time"]);
 
                     outputarray.Add(content);
-                    foreach (JObject c_content in inputarray_s_thu)
+                    foreach (JObject c_content in inputarray_s_thu.ToList())
                     {
                         int c_start_time = int.Parse((string)c_content["start_time"]);
                         int c_end_time = int.Parse((string)c_content["end_time"]);
 
-                        if (!CompareTime(start_time, end_time, c_start_time, c_end_time))
+                        if (CompareTime(start_time, end_time, c_start_time, c_end_time))
                         {
-                            outputarray.Add(c_content);
+                            inputarray_s_thu.Remove(c_content);
                         }
                     }
                 }
+                outputarray.Merge(inputarray_s_thu);
                 OutputJson.Add("thu", outputarray);
             }
             else
@@ -326,17 +332,18 @@ namespace DSCreatorDuo.AllPage
                     int end_time = int.Parse((string)content["end_time"]);
 
                     outputarray.Add(content);
-                    foreach (JObject c_content in inputarray_s_fir)
+                    foreach (JObject c_content in inputarray_s_fir.ToList())
                     {
                         int c_start_time = int.Parse((string)c_content["start_time"]);
                         int c_end_time = int.Parse((string)c_content["end_time"]);
 
-                        if (!CompareTime(start_time, end_time, c_start_time, c_end_time))
+                        if (CompareTime(start_time, end_time, c_start_time, c_end_time))
                         {
-                            outputarray.Add(c_content);
+                            inputarray_s_fir.Remove(c_content);
                         }
                     }
                 }
+                outputarray.Merge(inputarray_s_fir);
                 OutputJson.Add("fri", outputarray);
             }
             else
@@ -358,17 +365,18 @@ namespace DSCreatorDuo.AllPage
                     int end_time = int.Parse((string)content["end_time"]);
 
                     outputarray.Add(content);
-                    foreach (JObject c_content in inputarray_s_sat)
+                    foreach (JObject c_content in inputarray_s_sat.ToList())
                     {
                         int c_start_time = int.Parse((string)c_content["start_time"]);
                         int c_end_time = int.Parse((string)c_content["end_time"]);
 
-                        if (!CompareTime(start_time, end_time, c_start_time, c_end_time))
+                        if (CompareTime(start_time, end_time, c_start_time, c_end_time))
                         {
-                            outputarray.Add(c_content);
+                            inputarray_s_sat.Remove(c_content);
                         }
                     }
                 }
+                outputarray.Merge(inputarray_s_sat);
                 OutputJson.Add("sat", outputarray);
             }
             else
@@ -835,12 +843,16 @@ namespace DSCreatorDuo.AllPage
             string response = tcpDeviceConfig.StartTCPGetDeviceConfig(MouseoverDeviceItem.IPAddress);
             if (response == "")
             {
+                MouseoverDeviceItem = null;
+                DeviceSetting.Visibility = Visibility.Collapsed;
                 return;
             }
             JObject responseJson = JObject.Parse(response);
             Console.WriteLine("response = " + responseJson.ToString());
             if (responseJson["result"].ToString().Equals("0"))
             {
+                MouseoverDeviceItem = null;
+                DeviceSetting.Visibility = Visibility.Collapsed;
                 return;
             }
             JObject settings = JObject.Parse(responseJson["settings"].ToString());

@@ -218,8 +218,8 @@ namespace DSCreatorDuo.AllPage
         // 設定語言
         public void SetLanguage(string language)
         {
-            // A new dictionary is appended on every call. The AM and PM strings compared in
-            // changeStartTimeFormat come from it, so this must run before initFrame.
+            // Every call replaces the last dictionary with a new one. The AM and PM strings
+            // compared in changeStartTimeFormat come from it, so this must run before initFrame.
             ResourceDictionary dict = new ResourceDictionary();
             switch (language)
             {
@@ -259,6 +259,7 @@ namespace DSCreatorDuo.AllPage
                     dict.Source = new Uri(@"..\Language\Strings.xaml", UriKind.Relative);
                     break;
             }
+            Resources.MergedDictionaries.Clear();
             Resources.MergedDictionaries.Add(dict);
         }
 

@@ -99,8 +99,8 @@ namespace DSCreatorDuo.AllPage
                     break;
             }
 
-            // Each call adds another dictionary, and Page_Loaded calls this on every load. Lookups
-            // resolve from the last one added, so the most recently set language wins.
+            // Page_Loaded calls this on every load; each call replaces the last call's dictionary.
+            this.Resources.MergedDictionaries.Clear();
             this.Resources.MergedDictionaries.Add(dictionary);
         }
 
@@ -1025,6 +1025,7 @@ namespace DSCreatorDuo.AllPage
             catch (Exception exc) 
             {
                 Console.WriteLine("exception = {0}", exc);
+                return false;
             }
 
             return true;

@@ -29,8 +29,8 @@ namespace DSCreatorDuo.AllPage
         public delegate void MainWindowTimeSlotConfirmButton(bool check);
 
         /// <summary>
-        /// Receives true only when times and days form a valid slot; it is not raised at all while
-        /// no weekday is ticked or All day is on.
+        /// Receives true when All day is ticked or times and days form a valid slot; a time or
+        /// weekday change raises it only while All day is off and a weekday is ticked.
         /// </summary>
         public static event MainWindowTimeSlotConfirmButton mainWindowTimeSlotConfirmButtonDelegate;
 
@@ -513,8 +513,7 @@ namespace DSCreatorDuo.AllPage
 
         public void SetLanguage(string language)
         {
-            // Each call adds another merged dictionary and none is removed; the last added wins on
-            // lookups.
+            // Each call replaces the merged dictionary of the last call.
             ResourceDictionary resourceDic = new ResourceDictionary();
             switch (language)
             {
@@ -547,6 +546,7 @@ namespace DSCreatorDuo.AllPage
                     resourceDic.Source = new Uri("..\\Language\\Strings.xaml", UriKind.Relative);
                     break;
             }
+            this.Resources.MergedDictionaries.Clear();
             this.Resources.MergedDictionaries.Add(resourceDic);
         }
 
