@@ -200,8 +200,8 @@ public partial class MainWindow : Window
 				break;
 		}
 
-		// Each call adds another merged dictionary rather than replacing one. WPF resolves keys
-		// from the last added dictionary first, so the newest language wins.
+		// Each call replaces the merged dictionary of the last call.
+		base.Resources.MergedDictionaries.Clear();
 		base.Resources.MergedDictionaries.Add(resources);
 	}
 

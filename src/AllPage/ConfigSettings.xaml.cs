@@ -847,9 +847,11 @@ namespace DSCreatorDuo.AllPage
                 DeviceSetting.Visibility = Visibility.Collapsed;
                 return;
             }
-            JObject responseJson = JObject.Parse(response);
-            Console.WriteLine("response = " + responseJson.ToString());
-            if (responseJson["result"].ToString().Equals("0"))
+            // A reply that is not JSON is taken as a failed fetch.
+            JObject responseJson = null;
+            try { responseJson = JObject.Parse(response); } catch { }
+            Console.WriteLine("response = " + responseJson);
+            if (responseJson == null || responseJson["result"].ToString().Equals("0"))
             {
                 MouseoverDeviceItem = null;
                 DeviceSetting.Visibility = Visibility.Collapsed;

@@ -271,9 +271,8 @@ namespace DSCreatorDuo.AllPage
         {
             // Instantiate new resource dictionary.
             ResourceDictionary theme = new ResourceDictionary();
-            // Unknown or null codes fall back to the English strings. Each call adds another
-            // merged dictionary without removing the previous one, and the latest added wins
-            // lookups.
+            // Unknown or null codes fall back to the English strings. Each call replaces the
+            // merged dictionary of the previous one.
             switch (language)
             {
                 case "en":
@@ -305,6 +304,7 @@ namespace DSCreatorDuo.AllPage
                     break;
             }
             // Add theme resource
+            Resources.MergedDictionaries.Clear();
             Resources.MergedDictionaries.Add(theme);
         }
 

@@ -178,8 +178,8 @@ namespace DSCreatorDuo.AllPage
                     _LanguageResource_CreateProject.Source = new Uri(@"..\Language\Strings.xaml", UriKind.Relative);
                     break;
             }
-            // Each call adds another dictionary rather than replacing the last one. For a resource
-            // key found in several of them, the one added last is used.
+            // Each call replaces the dictionary of the last call.
+            this.Resources.MergedDictionaries.Clear();
             this.Resources.MergedDictionaries.Add(_LanguageResource_CreateProject);
         }
         private void ClearSelectTemplateDelegate()
