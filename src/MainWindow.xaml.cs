@@ -724,8 +724,8 @@ public partial class MainWindow : Window
 		string screenWidth = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width.ToString();
 		string screenHeight = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height.ToString();
 		Console.WriteLine("螢幕解析度 :" + screenResolution + "\n Width = " + screenWidth + "\n Height = " + screenHeight);
-		// The size before maximizing is kept in tempWidth/tempHeight, and every other state
-		// restores it once one has been kept. Width and Height are then forced to the primary
+		// The size before maximizing is kept in tempWidth/tempHeight, and the next other state
+		// restores it once, if one has been kept. Width and Height are then forced to the primary
 		// monitor's full pixel size, not the work area.
 		if (WindowState.ToString() == "Maximized")
 		{
@@ -738,6 +738,7 @@ public partial class MainWindow : Window
 		{
 			Width = tempWidth;
 			Height = tempHeight;
+			tempWidth = 0;
 		}
 	}
 
@@ -805,11 +806,10 @@ public partial class MainWindow : Window
 			if (File.Exists(srcPath))
 			{
 				string fileContent = File.ReadAllText(srcPath);
-				// Every occurrence of the old name in the file text is replaced, not just the
-				// project_name value. For example, renaming "A" to "B" also changes any "A" inside
-				// text content or paths. The file is rewritten before the move, so if the move
-				// fails (for example, the destination exists) the old file keeps the new text.
-				fileContent = fileContent.Replace(originalProjectName, projectName);
+				// Only the project_name value is replaced, so the same text inside text content or
+				// paths stays as it is. The file is rewritten before the move, so if the move fails
+				// (for example, the destination exists) the old file keeps the new text.
+				fileContent = fileContent.Replace("\"project_name\": " + JsonConvert.ToString(originalProjectName), "\"project_name\": " + JsonConvert.ToString(projectName));
 				File.WriteAllText(srcPath, fileContent);
 				File.Move(srcPath, destPath);
 			}
@@ -1607,9 +1607,10 @@ public partial class MainWindow : Window
 		else
 		{
 			Console.WriteLine();
-			// On first run the current culture name is stored as the language. It is saved to the
-			// database together with a new UUID and four empty history colors.
-			languageCode = Thread.CurrentThread.CurrentCulture.ToString();
+			// On first run the current culture's language is stored in SetLanguage's codes (the
+			// full lower-case name for Chinese, such as "zh-tw", else two letters, such as "de").
+			// It is saved to the database together with a new UUID and four empty history colors.
+			languageCode = Thread.CurrentThread.CurrentCulture.Name.StartsWith("zh") ? Thread.CurrentThread.CurrentCulture.Name.ToLower() : Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
 			UUID = Guid.NewGuid().ToString();
 			mSQLiteDataBase.AddSettings(UUID, languageCode, string.Empty, string.Empty, string.Empty, string.Empty);
 		}

@@ -1748,7 +1748,8 @@ namespace DSCreatorDuo {
         double tempWidth, tempHeight;
         /// <summary>
         /// When maximized, the window takes the primary monitor size in pixels and remembers its
-        /// earlier size. Any other state puts the remembered size back, once one has been remembered.
+        /// earlier size. The next other state puts the remembered size back once, if one has been
+        /// remembered.
         /// </summary>
         private void Window_StateChanged(object sender, EventArgs e)
         {
@@ -1771,6 +1772,7 @@ namespace DSCreatorDuo {
             else if (tempWidth > 0) {
                 this.Width = tempWidth;
                 this.Height = tempHeight;
+                tempWidth = 0;
             }
 
 

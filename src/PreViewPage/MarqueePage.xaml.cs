@@ -101,7 +101,7 @@ namespace DSCreatorDuo.PreViewPage
 
         private void Page_Unloaded(object sender, RoutedEventArgs e)
         {
-
+            PreViewWindow.MuteEnable_delegate -= PreViewWindow_MuteEnable_delegate;
         }
     }
 

@@ -24,6 +24,7 @@ namespace DSCreatorDuo.PreViewPage
         private double ImageWidth = 371;
         private double ImageHeight = 209;
         private int Speed = 5;
+        private volatile Thread trFlash;
         public MediaPage(double Width, double Height, int Type, int speed, string[] playlist, bool mute)
         {
             InitializeComponent();
@@ -34,7 +35,6 @@ namespace DSCreatorDuo.PreViewPage
             Speed = speed;
             filelist = playlist;
             Mute = mute;
-            PreViewWindow.MuteEnable_delegate += PreViewWindow_MuteEnable_delegate;
         }
 
         private void PreViewWindow_MuteEnable_delegate()
@@ -44,6 +44,7 @@ namespace DSCreatorDuo.PreViewPage
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             SetLanguage(MainWindow.languageCode);
+            PreViewWindow.MuteEnable_delegate += PreViewWindow_MuteEnable_delegate;
 
             MediaPlayer.Visibility = Visibility.Hidden;
             MediaPlayer.IsMuted = Mute;
@@ -53,7 +54,7 @@ namespace DSCreatorDuo.PreViewPage
             PhotoImage.Width = ImageWidth;
             PhotoImage.Height = ImageHeight;
 
-            Thread trFlash = new Thread(StartFade);
+            trFlash = new Thread(StartFade);
             trFlash.Start();
         }
 
@@ -195,13 +196,15 @@ namespace DSCreatorDuo.PreViewPage
         public void StartFade()
         {
             var FileLength = filelist.Length;
+            if (FileLength == 0)
+                return;
 
             do
             {
                 if (i == FileLength)
                     i = 0;
 
-                if (filelist[i].Contains("mp4") || filelist[i].Contains("mov") || filelist[i].Contains("3gp"))
+                if (new[] { ".mp4", ".mov", ".3gp" }.Contains(Path.GetExtension(filelist[i]).ToLower()))
                 {
                     Console.WriteLine(filelist[i]);
                     ChangeImage ci4 = PlayVideo;
@@ -233,7 +236,7 @@ namespace DSCreatorDuo.PreViewPage
                         i++;
                     }
                 }
-            } while (true);
+            } while (trFlash == Thread.CurrentThread);
         }
         public static BitmapImage LoadImage(string filename)
         {
@@ -252,7 +255,7 @@ namespace DSCreatorDuo.PreViewPage
 
             i++;
 
-            Thread trFlash = new Thread(StartFade);
+            trFlash = new Thread(StartFade);
             trFlash.Start();
         }
 
@@ -372,6 +375,9 @@ namespace DSCreatorDuo.PreViewPage
         private void Page_Unloaded(object sender, RoutedEventArgs e)
         {
             Console.WriteLine("Page_Unloaded !!!!!!!!!!");
+            // Ends the slideshow thread and the mute subscription; Page_Loaded starts both again.
+            trFlash = null;
+            PreViewWindow.MuteEnable_delegate -= PreViewWindow_MuteEnable_delegate;
 
         }
 

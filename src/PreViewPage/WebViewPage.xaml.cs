@@ -47,12 +47,17 @@ namespace DSCreatorDuo.PreViewPage
 
             try
             {
-                WebView.Source = new Uri(url);
+                WebView.Source = new Uri(url.Contains("://") ? url : "https://" + url);
             }
             catch
             {
                 return;
             }
+        }
+
+        private void Page_Unloaded(object sender, RoutedEventArgs e)
+        {
+            PreViewWindow.MuteEnable_delegate -= PreViewWindow_MuteEnable_delegate;
         }
     }
 }

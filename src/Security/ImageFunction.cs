@@ -15,7 +15,7 @@ namespace DSCreatorDuo.Security
             {
                 return new BitmapImage(new Uri("pack://application:,,,/Image/im_lost@2x.png"));
             }
-            System.Drawing.Image image = System.Drawing.Image.FromFile(filepath);
+            using System.Drawing.Image image = System.Drawing.Image.FromFile(filepath);
             try
             {
                 int width = 0;
@@ -32,7 +32,7 @@ namespace DSCreatorDuo.Security
                     return ConvertImage2BitmapImage(image);
                 }
 
-                Bitmap bitmap = new Bitmap(width, height);
+                using Bitmap bitmap = new Bitmap(width, height);
                 Graphics graphics = Graphics.FromImage(bitmap);
                 graphics.Clear(System.Drawing.Color.Transparent);
                 graphics.CompositingQuality = CompositingQuality.HighQuality;
