@@ -26,9 +26,6 @@ namespace DSCreatorDuo.PreViewPage
             MarqueeText.Foreground = info.TextColor;
             MarqueeText.Margin = new Thickness(0, (MarqueeCanvas.Height - (MarqueeText.FontSize * 1.2)) / 2, 0, 0);
             MarqueeText.Text = info.TextValue;
-
-            PreViewWindow.MuteEnable_delegate += PreViewWindow_MuteEnable_delegate;
-
         }
 
         private void PreViewWindow_MuteEnable_delegate()
@@ -38,6 +35,7 @@ namespace DSCreatorDuo.PreViewPage
 
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
+            PreViewWindow.MuteEnable_delegate += PreViewWindow_MuteEnable_delegate;
             double speed = 0;
 
             if (info.Speed == 0)

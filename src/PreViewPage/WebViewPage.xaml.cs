@@ -18,7 +18,6 @@ namespace DSCreatorDuo.PreViewPage
         {
             InitializeComponent();
             this.url = url;
-            PreViewWindow.MuteEnable_delegate += PreViewWindow_MuteEnable_delegate;
         }
 
         private void PreViewWindow_MuteEnable_delegate()
@@ -27,6 +26,7 @@ namespace DSCreatorDuo.PreViewPage
 
         async private void Page_Loaded(object sender, RoutedEventArgs e)
         {
+            PreViewWindow.MuteEnable_delegate += PreViewWindow_MuteEnable_delegate;
             string appPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "WhatEver");
 
             WebView.CreationProperties = new Microsoft.Web.WebView2.Wpf.CoreWebView2CreationProperties
