@@ -32,6 +32,7 @@ namespace DSCreatorDuo.UDPAndTCP
             {
                 Console.WriteLine("連線失敗");
                 Console.WriteLine(e.ToString());
+                socketSend.Close();
                 UnableToConnect_delegate();
                 return;
             }
@@ -53,7 +54,7 @@ namespace DSCreatorDuo.UDPAndTCP
 
                 receivedString = System.Text.Encoding.UTF8.GetString(recBytes);
 
-                if (!string.IsNullOrWhiteSpace(receivedString))
+                if (receivedLen == 0 || !string.IsNullOrWhiteSpace(receivedString))
                     break;
             }
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -28,6 +29,7 @@ namespace DSCreatorDuo.UDPAndTCP
             {
                 Console.WriteLine("連線失敗");
                 Console.WriteLine(e.ToString());
+                socketSend.Close();
                 return string.Empty;
             }
 
@@ -38,18 +40,22 @@ namespace DSCreatorDuo.UDPAndTCP
             int receivedLen;
             byte[] recBytes;
             string receivedString;
+            MemoryStream received = new MemoryStream();
 
+            // The reply can come in several reads: read until it is whole JSON or the device closes.
             while (true)
             {
                 buf = new byte[4096];
                 receivedLen = socketSend.ReceiveFrom(buf, ref ep);
                 recBytes = new byte[receivedLen];
                 Array.Copy(buf, 0, recBytes, 0, receivedLen);
+                received.Write(recBytes, 0, receivedLen);
 
-                receivedString = System.Text.Encoding.UTF8.GetString(recBytes);
+                receivedString = System.Text.Encoding.UTF8.GetString(received.ToArray());
 
-                if (!string.IsNullOrWhiteSpace(receivedString))
+                if (receivedLen == 0)
                     break;
+                try { JToken.Parse(receivedString); break; } catch (JsonReaderException) { }
             }
 
             socketSend.Shutdown(SocketShutdown.Both);

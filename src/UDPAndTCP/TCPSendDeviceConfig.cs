@@ -32,6 +32,7 @@ namespace DSCreatorDuo.UDPAndTCP
             {
                 Console.WriteLine("連線失敗");
                 Console.WriteLine(e.ToString());
+                socketSend.Close();
                 UnableToSave_delegate();
                 return -1;
             }
@@ -55,6 +56,8 @@ namespace DSCreatorDuo.UDPAndTCP
                 if (!string.IsNullOrWhiteSpace(receivedString))
                 {
                     Console.WriteLine(string.Format("StartTCPSendDeviceConfig received: {0} from: {1}", receivedString, 28880));
+                    socketSend.Shutdown(SocketShutdown.Both);
+                    socketSend.Close();
 
                     if (JObject.Parse(receivedString)["result"].Value<string>() == "1")
                         return 1;

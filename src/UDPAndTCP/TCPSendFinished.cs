@@ -29,6 +29,7 @@ namespace DSCreatorDuo.UDPAndTCP
             {
                 Console.WriteLine("連線失敗");
                 Console.WriteLine(e.ToString());
+                socketSend.Close();
                 return "0";
             }
 
@@ -47,7 +48,7 @@ namespace DSCreatorDuo.UDPAndTCP
                 recBytes = new byte[receivedLen];
                 Array.Copy(buf, 0, recBytes, 0, receivedLen);
 
-                receivedString = System.Text.Encoding.UTF8.GetString(recBytes);
+                receivedString = receivedLen == 0 ? "0" : System.Text.Encoding.UTF8.GetString(recBytes);
 
                 if (!string.IsNullOrWhiteSpace(receivedString))
                     break;

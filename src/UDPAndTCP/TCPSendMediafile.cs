@@ -62,6 +62,7 @@ namespace DSCreatorDuo.UDPAndTCP
             {
                 Console.WriteLine("連線失敗");
                 Console.WriteLine(e.ToString());
+                SendSocket1.Close();
                 Callback(ChooseIp,projectName,Index,Deviceindec,false);
                 return;
             }
@@ -120,6 +121,7 @@ namespace DSCreatorDuo.UDPAndTCP
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
+                SendSocket1.Close();
                 Callback(ChooseIp, projectName, Index, Deviceindec, false);
                 return;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -28,6 +29,7 @@ namespace DSCreatorDuo.UDPAndTCP {
             {
                 Console.WriteLine("連線失敗");
                 Console.WriteLine(e.ToString());
+                SendSocket1.Close();
                 return "connect fail";
             }
 
@@ -37,6 +39,9 @@ namespace DSCreatorDuo.UDPAndTCP {
             IPEndPoint sender = new IPEndPoint(IPAddress.Any, 28880);
             EndPoint groupEP = sender;
             string recvString;
+            MemoryStream received = new MemoryStream();
+            bool whole = false;
+            // The reply can come in several reads: read until it is whole JSON.
             do
             {
                 byte[] recv = new byte[4096];
@@ -44,13 +49,18 @@ namespace DSCreatorDuo.UDPAndTCP {
                 int recvLen = SendSocket1.ReceiveFrom(recv, ref groupEP);
                 if (recvLen == 0)
                 {
+                    SendSocket1.Close();
                     return "connect fail";
                 }
                 byte[] recfinl = new byte[recvLen];
                 Array.Copy(recv, 0, recfinl, 0, recvLen);
-                recvString = Encoding.UTF8.GetString(recfinl);
-            } while (String.IsNullOrWhiteSpace(recvString));
+                received.Write(recfinl, 0, recvLen);
+                recvString = Encoding.UTF8.GetString(received.ToArray());
+                try { JToken.Parse(recvString); whole = true; } catch (Newtonsoft.Json.JsonReaderException) { }
+            } while (!whole);
 
+            SendSocket1.Shutdown(SocketShutdown.Both);
+            SendSocket1.Close();
             return recvString;
         }
 

@@ -26,7 +26,8 @@ namespace DSCreatorDuo.UDPAndTCP
                 //一般設定頁面
                 if (MainWindow.ConfigSettings_TAG)
                 {
-                    JObject json1 = JObject.Parse(stringData);
+                    JObject json1;
+                    try { json1 = JObject.Parse(stringData); } catch (Newtonsoft.Json.JsonReaderException) { continue; }
                     DeviceInformation dd = new DeviceInformation();
                     if (json1.ContainsKey("device_uuid")) { dd.device_uuid = json1["device_uuid"].ToString(); }
                     if (json1.ContainsKey("client_uuid")) { dd.client_uuid = json1["client_uuid"].ToString(); }
@@ -42,7 +43,8 @@ namespace DSCreatorDuo.UDPAndTCP
                 //全部排程頁面
                 if (MainWindow.AllSchedule_TAG)
                 {
-                    JObject json1 = JObject.Parse(stringData);
+                    JObject json1;
+                    try { json1 = JObject.Parse(stringData); } catch (Newtonsoft.Json.JsonReaderException) { continue; }
                     DeviceInfo dd = new DeviceInfo();
                     if (json1.ContainsKey("device_uuid")) { dd.device_uuid = json1["device_uuid"].ToString(); }
                     if (json1.ContainsKey("client_uuid")) { dd.client_uuid = json1["client_uuid"].ToString(); }

@@ -1,5 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using DeviceStandIn;
 using DSCreatorDuo.EntityItem;
 using DSCreatorDuo.Security;
@@ -59,6 +64,13 @@ namespace App.Tests
 
             Assert.Equal("1", reply["result"].ToString());
             Assert.True(JToken.DeepEquals(settings, reply["settings"]));
+
+            // A sleep schedule of many periods makes a reply longer than one 4096-byte read.
+            foreach (JProperty day in sleepSchedule.Properties())
+                for (int start = 180; start < 1440; start += 60)
+                    ((JArray)day.Value).Add(new JObject { { "start_time", start }, { "end_time", start + 30 } });
+            Assert.Equal(1, new TCPSendDeviceConfig().StartTCPSendDeviceConfig(Ip, settings));
+            Assert.True(JToken.DeepEquals(settings, JObject.Parse(new TCPGetDeviceConfig().StartTCPGetDeviceConfig(Ip))["settings"]));
         }
 
         [Fact]
@@ -88,6 +100,42 @@ namespace App.Tests
         public void SendProjectWithNothingListeningIsConnectFail()
         {
             Assert.Equal("connect fail", new TCPSendProject().StartTCPSendProject(Ip, new JObject(), 0));
+        }
+
+        [Fact]
+        public void CallsEndWhenTheDeviceClosesWithoutReplying()
+        {
+            // A device that reads each command line and closes the connection without a reply.
+            TcpListener listener = new TcpListener(IPAddress.Parse(Ip), 28880);
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient client = listener.AcceptTcpClient())
+                            new StreamReader(client.GetStream()).ReadLine();
+                }
+                catch (Exception) { } // Stop closed the listener
+            }) { IsBackground = true }.Start();
+            Func<Func<string>, string> ended = call =>
+            {
+                Task<string> task = Task.Run(call);
+                Assert.True(task.Wait(5000));
+                return task.Result;
+            };
+            try
+            {
+                ended(() => { new TCPChangeDeviceName().StartTCPChangeDeviceName(Ip, "Hall"); return ""; });
+                ended(() => { new TCPChangePassword().StartTCPChangePassword(Ip, "pass1234"); return ""; });
+                Assert.Equal("", ended(() => new TCPGetDeviceConfig().StartTCPGetDeviceConfig(Ip)));
+                Assert.Equal("", ended(() => new TCPGetAllSchedule().StartTCPGetAllSchedule(Ip)));
+                Assert.Contains("0", ended(() => new TCPSendFinished().StartTCPSendFinished(Ip, "Menu")));
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }
