@@ -38,8 +38,7 @@ namespace DSCreatorDuo.Dialog
         }
 
         /// <summary>
-        /// Because OK raises DialogDismiss and then calls Close, this handler makes listeners
-        /// receive a second dismiss on that path.
+        /// OK only calls Close, so this handler sends the one dismiss on that path too.
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
@@ -48,7 +47,6 @@ namespace DSCreatorDuo.Dialog
 
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
-            DialogDismiss_delegate();
             this.Close();
         }
 

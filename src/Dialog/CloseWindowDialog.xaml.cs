@@ -44,7 +44,7 @@ namespace DSCreatorDuo.Dialog
 
         /// <summary>
         /// This also runs after the button handlers call Close, so listeners receive DialogDismiss
-        /// twice on a button close and once when the window is closed another way.
+        /// once however the window is closed.
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
@@ -58,14 +58,12 @@ namespace DSCreatorDuo.Dialog
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
             closeWindowDelegate(false);
-            DialogDismiss_delegate();
             this.Close();
         }
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
             closeWindowDelegate(true);
-            DialogDismiss_delegate();
             this.Close();
         }
 

@@ -49,8 +49,6 @@ namespace DSCreatorDuo.Dialog
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            // Cancel and Select also raise this before Close(), and Close() then raises Closed, so
-            // subscribers get the dismiss event twice per dialog.
             DialogDismiss_delegate();
         }
         private void RadioButton_Checked(object sender, RoutedEventArgs e)
@@ -66,7 +64,6 @@ namespace DSCreatorDuo.Dialog
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
-            DialogDismiss_delegate();
             Close();
         }
         private void selectButton_Click(object sender, RoutedEventArgs e)
@@ -101,7 +98,6 @@ namespace DSCreatorDuo.Dialog
                 selectButtonDelegate(whichAddButton, whichZoneNum, contentType, chooseTypeText);
             }
             
-            DialogDismiss_delegate();
             Close();
         }
 

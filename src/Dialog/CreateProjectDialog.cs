@@ -163,7 +163,6 @@ namespace DSCreatorDuo.Dialog
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
-            DialogDismiss_delegate();
             Close();
         }
         private void okButton_Click(object sender, RoutedEventArgs e)
@@ -200,7 +199,6 @@ namespace DSCreatorDuo.Dialog
             // existing .txt file; the 20-char limit is enforced only by disabling OK.
             okButtonDelegate(originalProjectName, projectNameTextBox.Text, wherePageNow);
 
-            DialogDismiss_delegate();
             Close();
         }
 

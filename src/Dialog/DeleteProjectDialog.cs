@@ -88,13 +88,11 @@ namespace DSCreatorDuo.Dialog
 
             // Reached on both paths, so the dismiss event fires whether a zone or a file was
             // deleted.
-            DialogDismiss_delegate();
             Close();
         }
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
-            DialogDismiss_delegate();
             Close();
         }
 

@@ -145,6 +145,7 @@ namespace DSCreatorDuo.Dialog
                 if (confirmPasswordBox.Password == "")
                 {
                     hintLabel.Visibility = Visibility.Visible;
+                    hintLabel2.Visibility = Visibility.Hidden;
                     okButton.IsEnabled = false;
 
                 }
@@ -169,6 +170,7 @@ namespace DSCreatorDuo.Dialog
                 if (confirmPasswordTextBox.Text == "")
                 {
                     hintLabel.Visibility = Visibility.Visible;
+                    hintLabel2.Visibility = Visibility.Hidden;
                     okButton.IsEnabled = false;
 
                 }

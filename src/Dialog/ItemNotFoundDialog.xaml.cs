@@ -11,8 +11,8 @@ namespace DSCreatorDuo.Dialog
     public partial class ItemNotFoundDialog : Window
     {
         /// <summary>
-        /// These are static events, so subscribers hear from every instance. Unlike the other
-        /// dialogs, OK raises only ItemDialogOkBtn and not DialogDismiss.
+        /// These are static events, so subscribers hear from every instance. OK raises only
+        /// ItemDialogOkBtn and not DialogDismiss.
         /// </summary>
         public delegate void DialogShow();
         public delegate void DialogDismiss();
@@ -41,8 +41,7 @@ namespace DSCreatorDuo.Dialog
         }
 
         /// <summary>
-        /// After either button calls Close, this raises DialogDismiss again. Cancel therefore
-        /// produces two dismiss notifications and OK produces one.
+        /// After either button calls Close, this raises DialogDismiss, once for each close.
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
@@ -92,7 +91,6 @@ namespace DSCreatorDuo.Dialog
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
-            DialogDismiss_delegate();
             this.Close();
         }
 

@@ -97,16 +97,12 @@ namespace DSCreatorDuo.Dialog
                 }
             }
 
-            DialogDismiss_delegate();
-
             this.Close();
         }
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
             // Cancel reports only the dismissal and never raises leaveButtonDelegate.
-            DialogDismiss_delegate();
-
             this.Close();
         }
 

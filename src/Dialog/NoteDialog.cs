@@ -50,14 +50,11 @@ namespace DSCreatorDuo.Dialog
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            // The OK button also raises this before Close(), so subscribers see the dismiss event
-            // twice when OK is used.
             DialogDismiss_delegate();
         }
 
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
-            DialogDismiss_delegate();
             Close();
         }
 

@@ -50,8 +50,7 @@ namespace DSCreatorDuo.Dialog
         {
             Console.WriteLine("RenameDeviceDialog_Loaded");
             SetLanguage(MainWindow.languageCode);
-            // Shows the owner's mask. The matching dismiss comes from Window_Closed,
-            // cancelButton_Click or okButton_Click.
+            // Shows the owner's mask. The matching dismiss comes from Window_Closed.
             dialogMaskShowDelegate();
             // Setting the text raises TextChanged, which validates the name, so OK stays disabled
             // until a password is also entered.
@@ -204,6 +203,7 @@ namespace DSCreatorDuo.Dialog
                 if (confirmPasswordBox.Password == "")
                 {
                     hintLabel.Visibility = Visibility.Visible;
+                    hintLabel2.Visibility = Visibility.Hidden;
                     okButton.IsEnabled = false;
                     return;
                 }
@@ -230,6 +230,7 @@ namespace DSCreatorDuo.Dialog
                 if (confirmPasswordTextBox.Text == "")
                 {
                     hintLabel.Visibility = Visibility.Visible;
+                    hintLabel2.Visibility = Visibility.Hidden;
                     okButton.IsEnabled = false;
                     return;
                 }
@@ -293,18 +294,15 @@ namespace DSCreatorDuo.Dialog
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
-            // Close also raises Window_Closed, which calls dialogMaskDismissDelegate again, so the
-            // dismiss event fires twice on cancel.
-            dialogMaskDismissDelegate();
             this.Close();
         }
 
         /// <summary>
         /// The typed password is compared with the decrypted stored one. Either the masked box or
         /// the plain text box may match, because the mask toggle copies the text between them. On a
-        /// match the new name is sent over TCP, the mask is dismissed and listeners get the old
-        /// name, new name and IP. On a mismatch both password fields are cleared and the error hint
-        /// is shown.
+        /// match the new name is sent over TCP, listeners get the old name, new name and IP, and
+        /// closing dismisses the mask. On a mismatch both password fields are cleared and the error
+        /// hint is shown.
         /// </summary>
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
@@ -313,9 +311,6 @@ namespace DSCreatorDuo.Dialog
             {
                 TCPChangeDeviceName tcpChangeDeviceName = new TCPChangeDeviceName();
                 tcpChangeDeviceName.StartTCPChangeDeviceName(deviceIp, renameTextBox.Text);
-                // The mask must be dismissed here because Window_Closed raises it again on Close,
-                // so subscribers get the dismiss event twice on this path.
-                dialogMaskDismissDelegate();
                 // Listeners receive deviceName as the old name, which was captured in the
                 // constructor and never reassigned.
                 tellSelectDeviceOkDelegate(deviceName, renameTextBox.Text, deviceIp);

@@ -51,7 +51,7 @@ namespace DSCreatorDuo.Dialog
 			GetUDP.Tick += new EventHandler(GetUDP_Tick);
 
 			// These events are static, so the handlers receive calls raised by any instance of
-			// those dialogs.
+			// those dialogs until Window_Closed detaches them.
 			SettingPasswordDialog.dialogMaskShowDelegate_SelectDevice += new SettingPasswordDialog.SelectDeviceDialogMaskShow(ShowDialogMaskDelegate);
 			SettingPasswordDialog.dialogMaskDismissDelegate_SelectDevice += new SettingPasswordDialog.SelectDeviceDialogMaskDismiss(DismissDialogMaskDelegate);
 			SettingPasswordDialog.tellSelectDeviceCancelDelegate += new SettingPasswordDialog.TellSelectDeviceCancel(SettingPasswordCancelBtnDelegate);
@@ -134,8 +134,6 @@ namespace DSCreatorDuo.Dialog
 
 		private void cancelButton_Click(object sender, RoutedEventArgs e)
 		{
-			SelectDeviceDialog.DialogDismiss_delegate.Invoke();
-
 			this.Close();
 		}
 
@@ -159,7 +157,7 @@ namespace DSCreatorDuo.Dialog
 			uploadingDialog.mDevicesItem = this.selectDevicesItem;
 			uploadingDialog.ShowDialog();
 
-			// Resets the single-check count tracked for the upload and Select all states.
+			// Resets the checked-row count tracked for the upload and Select all states.
 			this.tempDeviceCount = 0;
 			this.Close();
 
@@ -171,6 +169,7 @@ namespace DSCreatorDuo.Dialog
 			if (((CheckBox)sender).IsChecked == true)
 			{
 				uploadButton.IsEnabled = true;
+				tempDeviceCount = devicesItem.Count;
 				if (devicesItem.Count > 0)
 				{
 					
@@ -186,6 +185,7 @@ namespace DSCreatorDuo.Dialog
 			else
 			{
 				uploadButton.IsEnabled = false;
+				tempDeviceCount = 0;
 				if (devicesItem.Count > 0)
 				{
 					foreach (DeviceModel d in deviceListview.ItemsSource)
@@ -424,6 +424,17 @@ namespace DSCreatorDuo.Dialog
 			// Detaches the collection handler so a pending GetUDP tick no longer calls ShowDevice
 			// after close.
 			GetUDP.Tick -= new EventHandler(GetUDP_Tick);
+			SettingPasswordDialog.dialogMaskShowDelegate_SelectDevice -= ShowDialogMaskDelegate;
+			SettingPasswordDialog.dialogMaskDismissDelegate_SelectDevice -= DismissDialogMaskDelegate;
+			SettingPasswordDialog.tellSelectDeviceCancelDelegate -= SettingPasswordCancelBtnDelegate;
+			SettingPasswordDialog.tellSelectDeviceOkDelegate -= SettingPasswordOkBtnDelegate;
+			EnterPasswordDialog.dialogMaskShowDelegate_SelectDeive -= ShowDialogMaskDelegate;
+			EnterPasswordDialog.dialogMaskDismissDelegate_SelectDeive -= DismissDialogMaskDelegate;
+			EnterPasswordDialog.tellSelectDeviceCancelDelegate -= EnterPasswordCancelBtnDelegate;
+			EnterPasswordDialog.tellSelectDeviceOkDelegate -= EnterPasswordOkBtnDelegate;
+			RenameDeviceDialog.dialogMaskShowDelegate -= ShowDialogMaskDelegate;
+			RenameDeviceDialog.dialogMaskDismissDelegate -= DismissDialogMaskDelegate;
+			RenameDeviceDialog.tellSelectDeviceOkDelegate -= RenameDeviceOkBtnDelegate;
 			
 
 			SelectDeviceDialog.DialogDismiss_delegate.Invoke();

@@ -38,8 +38,7 @@ namespace DSCreatorDuo.Dialog
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            // Runs on every close, including closes from the Cancel and OK handlers, which raise
-            // this event themselves first.
+            // Runs on every close, including closes from the Cancel and OK handlers.
             DialogDismiss_delegate();
         }
 
@@ -54,8 +53,6 @@ namespace DSCreatorDuo.Dialog
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
-            // Close below also raises Closed, which sends this dismiss event a second time.
-            DialogDismiss_delegate();
             this.Close();
         }
 
@@ -116,9 +113,6 @@ namespace DSCreatorDuo.Dialog
             // Raised for every OK press, even when the choice was not recognised and nothing
             // changed.
             TellConfigSettingOk_delegate();
-            // Close below also raises Closed, so listeners receive the dismiss event again from
-            // Window_Closed.
-            DialogDismiss_delegate();
             this.Close();
         }
 

@@ -89,7 +89,6 @@ namespace DSCreatorDuo.Dialog
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
             TellConfigSettingOk_delegate();
-            DialogDismiss_delegate();
             this.Close();
         }
     }

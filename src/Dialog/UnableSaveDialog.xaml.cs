@@ -92,7 +92,6 @@ namespace DSCreatorDuo.Dialog
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
             TellConfigSettingCancel_delegate();
-            DialogDismiss_delegate();
             this.Close();
         }
 
@@ -103,7 +102,6 @@ namespace DSCreatorDuo.Dialog
         private void saveButton_Click(object sender, RoutedEventArgs e)
         {
             TellConfigSettingSave_delegate();
-            DialogDismiss_delegate();
             this.Close();
         }
     }

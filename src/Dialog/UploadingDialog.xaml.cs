@@ -179,10 +179,9 @@ namespace DSCreatorDuo.Dialog
 			try
 			{
 				// This call runs on the UI thread and blocks it until the device replies. A
-				// "connect fail" reply fails only this device. An empty or whitespace reply falls
-				// through every branch without calling UploadToDevice, so the chain stops there.
+				// "connect fail", empty or whitespace reply fails only this device.
 				string data = theTCPSendProject.StartTCPSendProject(ip, projectContent, totalSize);
-				if (data == "connect fail")
+				if (data == "connect fail" || string.IsNullOrWhiteSpace(data))
 				{
 					Console.WriteLine("**********data == connect fail");
 					ShowListviewIconChange("fail", Deviceindex);
@@ -275,6 +274,8 @@ namespace DSCreatorDuo.Dialog
 			catch (Exception ex)
 			{
 				Console.WriteLine("TCPSendProject exception = {0}", ex);
+				ShowListviewIconChange("fail", Deviceindex);
+				UploadToDevice();
 			}
 
 		}
@@ -329,6 +330,18 @@ namespace DSCreatorDuo.Dialog
 		private void Window_Closed(object sender, EventArgs e)
 		{
 			cancelupload = true;
+			SettingPasswordDialog.dialogMaskShowDelegate_Upload -= ShowDialogMaskDelegate;
+			SettingPasswordDialog.dialogMaskDismissDelegate_Upload -= DismissDialogMaskDelegate;
+			EnterPasswordDialog.dialogMaskShowDelegate -= ShowDialogMaskDelegate;
+			EnterPasswordDialog.dialogMaskDismissDelegate -= DismissDialogMaskDelegate;
+			WarningDiskDialog.dialogMaskShowDelegate -= ShowDialogMaskDelegate;
+			WarningDiskDialog.dialogMaskDismissDelegate -= DismissDialogMaskDelegate;
+			WarningScheDialog.stopCancelDelegate -= StopCancelDelegate;
+			WarningScheDialog.stopSkipDelegate -= StopSkipDelegate;
+			WarningScheDialog.continueUploadDelegate -= ContinueUploadDelegate;
+			WarningScheDialog.continueOverwriteDelegate -= ContinueOverwriteDelegate;
+			WarningScheDialog.dialogMaskShowDelegate -= ShowDialogMaskDelegate;
+			WarningScheDialog.dialogMaskDismissDelegate -= DismissDialogMaskDelegate;
 			DialogDismiss_delegate.Invoke();
 		}
 
@@ -1251,8 +1264,8 @@ namespace DSCreatorDuo.Dialog
 		}
 
 		/// <summary>
-		/// The handlers below are attached to static events in the constructor and never detached.
-		/// A dialog that has been closed can still receive them.
+		/// The handlers below are attached to static events in the constructor and detached in
+		/// Window_Closed.
 		/// </summary>
 		private void StopCancelDelegate(bool stop)
 		{
@@ -1293,7 +1306,6 @@ namespace DSCreatorDuo.Dialog
 
 		private void backButton_Click(object sender, RoutedEventArgs e)
 		{
-			DialogDismiss_delegate.Invoke();
 			this.Close();
 		}
 

@@ -61,15 +61,12 @@ namespace DSCreatorDuo.Dialog
         // 畫面關閉
         private void Window_Closed(object sender, EventArgs e)
         {
-            // Closing through the OK button raises the dismiss event twice: once in the click
-            // handler and once here.
             dialogMaskDismissDelegate();
         }
 
         // Ok鈕
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
-            dialogMaskDismissDelegate();
             Close();
         }
 

@@ -105,8 +105,7 @@ namespace DSCreatorDuo.Dialog
         // 畫面關閉
         private void Window_Closed(object sender, EventArgs e)
         {
-            // The dismiss event fires here on every close, including closes after a button handler
-            // has already raised it.
+            // The dismiss event fires here on every close, including closes from a button handler.
             dialogMaskDismissDelegate();
             // Closing from the title bar counts as declining. Which stop event fires depends on
             // which button group was visible, so it matches Cancel in upload mode and Skip in
@@ -127,7 +126,6 @@ namespace DSCreatorDuo.Dialog
         // 取消鈕
         private void cancelButton_Click(object sender, RoutedEventArgs e)
         {
-            dialogMaskDismissDelegate();
             stopCancelDelegate(true);   // 不執行後續上傳
             // The flag is set after the stop event and before Close, so Window_Closed does not
             // raise the stop event a second time.
@@ -138,7 +136,6 @@ namespace DSCreatorDuo.Dialog
         // 上傳鈕
         private void uploadButton_Click(object sender, RoutedEventArgs e)
         {
-            dialogMaskDismissDelegate();
             // The continue event fires before the window closes, so its handler runs while this
             // dialog is still open.
             continueUploadDelegate();   // 繼續執行後續上傳
@@ -149,7 +146,6 @@ namespace DSCreatorDuo.Dialog
         // 跳過鈕
         private void skipButton_Click(object sender, RoutedEventArgs e)
         {
-            dialogMaskDismissDelegate();
             stopSkipDelegate(true);     // 不執行後續上傳
             buttonClick = true;
             Close();
@@ -158,7 +154,6 @@ namespace DSCreatorDuo.Dialog
         // 覆蓋鈕
         private void overwriteButton_Click(object sender, RoutedEventArgs e)
         {
-            dialogMaskDismissDelegate();
             continueOverwriteDelegate();
             buttonClick = true;
             Close();
@@ -318,8 +313,8 @@ namespace DSCreatorDuo.Dialog
                 }
             }
 
-            // End times follow the same rules as start times. For example, 1440 minutes (hour 24)
-            // shows as "12:00" plus PM.
+            // End times follow the same rules as start times, except that 1440 minutes (hour 24)
+            // shows as "12:00" plus AM, midnight.
             if (mEndHour <= 11)
             {
                 if (mEndHour < 10)
@@ -364,7 +359,7 @@ namespace DSCreatorDuo.Dialog
                     {
                         if (mEndMinute < 10)
                         {
-                            mEndTime = (mEndHour - 12).ToString() + ":0" + mEndMinute.ToString() + this.FindResource("PM")?.ToString();
+                            mEndTime = (mEndHour - 12).ToString() + ":0" + mEndMinute.ToString() + this.FindResource(mEndHour == 24 ? "AM" : "PM")?.ToString();
                         }
                         else
                         {
