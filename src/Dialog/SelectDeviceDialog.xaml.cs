@@ -362,8 +362,9 @@ namespace DSCreatorDuo.Dialog
 			for (int i = 0; i < MainWindow.receiveDeviceList.Count; ++i)
 			{
 				// Each received string must be a JSON object with device_ip_address, device_name,
-				// device_uuid and device_password.
-				JObject jsonDevice = JObject.Parse(MainWindow.receiveDeviceList[i]);
+				// device_uuid and device_password; a reply that is not JSON is skipped.
+				JObject jsonDevice;
+				try { jsonDevice = JObject.Parse(MainWindow.receiveDeviceList[i]); } catch (Newtonsoft.Json.JsonReaderException) { continue; }
 
 				var deviceIpAddress = jsonDevice["device_ip_address"].Value<string>();
 				var deviceName = jsonDevice["device_name"].Value<string>();
