@@ -62,13 +62,17 @@ namespace DSCreatorDuo.UDPAndTCP
                     if (JObject.Parse(receivedString)["result"].Value<string>() == "1")
                         return 1;
                     else
+                    {
+                        UnableToSave_delegate();
                         return 0;
+                    }
                 }
                 else
                 {
                     socketSend.Shutdown(SocketShutdown.Both);
                     socketSend.Close();
 
+                    UnableToSave_delegate();
                     return -1;
                 }
             }

@@ -118,6 +118,8 @@ namespace App.Tests
                 }
                 catch (Exception) { } // Stop closed the listener
             }) { IsBackground = true }.Start();
+            int unableToSaveShown = 0;
+            TCPSendDeviceConfig.UnableToSave unableToSave = () => unableToSaveShown++;
             Func<Func<string>, string> ended = call =>
             {
                 Task<string> task = Task.Run(call);
@@ -131,9 +133,13 @@ namespace App.Tests
                 Assert.Equal("", ended(() => new TCPGetDeviceConfig().StartTCPGetDeviceConfig(Ip)));
                 Assert.Equal("", ended(() => new TCPGetAllSchedule().StartTCPGetAllSchedule(Ip)));
                 Assert.Contains("0", ended(() => new TCPSendFinished().StartTCPSendFinished(Ip, "Menu")));
+                TCPSendDeviceConfig.UnableToSave_delegate += unableToSave;
+                Assert.Equal("-1", ended(() => new TCPSendDeviceConfig().StartTCPSendDeviceConfig(Ip, new JObject()).ToString()));
+                Assert.Equal(1, unableToSaveShown);
             }
             finally
             {
+                TCPSendDeviceConfig.UnableToSave_delegate -= unableToSave;
                 listener.Stop();
             }
         }
