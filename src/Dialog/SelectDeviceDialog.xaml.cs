@@ -168,7 +168,7 @@ namespace DSCreatorDuo.Dialog
 			Console.WriteLine("selectAllCheckBox_Click");
 			if (((CheckBox)sender).IsChecked == true)
 			{
-				uploadButton.IsEnabled = true;
+				uploadButton.IsEnabled = devicesItem.Count > 0;
 				tempDeviceCount = devicesItem.Count;
 				if (devicesItem.Count > 0)
 				{
@@ -223,11 +223,13 @@ namespace DSCreatorDuo.Dialog
 				tempDeviceCount--;
 				int unCheckedIndex = deviceListview.SelectedIndex;
 				Console.WriteLine("Unchecked index = {0}", unCheckedIndex);
-				// Removal matches on the displayed name, so every selected entry with that name is
-				// dropped. The walk goes from the end, so a RemoveAt skips no entry.
+				// Removal matches on the displayed name and the row's IP address, so every selected
+				// entry of that device is dropped. The walk goes from the end, so a RemoveAt skips no
+				// entry.
 				for (int i = selectDevicesItem.Count - 1; i >= 0; --i)
 				{
-					if (selectDevicesItem[i].DeviceName == (string)checkbox.Content)
+					if (selectDevicesItem[i].DeviceName == (string)checkbox.Content
+						&& selectDevicesItem[i].DeviceIpAddress == devicesItem[unCheckedIndex].DeviceIpAddress)
 					{
 						selectDevicesItem.RemoveAt(i);
 					}
