@@ -413,6 +413,12 @@ public partial class MainWindow : Window
 			{
 				e.Cancel = true;
 			}
+			// Closing during an edit puts the pre-edit copy back, as leaving the edit does.
+			else if (isProjectEditBtn)
+			{
+				deleteFileFunction(CreateProject_ProjectName.Text);
+				renameFileFunction();
+			}
 		}
 
 		#endregion

@@ -254,13 +254,17 @@ namespace DSCreatorDuo {
         /// <summary>
         /// Shows the Grid matching model and fills each of its Frames from the zone JSON. A zone
         /// "type" of 0 is a marquee, 1 a media playlist and 2 a web page. Any other type leaves
-        /// that frame as it was.
+        /// that frame empty.
         /// </summary>
         private void ShowPage(string model, String zone_1, String zone_2, String zone_3) {
        
 
-            // Every layout is hidden first, so after an output switch only the new template's grid
-            // is visible. Frames in hidden grids keep their old pages.
+            // Every layout is hidden and every frame emptied first, so after an output switch only
+            // the new template's grid is visible and an empty zone shows nothing of the other one.
+            foreach (System.Windows.Controls.Frame frame in new[] { H0_1, H1_1, H1_2, H1_3, H2_1, H2_2,
+                H2_3, H3_1, H3_2, H3_3, H4_1, H4_2, H4_3, V0_1, V1_1, V1_2, V1_3, V2_1, V2_2, V2_3, V3_1,
+                V3_2, V3_3, H0_43_1, H1_43_1, H1_43_2, H1_43_3 })
+                frame.Content = null;
             H0_169.Visibility = Visibility.Hidden;
             H1_169.Visibility = Visibility.Hidden;
             H2_169.Visibility = Visibility.Hidden;
