@@ -39,11 +39,11 @@ namespace DSCreatorDuo.AllPage
                 if (btn != null)
                 {
                     Console.WriteLine(@"single btn.Tag.ToString() = {0}", btn.Tag.ToString());
-                    // A list with fewer than 15 entries is indexed as if the media item with Tag n
-                    // sits at list index n. So the visible list index runs one ahead of the stored
-                    // MediaContent index, which is n - 1. Tag "1" is the first media item and
-                    // cannot go earlier, so that click does nothing.
-                    if (mediasItemlists.Count != 15 && btn.Tag.ToString() != "1")
+                    // A list that starts with the add tile is indexed as if the media item with
+                    // Tag n sits at list index n. So the visible list index runs one ahead of the
+                    // stored MediaContent index, which is n - 1. Tag "1" is the first media item
+                    // and cannot go earlier, so that click does nothing.
+                    if (mediasItemlists[0].AddVisibility == Visibility.Visible && btn.Tag.ToString() != "1")
                     {
                         // The on-screen list and the stored content are shifted with different
                         // offsets and must move the same item. With Tag "3", the list moves index
@@ -100,10 +100,10 @@ namespace DSCreatorDuo.AllPage
                         return;
                     }
 
-                    // At exactly 15 entries the list index equals the stored index, n - 1, so both
-                    // collections use the same offsets. Tag "3" moves list index 2 to 1 and
-                    // MediaContent index 2 to 1.
-                    if (mediasItemlists.Count == 15 && btn.Tag.ToString() != "1")
+                    // With 15 files there is no tile, and the list index equals the stored index,
+                    // n - 1, so both collections use the same offsets. Tag "3" moves list index 2
+                    // to 1 and MediaContent index 2 to 1.
+                    if (mediasItemlists[0].AddVisibility != Visibility.Visible && btn.Tag.ToString() != "1")
                     {
                         mediasItemlists.Move(int.Parse(btn.Tag.ToString()) - 1, int.Parse(btn.Tag.ToString()) - 2);
                         if (recordWhichZone == 1)
@@ -156,7 +156,7 @@ namespace DSCreatorDuo.AllPage
                 {
                     Console.WriteLine(@"dual-1 btn.Tag.ToString() = {0}", btn.Tag.ToString());
                     // Tag "1" is again the first media item of this side and is left in place.
-                    if (dualMediasItemlists.Count != 15 && btn.Tag.ToString() != "1")
+                    if (dualMediasItemlists[0].AddVisibility == Visibility.Visible && btn.Tag.ToString() != "1")
                     {
                         dualMediasItemlists.Move(int.Parse(btn.Tag.ToString()), int.Parse(btn.Tag.ToString()) - 1);
                         if (recordWhichZone == 1)
@@ -202,7 +202,7 @@ namespace DSCreatorDuo.AllPage
 
                     // The full 15-entry case for the first side of the dual layout. It uses list
                     // index n - 1 just as the stored content does.
-                    if (dualMediasItemlists.Count == 15 && btn.Tag.ToString() != "1")
+                    if (dualMediasItemlists[0].AddVisibility != Visibility.Visible && btn.Tag.ToString() != "1")
                     {
                         dualMediasItemlists.Move(int.Parse(btn.Tag.ToString()) - 1, int.Parse(btn.Tag.ToString()) - 2);
                         if (recordWhichZone == 1)
@@ -250,7 +250,7 @@ namespace DSCreatorDuo.AllPage
                 if (btn != null)
                 {
                     Console.WriteLine(@"dual-1 btn.Tag.ToString() = {0}", btn.Tag.ToString());
-                    if (dualMedias2Itemlists.Count != 15 && btn.Tag.ToString() != "1")
+                    if (dualMedias2Itemlists[0].AddVisibility == Visibility.Visible && btn.Tag.ToString() != "1")
                     {
                         dualMedias2Itemlists.Move(int.Parse(btn.Tag.ToString()), int.Parse(btn.Tag.ToString()) - 1);
                         if (recordWhichZone == 1)
@@ -296,7 +296,7 @@ namespace DSCreatorDuo.AllPage
 
                     // This last branch has no return. Nothing follows it in the method, so control
                     // leaves the same way.
-                    if (dualMedias2Itemlists.Count == 15 && btn.Tag.ToString() != "1")
+                    if (dualMedias2Itemlists[0].AddVisibility != Visibility.Visible && btn.Tag.ToString() != "1")
                     {
                         dualMedias2Itemlists.Move(int.Parse(btn.Tag.ToString()) - 1, int.Parse(btn.Tag.ToString()) - 2);
                         if (recordWhichZone == 1)
@@ -356,10 +356,10 @@ namespace DSCreatorDuo.AllPage
                 if (btn != null)
                 {
                     Console.WriteLine(@"single btn.Tag.ToString() = {0}", btn.Tag.ToString());
-                    // Below 15 entries the last media item sits at list index Count - 1, and its
+                    // With the add tile the last media item sits at list index Count - 1, and its
                     // Tag equals that index. Clicking it does nothing, because there is no later
                     // slot. With 6 entries, Tag "5" is the last item.
-                    if (mediasItemlists.Count != 15 && int.Parse(btn.Tag.ToString()) != mediasItemlists.Count - 1)
+                    if (mediasItemlists[0].AddVisibility == Visibility.Visible && int.Parse(btn.Tag.ToString()) != mediasItemlists.Count - 1)
                     {
                         // Tag "2" moves list index 2 to 3. MediaContent below takes index 1 out
                         // and inserts it at index 2, which is the same item moving one place
@@ -412,9 +412,10 @@ namespace DSCreatorDuo.AllPage
                         return;
                     }
 
-                    // At 15 entries Tag "15" is the last item and cannot move later. Any other Tag
-                    // moves list index n - 1 to n, the same offsets the stored content uses.
-                    if (mediasItemlists.Count == 15 && int.Parse(btn.Tag.ToString()) != 15)
+                    // With 15 files and no tile, Tag "15" is the last item and cannot move later.
+                    // Any other Tag moves list index n - 1 to n, the same offsets the stored
+                    // content uses.
+                    if (mediasItemlists[0].AddVisibility != Visibility.Visible && int.Parse(btn.Tag.ToString()) != 15)
                     {
                         mediasItemlists.Move(int.Parse(btn.Tag.ToString()) - 1, int.Parse(btn.Tag.ToString()));
                         if (recordWhichZone == 1)
@@ -466,7 +467,7 @@ namespace DSCreatorDuo.AllPage
                 {
                     Console.WriteLine(@"dual-1 btn.Tag.ToString() = {0}", btn.Tag.ToString());
                     // The last-item guard uses this side's own list size, not the single layout's.
-                    if (dualMediasItemlists.Count != 15 && int.Parse(btn.Tag.ToString()) != dualMediasItemlists.Count - 1)
+                    if (dualMediasItemlists[0].AddVisibility == Visibility.Visible && int.Parse(btn.Tag.ToString()) != dualMediasItemlists.Count - 1)
                     {
                         dualMediasItemlists.Move(int.Parse(btn.Tag.ToString()), int.Parse(btn.Tag.ToString()) + 1);
                         if (recordWhichZone == 1)
@@ -511,7 +512,7 @@ namespace DSCreatorDuo.AllPage
                     }
 
                     // The full 15-entry case for the first side of the dual layout.
-                    if (dualMediasItemlists.Count == 15 && int.Parse(btn.Tag.ToString()) != 15)
+                    if (dualMediasItemlists[0].AddVisibility != Visibility.Visible && int.Parse(btn.Tag.ToString()) != 15)
                     {
                         dualMediasItemlists.Move(int.Parse(btn.Tag.ToString()) - 1, int.Parse(btn.Tag.ToString()));
                         if (recordWhichZone == 1)
@@ -562,7 +563,7 @@ namespace DSCreatorDuo.AllPage
                 {
                     Console.WriteLine(@"dual-2 btn.Tag.ToString() = {0}", btn.Tag.ToString());
                     // The last-item guard uses the second side's list size.
-                    if (dualMedias2Itemlists.Count != 15 && int.Parse(btn.Tag.ToString()) != dualMedias2Itemlists.Count - 1)
+                    if (dualMedias2Itemlists[0].AddVisibility == Visibility.Visible && int.Parse(btn.Tag.ToString()) != dualMedias2Itemlists.Count - 1)
                     {
                         dualMedias2Itemlists.Move(int.Parse(btn.Tag.ToString()), int.Parse(btn.Tag.ToString()) + 1);
                         if (recordWhichZone == 1)
@@ -608,7 +609,7 @@ namespace DSCreatorDuo.AllPage
 
                     // The full 15-entry case for the second side. It has no return, since nothing
                     // follows it in the method.
-                    if (dualMedias2Itemlists.Count == 15 && int.Parse(btn.Tag.ToString()) != 15)
+                    if (dualMedias2Itemlists[0].AddVisibility != Visibility.Visible && int.Parse(btn.Tag.ToString()) != 15)
                     {
                         dualMedias2Itemlists.Move(int.Parse(btn.Tag.ToString()) - 1, int.Parse(btn.Tag.ToString()));
                         if (recordWhichZone == 1)
