@@ -434,10 +434,11 @@ namespace DSCreatorDuo.AllPage
                     projectListInfo.Insert(2, LayoutContentItem.changeToJSON_None(-1));
                 }
             }
-            // The schedule is always saved with its default values: the flag true, seven false
-            // flags and two zeros. This page never writes a user-chosen schedule.
+            // The schedule already in the file is kept, so an edited project keeps it. A file
+            // without one gets the default values: the flag true, seven false flags and two zeros.
             writeToTheFile(ProjectItem.changeSingleJSON(projectNameToPreviewButton, ScreenItem.changeToJSON(modeTypeTemp, projectListInfo),
-                                  PlayTimeItem.changeToJSON(true, new List<bool>() { false, false, false, false, false, false, false }, 0, 0)));
+                                  getProjectContent(projectNameToPreviewButton)?["play_time"] as JObject
+                                  ?? PlayTimeItem.changeToJSON(true, new List<bool>() { false, false, false, false, false, false, false }, 0, 0)));
         }
 
         /// <summary>
@@ -814,7 +815,8 @@ namespace DSCreatorDuo.AllPage
             // arguments swaps which screen each layout is written for in the saved project.
             writeToTheFile(ProjectItem.changeDualJSON(projectNameToPreviewButton, ScreenItem.changeToJSON(dualModeTypeTemp2, dualListInfoLatter),
                                    ScreenItem.changeToJSON(dualModeTypeTemp1, dualListInfoFormmer),
-                                   PlayTimeItem.changeToJSON(true, new List<bool>() { false, false, false, false, false, false, false }, 0, 0)));
+                                   getProjectContent(projectNameToPreviewButton)?["play_time"] as JObject
+                                   ?? PlayTimeItem.changeToJSON(true, new List<bool>() { false, false, false, false, false, false, false }, 0, 0)));
         }
 
     }
