@@ -182,11 +182,13 @@ namespace DSCreatorDuo.AllPage
                 // only a fresh entry rebuilds the single or dual layout.
                 if (!backToAddContentTag)
                 {
-                    // A new project starts at zone 1 of its first screen, with no editor shown.
+                    // A new project starts at zone 1 of its first screen, with no editor shown and,
+                    // on a single screen, Preview off until a zone gets content.
                     recordWhichZone = 1;
                     if (screenType == 1)//單螢幕
                     {
                         recordWhichAddBtn = 0;
+                        previewButton.IsEnabled = false;
                         ClearContenView();
                         singleInitView();
                     }
