@@ -309,6 +309,7 @@ namespace DSCreatorDuo.AllPage
             }
             else if(screen == 2)
             {
+                int before = dualModelItems2.Count;
                 switch (type)
                 {
                     case "16_9_H_0":
@@ -384,9 +385,9 @@ namespace DSCreatorDuo.AllPage
                         }
                 }
 
-                // Same tail trim for the second screen. It relies on dualModelItems2 holding
-                // exactly one earlier set of the same size, because this method never clears it.
-                if (backToAddContentTag)
+                // Same tail trim for the second screen, when dualModelItems2 already held one
+                // earlier set of the same size, because this method never clears it.
+                if (backToAddContentTag && before > 0)
                 {
                     if (type == "16_9_H_0" || type == "9_16_V_0" || type == "4_3_H_0")
                     {

@@ -479,11 +479,11 @@ namespace DSCreatorDuo.AllPage
         {
             try
             {
-                // The second screen's layout is built only on the first switch to it, and not at
-                // all when editing, because setTxtView has already built it then.
+                // The second screen's layout is built only on the first switch to it, and only
+                // when its list is empty; setTxtView or an earlier visit has built it otherwise.
                 if (countHDMI2 == 0)
                 {
-                    if (!isEditButton)
+                    if (dualModelItems2.Count == 0)
                     {
                         showDualModelTypeFunction(2, dualModeTypeTemp2);
                     }
