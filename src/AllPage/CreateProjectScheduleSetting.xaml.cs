@@ -33,6 +33,8 @@ namespace DSCreatorDuo.AllPage
         private int end_time;
         private string projectNameForTxt;
         private bool isEditButton;
+        // Set while the calendar is open from this page, so coming back keeps what was chosen.
+        private bool calendarBack;
         private DateTime startTime;
         private DateTime endTime;
 
@@ -49,6 +51,11 @@ namespace DSCreatorDuo.AllPage
         {
             Console.WriteLine("CreateProjectScheduleSetting");
             SetLanguage(MainWindow.languageCode);
+            if (calendarBack)
+            {
+                calendarBack = false;
+                return;
+            }
             initFrame();
             if (isEditButton)
             {
@@ -266,6 +273,7 @@ namespace DSCreatorDuo.AllPage
         // 日曆(顯示排程)按鈕事件
         private void calendarButton_Click(object sender, RoutedEventArgs e)
         {
+            calendarBack = true;
             // Raising a static event with no subscriber throws here.
             showAllScheduleDelegate(1);
         }
@@ -936,6 +944,7 @@ namespace DSCreatorDuo.AllPage
             // This name picks the project file that setTxtValue reloads. It must arrive before the
             // page loads in edit mode.
             projectNameForTxt = projectName;
+            calendarBack = false;
         }
 
         // 接收來自MainWindow是不是編輯按鈕
