@@ -655,8 +655,8 @@ namespace DSCreatorDuo.AllPage
                 endTime = DateTime.Parse(endHourChoiceText.Text + ":" + endMinuteChoiceText.Text + " PM");
             }
 
-            // Nothing is reported while all-day is on or no weekday is checked. Those cases are
-            // reported by the all-day handlers instead.
+            // Nothing is reported while all-day is on; that case is reported by the all-day
+            // handlers instead.
             if (allDayCheckBox.IsChecked == false
               && (sunCheckBox.IsChecked == true
                   || monCheckBox.IsChecked == true
@@ -678,6 +678,11 @@ namespace DSCreatorDuo.AllPage
                     // 告訴MainWindow目前時間播放設定尚未完成
                     mainWindowConfirmButtonDelegate(false);
                 }
+            }
+            else if (allDayCheckBox.IsChecked == false)
+            {
+                // Neither all day nor any weekday: the project would never play.
+                mainWindowConfirmButtonDelegate(false);
             }
         }
 
