@@ -24,12 +24,12 @@ namespace DSCreatorDuo
             Thread.Sleep(1000);
 
             //******同一時間只能執行一個***************//
-            bool isWPF;
-            // isWPF is false when another running copy already created this named mutex, so this
-            // copy exits.
-            mMutex = new Mutex(true, "ElectronicNeedleTherapySystem", out isWPF);
+            bool createdNew;
+            // createdNew is false when another running copy already created this named mutex, so
+            // this copy exits.
+            mMutex = new Mutex(true, "ElectronicNeedleTherapySystem", out createdNew);
 
-            if (isWPF == false)
+            if (createdNew == false)
             {
                 Environment.Exit(0);
             }
