@@ -19,8 +19,8 @@ namespace DSCreatorDuo.PreViewPage
             this.info = info;
 
             MarqueeCanvas.Background = info.BackgroundColor;
-            MarqueeCanvas.Width = info.CanvasHeight;
-            MarqueeCanvas.Height = info.CanvasWidth;
+            MarqueeCanvas.Width = info.CanvasWidth;
+            MarqueeCanvas.Height = info.CanvasHeight;
 
             MarqueeText.FontSize = info.TextSize;
             MarqueeText.Foreground = info.TextColor;
@@ -55,7 +55,7 @@ namespace DSCreatorDuo.PreViewPage
                 speed = 3;
             }
 
-            double duration = info.CanvasHeight / (speed * 15.25) + MarqueeText.ActualWidth / (speed * 15);
+            double duration = info.CanvasWidth / (speed * 15.25) + MarqueeText.ActualWidth / (speed * 15);
 
             if (info.Direction == 0)
             {
@@ -113,8 +113,8 @@ namespace DSCreatorDuo.PreViewPage
 
         public Brush BackgroundColor { get; set; }
 
-        public double CanvasWidth { get; set; }
         public double CanvasHeight { get; set; }
+        public double CanvasWidth { get; set; }
 
         public int Direction { get; set; }
         public double Speed { get; set; }
