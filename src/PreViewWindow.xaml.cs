@@ -1722,12 +1722,12 @@ namespace DSCreatorDuo {
             }
 
 
-            double WindowHeight = System.Windows.SystemParameters.WorkArea.Height;
+            double WorkAreaHeight = System.Windows.SystemParameters.WorkArea.Height;
 
             // Sizes are limited to the work area height. For example, at a window height of 660,
             // Mainview becomes 620 high. A window taller than the work area uses the work area
             // height instead.
-            if (this.Height < WindowHeight)
+            if (this.Height < WorkAreaHeight)
             {
                 Mainview.Width = this.Width - 16;
                 Mainview.Height = this.Height - 40;
@@ -1738,10 +1738,10 @@ namespace DSCreatorDuo {
             }
             else {
                 Mainview.Width = this.Width - 16;
-                Mainview.Height = WindowHeight - 40;
+                Mainview.Height = WorkAreaHeight - 40;
 
                 MaskView.Width = this.Width - 16;
-                MaskView.Height = WindowHeight;
+                MaskView.Height = WorkAreaHeight;
             }
 
         }
