@@ -1853,8 +1853,7 @@ namespace DSCreatorDuo {
         public static BitmapImage LoadImage(string filepath)
         {
 
-            BitmapImage source = new BitmapImage(new Uri(filepath));
-            return source;
+            return new BitmapImage(new Uri(filepath));
         }
 
     }
