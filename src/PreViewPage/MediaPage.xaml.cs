@@ -246,8 +246,7 @@ namespace DSCreatorDuo.PreViewPage
         private void MediaPlayer_MediaEnded(object sender, RoutedEventArgs e)
         {
             Console.WriteLine("MediaPlayer_MediaEnded");
-            var Temp = (MediaElement)sender;
-            Temp.Stop();
+            ((MediaElement)sender).Stop();
             MediaPlayer.Visibility = Visibility.Hidden;
 
             ImageCanvas.Visibility = Visibility.Visible;
