@@ -269,7 +269,7 @@ namespace DSCreatorDuo.Dialog
 				if (o != null && typeof(T).IsAssignableFrom(o.GetType())) { return (T)(o); }
 			}
 
-			return (T)(object)o;
+			return (T)o;
 		}
 
 
