@@ -258,18 +258,18 @@ namespace DSCreatorDuo.Dialog
 		}
 
 		/// <summary>
-		/// The search starts at the parent, so o itself is never returned. If no ancestor of type T
-		/// exists, the loop ends with o null and null is returned.
+		/// The search starts at the parent, so element itself is never returned. If no ancestor of type T
+		/// exists, the loop ends with element null and null is returned.
 		/// </summary>
-		private static T GetVisualAncestor<T>(DependencyObject o) where T : DependencyObject
+		private static T GetVisualAncestor<T>(DependencyObject element) where T : DependencyObject
 		{
-			while (o != null)
+			while (element != null)
 			{
-				o = VisualTreeHelper.GetParent(o);
-				if (o != null && typeof(T).IsAssignableFrom(o.GetType())) { return (T)(o); }
+				element = VisualTreeHelper.GetParent(element);
+				if (element != null && typeof(T).IsAssignableFrom(element.GetType())) { return (T)(element); }
 			}
 
-			return (T)o;
+			return (T)element;
 		}
 
 
