@@ -40,10 +40,10 @@ namespace DSCreatorDuo.Dialog
         private int passwordMaskInt = 0;
 
         bool buttonClick = false;
-        public EnterPasswordDialog(int i, string DeviceName, string DeviceUUID, string DevicePassword)
+        public EnterPasswordDialog(int SelectDeviceIndex, string DeviceName, string DeviceUUID, string DevicePassword)
         {
             InitializeComponent();
-            selectDeviceIndex = i;
+            selectDeviceIndex = SelectDeviceIndex;
             deviceName = DeviceName ;
             deviceUUID = DeviceUUID;
             devicePassword= DevicePassword;

@@ -81,11 +81,11 @@ namespace DSCreatorDuo.Dialog
         bool buttonClick = false;
 
 
-        public SettingPasswordDialog(int Type, int i, String DeviceName, String DeviceUUID, String DeviceIp)
+        public SettingPasswordDialog(int Type, int Index, String DeviceName, String DeviceUUID, String DeviceIp)
         {
             InitializeComponent();
             type = Type;
-            index = i;
+            index = Index;
             deviceName = DeviceName;
             deviceUUID = DeviceUUID;
             deviceIp = DeviceIp;
