@@ -53,11 +53,11 @@ namespace DSCreatorDuo.Dialog
         }
         private void RadioButton_Checked(object sender, RoutedEventArgs e)
         {
-            RadioButton selectButton = (RadioButton)sender;
+            RadioButton checkedRadioButton = (RadioButton)sender;
 
             // The radio button's Content is the localized string, so the choice is kept as display
             // text and matched back against the same resource keys later.
-            chooseTypeText = (string)selectButton.Content;
+            chooseTypeText = (string)checkedRadioButton.Content;
 
             Console.WriteLine("chooseTypeText = {0}", chooseTypeText);
         }
