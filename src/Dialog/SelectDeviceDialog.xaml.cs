@@ -416,8 +416,7 @@ namespace DSCreatorDuo.Dialog
 
 		public static BitmapImage LoadImage(string filepath)
 		{
-			BitmapImage image = new BitmapImage(new Uri(filepath));
-			return image;
+			return new BitmapImage(new Uri(filepath));
 		}
 
 		private void Window_Closed(object sender, EventArgs e)
