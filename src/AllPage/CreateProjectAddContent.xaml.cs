@@ -333,8 +333,8 @@ namespace DSCreatorDuo.AllPage
                 // Zone items are filled on a worker thread, which reports back through
                 // setTxtReturnDelegate; the lists are not complete when this method returns, so
                 // nothing after the Start call may rely on modelItems.
-                LoadJsonSingle someone = new LoadJsonSingle(whichScreenObj, modelItems, setTxtReturnDelegate);
-                Thread thread = new Thread(new ThreadStart(someone.StartLoading));
+                LoadJsonSingle loader = new LoadJsonSingle(whichScreenObj, modelItems, setTxtReturnDelegate);
+                Thread thread = new Thread(new ThreadStart(loader.StartLoading));
                 thread.Start();
                 sendLayoutTemplateForEditBtnDelegate(modeTypeTemp, "");
             }
@@ -353,9 +353,9 @@ namespace DSCreatorDuo.AllPage
                 dualModeTypeTemp2 = whichType1;
                 showDualModelTypeFunction(1, dualModeTypeTemp1);
                 showDualModelTypeFunction(2, dualModeTypeTemp2);
-                LoadJsonDual otherone = new LoadJsonDual(whichScreenObj, dualModelItems1, dualModelItems2, setTxtReturnDualDelegate);
-                Thread otherthread = new Thread(new ThreadStart(otherone.StartLoading));
-                otherthread.Start();
+                LoadJsonDual loader = new LoadJsonDual(whichScreenObj, dualModelItems1, dualModelItems2, setTxtReturnDualDelegate);
+                Thread thread = new Thread(new ThreadStart(loader.StartLoading));
+                thread.Start();
                 sendLayoutTemplateForEditBtnDelegate(dualModeTypeTemp1, dualModeTypeTemp2);
             }
         }
