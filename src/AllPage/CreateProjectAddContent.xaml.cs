@@ -326,8 +326,7 @@ namespace DSCreatorDuo.AllPage
                 // The "single_screen" value is reparsed from its string form before reading
                 // "layout_template"; a project without that key falls to the dual branch, which
                 // then requires both "main_screen" and "sub_screen".
-                string whichType = (string)JObject.Parse(whichScreenObj["single_screen"].ToString())["layout_template"];
-                modeTypeTemp = whichType;
+                modeTypeTemp = (string)JObject.Parse(whichScreenObj["single_screen"].ToString())["layout_template"];
                 Console.WriteLine("modeTypeTemp = {0}",modeTypeTemp);
                 showModelTypeFunction(modeTypeTemp);
                 // Zone items are filled on a worker thread, which reports back through
