@@ -32,7 +32,7 @@ namespace DSCreatorDuo.AllPage
                         recordWhichZone = 3;
                         // Zone 3 maps to index 2. This needs at least three items in
                         // dualModelItems1, or indexing throws.
-                        dualModelItems1[2].ConentItem = new EntityItem.LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+                        dualModelItems1[2].ConentItem = new EntityItem.LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
                         // The text editor opens with index 0 right after the default item is
                         // placed.
                         ShowContenTextView(0);
@@ -53,7 +53,7 @@ namespace DSCreatorDuo.AllPage
                     {
                         recordWhichZone = 1;
                         // Zone 1 maps to index 0 and gets the same defaults as the zone-3 case.
-                        dualModelItems1[0].ConentItem = new EntityItem.LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+                        dualModelItems1[0].ConentItem = new EntityItem.LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
                         ShowContenTextView(0);
                     }
                     else
@@ -87,7 +87,7 @@ namespace DSCreatorDuo.AllPage
                     {
                         recordWhichZone = 3;
                         // Index 2 requires dualModelItems2 to have at least three entries.
-                        dualModelItems2[2].ConentItem = new EntityItem.LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+                        dualModelItems2[2].ConentItem = new EntityItem.LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
                         ShowContenTextView(0);
                     }
                     else
@@ -106,7 +106,7 @@ namespace DSCreatorDuo.AllPage
                         recordWhichZone = 1;
                         // Zone 1 of screen 2 is index 0, with the same defaults as every other
                         // direct add.
-                        dualModelItems2[0].ConentItem = new EntityItem.LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+                        dualModelItems2[0].ConentItem = new EntityItem.LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
                         ShowContenTextView(0);
                     }
                     else

@@ -39,19 +39,19 @@ namespace DSCreatorDuo.AllPage
 					{
 						// A new item replaces whatever the zone held, so choosing a type again
 						// resets that zone's content to its defaults.
-						modelItems[0].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						modelItems[0].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)  // MEDIA
 					{
 						// The media item starts with an empty file list, so later code can add
 						// files without a null check.
-						modelItems[0].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						modelItems[0].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)  // WEB
 					{
-						modelItems[0].ConentItem = new LayoutContentItem(2, "");
+						modelItems[0].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}
@@ -59,17 +59,17 @@ namespace DSCreatorDuo.AllPage
 				{
 					if (contentType == 0)
 					{
-						modelItems[1].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						modelItems[1].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)
 					{
-						modelItems[1].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						modelItems[1].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)
 					{
-						modelItems[1].ConentItem = new LayoutContentItem(2, "");
+						modelItems[1].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}
@@ -77,17 +77,17 @@ namespace DSCreatorDuo.AllPage
 				{
 					if (contentType == 0)
 					{
-						modelItems[2].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						modelItems[2].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)
 					{
-						modelItems[2].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						modelItems[2].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)
 					{
-						modelItems[2].ConentItem = new LayoutContentItem(2, "");
+						modelItems[2].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}
@@ -100,17 +100,17 @@ namespace DSCreatorDuo.AllPage
 				{
 					if (contentType == 0)       // TEXT
 					{
-						dualModelItems1[0].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						dualModelItems1[0].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)  // MEDIA
 					{
-						dualModelItems1[0].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						dualModelItems1[0].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)  // WEB
 					{
-						dualModelItems1[0].ConentItem = new LayoutContentItem(2, "");
+						dualModelItems1[0].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}
@@ -118,17 +118,17 @@ namespace DSCreatorDuo.AllPage
 				{
 					if (contentType == 0)
 					{
-						dualModelItems1[1].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						dualModelItems1[1].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)
 					{
-						dualModelItems1[1].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						dualModelItems1[1].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)
 					{
-						dualModelItems1[1].ConentItem = new LayoutContentItem(2, "");
+						dualModelItems1[1].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}
@@ -136,17 +136,17 @@ namespace DSCreatorDuo.AllPage
 				{
 					if (contentType == 0)
 					{
-						dualModelItems1[2].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						dualModelItems1[2].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)
 					{
-						dualModelItems1[2].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						dualModelItems1[2].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)
 					{
-						dualModelItems1[2].ConentItem = new LayoutContentItem(2, "");
+						dualModelItems1[2].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}
@@ -159,17 +159,17 @@ namespace DSCreatorDuo.AllPage
 				{
 					if (contentType == 0)       // TEXT
 					{
-						dualModelItems2[0].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						dualModelItems2[0].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)  // MEDIA
 					{
-						dualModelItems2[0].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						dualModelItems2[0].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)  // WEB
 					{
-						dualModelItems2[0].ConentItem = new LayoutContentItem(2, "");
+						dualModelItems2[0].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}
@@ -177,17 +177,17 @@ namespace DSCreatorDuo.AllPage
 				{
 					if (contentType == 0)
 					{
-						dualModelItems2[1].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						dualModelItems2[1].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)
 					{
-						dualModelItems2[1].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						dualModelItems2[1].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)
 					{
-						dualModelItems2[1].ConentItem = new LayoutContentItem(2, "");
+						dualModelItems2[1].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}
@@ -195,17 +195,17 @@ namespace DSCreatorDuo.AllPage
 				{
 					if (contentType == 0)
 					{
-						dualModelItems2[2].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+						dualModelItems2[2].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
 						ShowContenTextView(0);
 					}
 					else if (contentType == 1)
 					{
-						dualModelItems2[2].ConentItem = new LayoutContentItem(1, 0, 5, false, new List<MediaFileItem>());
+						dualModelItems2[2].ConentItem = new LayoutContentItem(LayouType.媒体, 0, 5, false, new List<MediaFileItem>());
 						ShowContenMediaView();
 					}
 					else if (contentType == 2)
 					{
-						dualModelItems2[2].ConentItem = new LayoutContentItem(2, "");
+						dualModelItems2[2].ConentItem = new LayoutContentItem(LayouType.时间, "");
 						ShowContenWebView();
 					}
 				}

@@ -894,7 +894,7 @@ namespace DSCreatorDuo.AllPage
             recordWhichAddBtn = screen;
             recordWhichZone = zone;
             ClearContenView();
-            if (content.type == 0)
+            if (content.type == LayouType.文本)
             {
                 string text = content.TextContent, textColor = content.TextTextColor, backgroundColor = content.TextBackgroundColor;
                 int size = content.TextSize, speed = content.TextSpeed, animated = content.TextAnimated;
@@ -910,7 +910,7 @@ namespace DSCreatorDuo.AllPage
                 new[] { textColorCanvas, dualTextColorCanvas, dualText2ColorCanvas }[screen].HexString = textColor;
                 new[] { backgroundColorCanvas, dualBackgroundColorCanvas, dualBackground2ColorCanvas }[screen].HexString = backgroundColor;
             }
-            else if (content.type == 1)
+            else if (content.type == LayouType.媒体)
             {
                 int animated = content.MediaAnimated, speed = content.MediaSpeed;
                 bool mute = content.MediaMute;
@@ -930,7 +930,7 @@ namespace DSCreatorDuo.AllPage
                 content.MediaSpeed = speed;
                 showMediaRows(content.MediaContent);
             }
-            else if (content.type == 2)
+            else if (content.type == LayouType.时间)
             {
                 string link = content.WebContent;
                 ShowContenWebView();

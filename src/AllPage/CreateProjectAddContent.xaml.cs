@@ -595,7 +595,7 @@ namespace DSCreatorDuo.AllPage
                     // return.
                     recordWhichZone = 3;
 
-                    modelItems[2].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+                    modelItems[2].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
                     ShowContenTextView(0);
                     return;
                 }
@@ -605,7 +605,7 @@ namespace DSCreatorDuo.AllPage
                 if (recordWhichZone == 1)
                 {
                     recordWhichZone = 1;
-                    modelItems[0].ConentItem = new LayoutContentItem(0, "", 48, "#FFFFFF", "#1967FF", 0, 1);
+                    modelItems[0].ConentItem = new LayoutContentItem(LayouType.文本, "", 48, "#FFFFFF", "#1967FF", 0, 1);
                     ShowContenTextView(0);
                     return;
                 }
