@@ -258,13 +258,13 @@ namespace DSCreatorDuo.AllPage
             // including an unknown one, goes down the three-region path.
             if (modeTypeTemp == "16_9_H_0" || modeTypeTemp == "9_16_V_0" || modeTypeTemp == "4_3_H_0")
             {
-                if (modelItems[0].ConentItem.type == 0)
+                if (modelItems[0].ConentItem.type == LayouType.文本)
                 {
                     // Single-region modes read only modelItems[0] and do not null-check
                     // ConentItem, so that region must already hold content before saving. Its type
                     // must be 0, 1 or 2, or nothing is added and the screen is written with an
                     // empty region list.
-                    projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Text(0,
+                    projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                  modelItems[0].ConentItem.TextContent,
                                                                                  modelItems[0].ConentItem.TextSize,
                                                                                  modelItems[0].ConentItem.TextTextColor,
@@ -272,7 +272,7 @@ namespace DSCreatorDuo.AllPage
                                                                                  modelItems[0].ConentItem.TextAnimated,
                                                                                  modelItems[0].ConentItem.TextSpeed));
                 }
-                else if (modelItems[0].ConentItem.type == 1)
+                else if (modelItems[0].ConentItem.type == LayouType.媒体)
                 {
                     // The media files are written in MediaContent order, so the saved list keeps
                     // the order the user arranged. An empty MediaContent gives an empty array, not
@@ -288,17 +288,17 @@ namespace DSCreatorDuo.AllPage
                     }
                     // The mute, speed and animation settings are saved once per region, not per
                     // file, so every file in the region shares them.
-                    projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Media(1,
+                    projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                    modelItems[0].ConentItem.MediaAnimated,
                                                                                    modelItems[0].ConentItem.MediaSpeed,
                                                                                    modelItems[0].ConentItem.MediaMute,
                                                                                    mediaArr));
                 }
-                else if (modelItems[0].ConentItem.type == 2)
+                else if (modelItems[0].ConentItem.type == LayouType.时间)
                 {
                     // A web region saves only its link text. Whatever text is in WebContent,
                     // including an empty string, is written as it stands.
-                    projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Web(2,
+                    projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                  modelItems[0].ConentItem.WebContent));
                 }
             }
@@ -309,9 +309,9 @@ namespace DSCreatorDuo.AllPage
                 // ArgumentOutOfRangeException.
                 if (modelItems[0].ConentItem != null)
                 {
-                    if (modelItems[0].ConentItem.type == 0)
+                    if (modelItems[0].ConentItem.type == LayouType.文本)
                     {
-                        projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Text(0,
+                        projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                      modelItems[0].ConentItem.TextContent,
                                                                                      modelItems[0].ConentItem.TextSize,
                                                                                      modelItems[0].ConentItem.TextTextColor,
@@ -319,7 +319,7 @@ namespace DSCreatorDuo.AllPage
                                                                                      modelItems[0].ConentItem.TextAnimated,
                                                                                      modelItems[0].ConentItem.TextSpeed));
                     }
-                    else if (modelItems[0].ConentItem.type == 1)
+                    else if (modelItems[0].ConentItem.type == LayouType.媒体)
                     {
                         JArray mediaArr = new JArray();
                         // This is the same media serialisation as the single-region path, repeated
@@ -330,15 +330,15 @@ namespace DSCreatorDuo.AllPage
                                                                     modelItems[0].ConentItem.MediaContent[i].file_path,
                                                                     modelItems[0].ConentItem.MediaContent[i].file_size));
                         }
-                        projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Media(1,
+                        projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                        modelItems[0].ConentItem.MediaAnimated,
                                                                                        modelItems[0].ConentItem.MediaSpeed,
                                                                                        modelItems[0].ConentItem.MediaMute,
                                                                                        mediaArr));
                     }
-                    else if (modelItems[0].ConentItem.type == 2)
+                    else if (modelItems[0].ConentItem.type == LayouType.时间)
                     {
-                        projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Web(2,
+                        projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                      modelItems[0].ConentItem.WebContent));
                     }
                 }
@@ -354,9 +354,9 @@ namespace DSCreatorDuo.AllPage
                 // the list is too short.
                 if (modelItems[1].ConentItem != null)
                 {
-                    if (modelItems[1].ConentItem.type == 0)
+                    if (modelItems[1].ConentItem.type == LayouType.文本)
                     {
-                        projectListInfo.Insert(1, LayoutContentItem.changeToJSON_Text(0,
+                        projectListInfo.Insert(1, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                     modelItems[1].ConentItem.TextContent,
                                                                                     modelItems[1].ConentItem.TextSize,
                                                                                     modelItems[1].ConentItem.TextTextColor,
@@ -364,7 +364,7 @@ namespace DSCreatorDuo.AllPage
                                                                                     modelItems[1].ConentItem.TextAnimated,
                                                                                     modelItems[1].ConentItem.TextSpeed));
                     }
-                    else if (modelItems[1].ConentItem.type == 1)
+                    else if (modelItems[1].ConentItem.type == LayouType.媒体)
                     {
                         JArray mediaArr = new JArray();
                         // Region 1's files are serialised in MediaContent order, the same way as
@@ -375,15 +375,15 @@ namespace DSCreatorDuo.AllPage
                                                                     modelItems[1].ConentItem.MediaContent[i].file_path,
                                                                     modelItems[1].ConentItem.MediaContent[i].file_size));
                         }
-                        projectListInfo.Insert(1, LayoutContentItem.changeToJSON_Media(1,
+                        projectListInfo.Insert(1, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                     modelItems[1].ConentItem.MediaAnimated,
                                                                                     modelItems[1].ConentItem.MediaSpeed,
                                                                                     modelItems[1].ConentItem.MediaMute,
                                                                                     mediaArr));
                     }
-                    else if (modelItems[1].ConentItem.type == 2)
+                    else if (modelItems[1].ConentItem.type == LayouType.时间)
                     {
-                        projectListInfo.Insert(1, LayoutContentItem.changeToJSON_Web(2,
+                        projectListInfo.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                     modelItems[1].ConentItem.WebContent));
                     }
                 }
@@ -396,9 +396,9 @@ namespace DSCreatorDuo.AllPage
                 // be handled in order 0, 1, 2 so each JSON entry lands at its region's index.
                 if (modelItems[2].ConentItem != null)
                 {
-                    if (modelItems[2].ConentItem.type == 0)
+                    if (modelItems[2].ConentItem.type == LayouType.文本)
                     {
-                        projectListInfo.Insert(2, LayoutContentItem.changeToJSON_Text(0,
+                        projectListInfo.Insert(2, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                      modelItems[2].ConentItem.TextContent,
                                                                                      modelItems[2].ConentItem.TextSize,
                                                                                      modelItems[2].ConentItem.TextTextColor,
@@ -406,7 +406,7 @@ namespace DSCreatorDuo.AllPage
                                                                                      modelItems[2].ConentItem.TextAnimated,
                                                                                      modelItems[2].ConentItem.TextSpeed));
                     }
-                    else if (modelItems[2].ConentItem.type == 1)
+                    else if (modelItems[2].ConentItem.type == LayouType.媒体)
                     {
                         JArray mediaArr = new JArray();
                         // Region 2's files are serialised the same way. An empty MediaContent
@@ -417,15 +417,15 @@ namespace DSCreatorDuo.AllPage
                                                                     modelItems[2].ConentItem.MediaContent[i].file_path,
                                                                     modelItems[2].ConentItem.MediaContent[i].file_size));
                         }
-                        projectListInfo.Insert(2, LayoutContentItem.changeToJSON_Media(1,
+                        projectListInfo.Insert(2, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                        modelItems[2].ConentItem.MediaAnimated,
                                                                                        modelItems[2].ConentItem.MediaSpeed,
                                                                                        modelItems[2].ConentItem.MediaMute,
                                                                                        mediaArr));
                     }
-                    else if (modelItems[2].ConentItem.type == 2)
+                    else if (modelItems[2].ConentItem.type == LayouType.时间)
                     {
-                        projectListInfo.Insert(2, LayoutContentItem.changeToJSON_Web(2,
+                        projectListInfo.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                      modelItems[2].ConentItem.WebContent));
                     }
                 }
@@ -465,9 +465,9 @@ namespace DSCreatorDuo.AllPage
                     {
                         dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_None(-1));
                     }
-                    else if (dualModelItems1[0].ConentItem.type == 0)
+                    else if (dualModelItems1[0].ConentItem.type == LayouType.文本)
                     {
-                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Text(0,
+                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                  dualModelItems1[0].ConentItem.TextContent,
                                                                                  dualModelItems1[0].ConentItem.TextSize,
                                                                                  dualModelItems1[0].ConentItem.TextTextColor,
@@ -475,7 +475,7 @@ namespace DSCreatorDuo.AllPage
                                                                                  dualModelItems1[0].ConentItem.TextAnimated,
                                                                                  dualModelItems1[0].ConentItem.TextSpeed));
                     }
-                    else if (dualModelItems1[0].ConentItem.type == 1)
+                    else if (dualModelItems1[0].ConentItem.type == LayouType.媒体)
                     {
                         JArray mediaArr = new JArray();
                         // Screen 1's single region saves its files in MediaContent order.
@@ -485,15 +485,15 @@ namespace DSCreatorDuo.AllPage
                                                                     dualModelItems1[0].ConentItem.MediaContent[i].file_path,
                                                                     dualModelItems1[0].ConentItem.MediaContent[i].file_size));
                         }
-                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Media(1,
+                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                        dualModelItems1[0].ConentItem.MediaAnimated,
                                                                                        dualModelItems1[0].ConentItem.MediaSpeed,
                                                                                        dualModelItems1[0].ConentItem.MediaMute,
                                                                                        mediaArr));
                     }
-                    else if (dualModelItems1[0].ConentItem.type == 2)
+                    else if (dualModelItems1[0].ConentItem.type == LayouType.时间)
                     {
-                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Web(2,
+                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                  dualModelItems1[0].ConentItem.WebContent));
 
                     }
@@ -504,9 +504,9 @@ namespace DSCreatorDuo.AllPage
                     // null ConentItem becomes a type -1 placeholder so the indexes stay aligned.
                     if (dualModelItems1[0].ConentItem != null)
                     {
-                        if (dualModelItems1[0].ConentItem.type == 0)
+                        if (dualModelItems1[0].ConentItem.type == LayouType.文本)
                         {
-                            dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Text(0,
+                            dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                      dualModelItems1[0].ConentItem.TextContent,
                                                                                      dualModelItems1[0].ConentItem.TextSize,
                                                                                      dualModelItems1[0].ConentItem.TextTextColor,
@@ -514,7 +514,7 @@ namespace DSCreatorDuo.AllPage
                                                                                      dualModelItems1[0].ConentItem.TextAnimated,
                                                                                      dualModelItems1[0].ConentItem.TextSpeed));
                         }
-                        else if (dualModelItems1[0].ConentItem.type == 1)
+                        else if (dualModelItems1[0].ConentItem.type == LayouType.媒体)
                         {
                             JArray mediaArr = new JArray();
                             for (int i = 0; i < dualModelItems1[0].ConentItem.MediaContent.Count(); i++)
@@ -523,15 +523,15 @@ namespace DSCreatorDuo.AllPage
                                                                         dualModelItems1[0].ConentItem.MediaContent[i].file_path,
                                                                         dualModelItems1[0].ConentItem.MediaContent[i].file_size));
                             }
-                            dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Media(1,
+                            dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                            dualModelItems1[0].ConentItem.MediaAnimated,
                                                                                            dualModelItems1[0].ConentItem.MediaSpeed,
                                                                                            dualModelItems1[0].ConentItem.MediaMute,
                                                                                            mediaArr));
                         }
-                        else if (dualModelItems1[0].ConentItem.type == 2)
+                        else if (dualModelItems1[0].ConentItem.type == LayouType.时间)
                         {
-                            dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Web(2,
+                            dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                      dualModelItems1[0].ConentItem.WebContent));
                         }
                     }
@@ -544,9 +544,9 @@ namespace DSCreatorDuo.AllPage
                     // leaves the list empty and makes this Insert(1) throw.
                     if (dualModelItems1[1].ConentItem != null)
                     {
-                        if (dualModelItems1[1].ConentItem.type == 0)
+                        if (dualModelItems1[1].ConentItem.type == LayouType.文本)
                         {
-                            dualListInfoFormmer.Insert(1, LayoutContentItem.changeToJSON_Text(0,
+                            dualListInfoFormmer.Insert(1, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                         dualModelItems1[1].ConentItem.TextContent,
                                                                                         dualModelItems1[1].ConentItem.TextSize,
                                                                                         dualModelItems1[1].ConentItem.TextTextColor,
@@ -554,7 +554,7 @@ namespace DSCreatorDuo.AllPage
                                                                                         dualModelItems1[1].ConentItem.TextAnimated,
                                                                                         dualModelItems1[1].ConentItem.TextSpeed));
                         }
-                        else if (dualModelItems1[1].ConentItem.type == 1)
+                        else if (dualModelItems1[1].ConentItem.type == LayouType.媒体)
                         {
                             JArray mediaArr = new JArray();
                             for (int i = 0; i < dualModelItems1[1].ConentItem.MediaContent.Count(); i++)
@@ -563,15 +563,15 @@ namespace DSCreatorDuo.AllPage
                                                                         dualModelItems1[1].ConentItem.MediaContent[i].file_path,
                                                                         dualModelItems1[1].ConentItem.MediaContent[i].file_size));
                             }
-                            dualListInfoFormmer.Insert(1, LayoutContentItem.changeToJSON_Media(1,
+                            dualListInfoFormmer.Insert(1, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                         dualModelItems1[1].ConentItem.MediaAnimated,
                                                                                         dualModelItems1[1].ConentItem.MediaSpeed,
                                                                                         dualModelItems1[1].ConentItem.MediaMute,
                                                                                         mediaArr));
                         }
-                        else if (dualModelItems1[1].ConentItem.type == 2)
+                        else if (dualModelItems1[1].ConentItem.type == LayouType.时间)
                         {
-                            dualListInfoFormmer.Insert(1, LayoutContentItem.changeToJSON_Web(2,
+                            dualListInfoFormmer.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                         dualModelItems1[1].ConentItem.WebContent));
                         }
                     }
@@ -584,9 +584,9 @@ namespace DSCreatorDuo.AllPage
                     // blocks must not change.
                     if (dualModelItems1[2].ConentItem != null)
                     {
-                        if (dualModelItems1[2].ConentItem.type == 0)
+                        if (dualModelItems1[2].ConentItem.type == LayouType.文本)
                         {
-                            dualListInfoFormmer.Insert(2, LayoutContentItem.changeToJSON_Text(0,
+                            dualListInfoFormmer.Insert(2, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                      dualModelItems1[2].ConentItem.TextContent,
                                                                                      dualModelItems1[2].ConentItem.TextSize,
                                                                                      dualModelItems1[2].ConentItem.TextTextColor,
@@ -594,7 +594,7 @@ namespace DSCreatorDuo.AllPage
                                                                                      dualModelItems1[2].ConentItem.TextAnimated,
                                                                                      dualModelItems1[2].ConentItem.TextSpeed));
                         }
-                        else if (dualModelItems1[2].ConentItem.type == 1)
+                        else if (dualModelItems1[2].ConentItem.type == LayouType.媒体)
                         {
                             JArray mediaArr = new JArray();
                             for (int i = 0; i < dualModelItems1[2].ConentItem.MediaContent.Count(); i++)
@@ -603,15 +603,15 @@ namespace DSCreatorDuo.AllPage
                                                                         dualModelItems1[2].ConentItem.MediaContent[i].file_path,
                                                                         dualModelItems1[2].ConentItem.MediaContent[i].file_size));
                             }
-                            dualListInfoFormmer.Insert(2, LayoutContentItem.changeToJSON_Media(1,
+                            dualListInfoFormmer.Insert(2, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                            dualModelItems1[2].ConentItem.MediaAnimated,
                                                                                            dualModelItems1[2].ConentItem.MediaSpeed,
                                                                                            dualModelItems1[2].ConentItem.MediaMute,
                                                                                            mediaArr));
                         }
-                        else if (dualModelItems1[2].ConentItem.type == 2)
+                        else if (dualModelItems1[2].ConentItem.type == LayouType.时间)
                         {
-                            dualListInfoFormmer.Insert(2, LayoutContentItem.changeToJSON_Web(2,
+                            dualListInfoFormmer.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                      dualModelItems1[2].ConentItem.WebContent));
                         }
                     }
@@ -646,9 +646,9 @@ namespace DSCreatorDuo.AllPage
                     {
                         dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_None(-1));
                     }
-                    else if (dualModelItems2[0].ConentItem.type == 0)
+                    else if (dualModelItems2[0].ConentItem.type == LayouType.文本)
                     {
-                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Text(0,
+                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                  dualModelItems2[0].ConentItem.TextContent,
                                                                                  dualModelItems2[0].ConentItem.TextSize,
                                                                                  dualModelItems2[0].ConentItem.TextTextColor,
@@ -656,7 +656,7 @@ namespace DSCreatorDuo.AllPage
                                                                                  dualModelItems2[0].ConentItem.TextAnimated,
                                                                                  dualModelItems2[0].ConentItem.TextSpeed));
                     }
-                    else if (dualModelItems2[0].ConentItem.type == 1)
+                    else if (dualModelItems2[0].ConentItem.type == LayouType.媒体)
                     {
                         JArray mediaArr = new JArray();
                         // Screen 2's single region saves its files in MediaContent order.
@@ -666,15 +666,15 @@ namespace DSCreatorDuo.AllPage
                                                                     dualModelItems2[0].ConentItem.MediaContent[i].file_path,
                                                                     dualModelItems2[0].ConentItem.MediaContent[i].file_size));
                         }
-                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Media(1,
+                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                        dualModelItems2[0].ConentItem.MediaAnimated,
                                                                                        dualModelItems2[0].ConentItem.MediaSpeed,
                                                                                        dualModelItems2[0].ConentItem.MediaMute,
                                                                                        mediaArr));
                     }
-                    else if (dualModelItems2[0].ConentItem.type == 2)
+                    else if (dualModelItems2[0].ConentItem.type == LayouType.时间)
                     {
-                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Web(2,
+                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                  dualModelItems2[0].ConentItem.WebContent));
 
                     }
@@ -685,9 +685,9 @@ namespace DSCreatorDuo.AllPage
                     // regions become type -1 entries.
                     if (dualModelItems2[0].ConentItem != null)
                     {
-                        if (dualModelItems2[0].ConentItem.type == 0)
+                        if (dualModelItems2[0].ConentItem.type == LayouType.文本)
                         {
-                            dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Text(0,
+                            dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                      dualModelItems2[0].ConentItem.TextContent,
                                                                                      dualModelItems2[0].ConentItem.TextSize,
                                                                                      dualModelItems2[0].ConentItem.TextTextColor,
@@ -695,7 +695,7 @@ namespace DSCreatorDuo.AllPage
                                                                                      dualModelItems2[0].ConentItem.TextAnimated,
                                                                                      dualModelItems2[0].ConentItem.TextSpeed));
                         }
-                        else if (dualModelItems2[0].ConentItem.type == 1)
+                        else if (dualModelItems2[0].ConentItem.type == LayouType.媒体)
                         {
                             JArray mediaArr = new JArray();
                             for (int i = 0; i < dualModelItems2[0].ConentItem.MediaContent.Count(); i++)
@@ -704,15 +704,15 @@ namespace DSCreatorDuo.AllPage
                                                                         dualModelItems2[0].ConentItem.MediaContent[i].file_path,
                                                                         dualModelItems2[0].ConentItem.MediaContent[i].file_size));
                             }
-                            dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Media(1,
+                            dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                            dualModelItems2[0].ConentItem.MediaAnimated,
                                                                                            dualModelItems2[0].ConentItem.MediaSpeed,
                                                                                            dualModelItems2[0].ConentItem.MediaMute,
                                                                                            mediaArr));
                         }
-                        else if (dualModelItems2[0].ConentItem.type == 2)
+                        else if (dualModelItems2[0].ConentItem.type == LayouType.时间)
                         {
-                            dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Web(2,
+                            dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                      dualModelItems2[0].ConentItem.WebContent));
                         }
                     }
@@ -725,9 +725,9 @@ namespace DSCreatorDuo.AllPage
                     // index 0 makes it throw.
                     if (dualModelItems2[1].ConentItem != null)
                     {
-                        if (dualModelItems2[1].ConentItem.type == 0)
+                        if (dualModelItems2[1].ConentItem.type == LayouType.文本)
                         {
-                            dualListInfoLatter.Insert(1, LayoutContentItem.changeToJSON_Text(0,
+                            dualListInfoLatter.Insert(1, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                         dualModelItems2[1].ConentItem.TextContent,
                                                                                         dualModelItems2[1].ConentItem.TextSize,
                                                                                         dualModelItems2[1].ConentItem.TextTextColor,
@@ -735,7 +735,7 @@ namespace DSCreatorDuo.AllPage
                                                                                         dualModelItems2[1].ConentItem.TextAnimated,
                                                                                         dualModelItems2[1].ConentItem.TextSpeed));
                         }
-                        else if (dualModelItems2[1].ConentItem.type == 1)
+                        else if (dualModelItems2[1].ConentItem.type == LayouType.媒体)
                         {
                             JArray mediaArr = new JArray();
                             for (int i = 0; i < dualModelItems2[1].ConentItem.MediaContent.Count(); i++)
@@ -744,15 +744,15 @@ namespace DSCreatorDuo.AllPage
                                                                         dualModelItems2[1].ConentItem.MediaContent[i].file_path,
                                                                         dualModelItems2[1].ConentItem.MediaContent[i].file_size));
                             }
-                            dualListInfoLatter.Insert(1, LayoutContentItem.changeToJSON_Media(1,
+                            dualListInfoLatter.Insert(1, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                         dualModelItems2[1].ConentItem.MediaAnimated,
                                                                                         dualModelItems2[1].ConentItem.MediaSpeed,
                                                                                         dualModelItems2[1].ConentItem.MediaMute,
                                                                                         mediaArr));
                         }
-                        else if (dualModelItems2[1].ConentItem.type == 2)
+                        else if (dualModelItems2[1].ConentItem.type == LayouType.时间)
                         {
-                            dualListInfoLatter.Insert(1, LayoutContentItem.changeToJSON_Web(2,
+                            dualListInfoLatter.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                         dualModelItems2[1].ConentItem.WebContent));
                         }
                     }
@@ -764,9 +764,9 @@ namespace DSCreatorDuo.AllPage
                     // Insert(2) requires both earlier regions to have been added, in order.
                     if (dualModelItems2[2].ConentItem != null)
                     {
-                        if (dualModelItems2[2].ConentItem.type == 0)
+                        if (dualModelItems2[2].ConentItem.type == LayouType.文本)
                         {
-                            dualListInfoLatter.Insert(2, LayoutContentItem.changeToJSON_Text(0,
+                            dualListInfoLatter.Insert(2, LayoutContentItem.changeToJSON_Text(LayouType.文本,
                                                                                      dualModelItems2[2].ConentItem.TextContent,
                                                                                      dualModelItems2[2].ConentItem.TextSize,
                                                                                      dualModelItems2[2].ConentItem.TextTextColor,
@@ -774,7 +774,7 @@ namespace DSCreatorDuo.AllPage
                                                                                      dualModelItems2[2].ConentItem.TextAnimated,
                                                                                      dualModelItems2[2].ConentItem.TextSpeed));
                         }
-                        else if (dualModelItems2[2].ConentItem.type == 1)
+                        else if (dualModelItems2[2].ConentItem.type == LayouType.媒体)
                         {
                             JArray mediaArr = new JArray();
                             for (int i = 0; i < dualModelItems2[2].ConentItem.MediaContent.Count(); i++)
@@ -783,15 +783,15 @@ namespace DSCreatorDuo.AllPage
                                                                         dualModelItems2[2].ConentItem.MediaContent[i].file_path,
                                                                         dualModelItems2[2].ConentItem.MediaContent[i].file_size));
                             }
-                            dualListInfoLatter.Insert(2, LayoutContentItem.changeToJSON_Media(1,
+                            dualListInfoLatter.Insert(2, LayoutContentItem.changeToJSON_Media(LayouType.媒体,
                                                                                            dualModelItems2[2].ConentItem.MediaAnimated,
                                                                                            dualModelItems2[2].ConentItem.MediaSpeed,
                                                                                            dualModelItems2[2].ConentItem.MediaMute,
                                                                                            mediaArr));
                         }
-                        else if (dualModelItems2[2].ConentItem.type == 2)
+                        else if (dualModelItems2[2].ConentItem.type == LayouType.时间)
                         {
-                            dualListInfoLatter.Insert(2, LayoutContentItem.changeToJSON_Web(2,
+                            dualListInfoLatter.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.时间,
                                                                                      dualModelItems2[2].ConentItem.WebContent));
                         }
                     }
