@@ -81,11 +81,11 @@ namespace DSCreatorDuo.AllPage
                                 // throws.
                                 if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                                 {
-                                    ((LayoutContentItem)modelItems[0].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
+                                    modelItems[0].ConentItem.MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
                                 else
                                 {
-                                    ((LayoutContentItem)modelItems[0].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, true, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
+                                    modelItems[0].ConentItem.MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, true, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
                             }
                         }
@@ -129,11 +129,11 @@ namespace DSCreatorDuo.AllPage
                                 // get false and everything else gets true.
                                 if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                                 {
-                                    ((LayoutContentItem)modelItems[1].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
+                                    modelItems[1].ConentItem.MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
                                 else
                                 {
-                                    ((LayoutContentItem)modelItems[1].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, true, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
+                                    modelItems[1].ConentItem.MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, true, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
                             }
                         }
@@ -175,11 +175,11 @@ namespace DSCreatorDuo.AllPage
                                 // in step when changing accepted extensions.
                                 if (item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mp4" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".mov" || item["file_md5_name"].ToString().Substring(item["file_md5_name"].ToString().Length - 4, 4).ToLower() == ".3gp")
                                 {
-                                    ((LayoutContentItem)modelItems[2].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
+                                    modelItems[2].ConentItem.MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, false, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
                                 else
                                 {
-                                    ((LayoutContentItem)modelItems[2].ConentItem).MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, true, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
+                                    modelItems[2].ConentItem.MediaContent.Add(new MediaFileItem(mediaObject.IndexOf(item) + 2, true, item["file_md5_name"].ToString(), item["file_path"].ToString(), Int64.Parse(item["file_size"].ToString())));
                                 }
                             }
                         }
