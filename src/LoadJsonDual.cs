@@ -120,7 +120,7 @@ namespace DSCreatorDuo
                     {   //type = 2 时
                         // Clock zones carry only their "content" string. No size, colour or speed
                         // is read.
-                        dualModelItems2[0].ConentItem = new LayoutContentItem(LayouType.时间, mainZone1["content"].ToString());
+                        dualModelItems2[0].ConentItem = new LayoutContentItem(LayouType.网页, mainZone1["content"].ToString());
                     }
                 }
             }
@@ -182,7 +182,7 @@ namespace DSCreatorDuo
                     }
                     else if (mainZone2["type"].ToString() == "2")
                     {   //type = 2 时
-                        dualModelItems2[1].ConentItem = new LayoutContentItem(LayouType.时间, mainZone2["content"].ToString());
+                        dualModelItems2[1].ConentItem = new LayoutContentItem(LayouType.网页, mainZone2["content"].ToString());
                     }
                 }
             }
@@ -248,7 +248,7 @@ namespace DSCreatorDuo
                     else if (mainZone3["type"].ToString() == "2")
                     {   //type = 2 时
 
-                        dualModelItems2[2].ConentItem = new LayoutContentItem(LayouType.时间, mainZone3["content"].ToString());
+                        dualModelItems2[2].ConentItem = new LayoutContentItem(LayouType.网页, mainZone3["content"].ToString());
                     }
                 }
             }
@@ -316,7 +316,7 @@ namespace DSCreatorDuo
                     }
                     else if (subZone1["type"].ToString() == "2")
                     {   //type = 2 时
-                        dualModelItems1[0].ConentItem = new LayoutContentItem(LayouType.时间, subZone1["content"].ToString());
+                        dualModelItems1[0].ConentItem = new LayoutContentItem(LayouType.网页, subZone1["content"].ToString());
                     }
                 }
             }
@@ -374,7 +374,7 @@ namespace DSCreatorDuo
                     }
                     else if (subZone2["type"].ToString() == "2")
                     {   //type = 2 时
-                        dualModelItems1[1].ConentItem = new LayoutContentItem(LayouType.时间, subZone2["content"].ToString());
+                        dualModelItems1[1].ConentItem = new LayoutContentItem(LayouType.网页, subZone2["content"].ToString());
                     }
                 }
             }
@@ -432,7 +432,7 @@ namespace DSCreatorDuo
                     }
                     else if (subZone3["type"].ToString() == "2")
                     {   //type = 2 时
-                        dualModelItems1[2].ConentItem = new LayoutContentItem(LayouType.时间, subZone3["content"].ToString());
+                        dualModelItems1[2].ConentItem = new LayoutContentItem(LayouType.网页, subZone3["content"].ToString());
                     }
                 }
             }
@@ -455,6 +455,6 @@ namespace DSCreatorDuo
     {
         public const int 文本 = 0;
         public const int 媒体 = 1;
-        public const int 时间 = 2;
+        public const int 网页 = 2;
     }
 }

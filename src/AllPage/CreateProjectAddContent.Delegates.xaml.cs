@@ -51,7 +51,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)  // WEB
 					{
-						modelItems[0].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						modelItems[0].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}
@@ -69,7 +69,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)
 					{
-						modelItems[1].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						modelItems[1].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}
@@ -87,7 +87,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)
 					{
-						modelItems[2].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						modelItems[2].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}
@@ -110,7 +110,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)  // WEB
 					{
-						dualModelItems1[0].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						dualModelItems1[0].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}
@@ -128,7 +128,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)
 					{
-						dualModelItems1[1].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						dualModelItems1[1].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}
@@ -146,7 +146,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)
 					{
-						dualModelItems1[2].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						dualModelItems1[2].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}
@@ -169,7 +169,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)  // WEB
 					{
-						dualModelItems2[0].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						dualModelItems2[0].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}
@@ -187,7 +187,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)
 					{
-						dualModelItems2[1].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						dualModelItems2[1].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}
@@ -205,7 +205,7 @@ namespace DSCreatorDuo.AllPage
 					}
 					else if (contentType == 2)
 					{
-						dualModelItems2[2].ConentItem = new LayoutContentItem(LayouType.时间, "");
+						dualModelItems2[2].ConentItem = new LayoutContentItem(LayouType.网页, "");
 						ShowContenWebView();
 					}
 				}

@@ -930,7 +930,7 @@ namespace DSCreatorDuo.AllPage
                 content.MediaSpeed = speed;
                 showMediaRows(content.MediaContent);
             }
-            else if (content.type == LayouType.时间)
+            else if (content.type == LayouType.网页)
             {
                 string link = content.WebContent;
                 ShowContenWebView();

@@ -294,11 +294,11 @@ namespace DSCreatorDuo.AllPage
                                                                                    modelItems[0].ConentItem.MediaMute,
                                                                                    mediaArr));
                 }
-                else if (modelItems[0].ConentItem.type == LayouType.时间)
+                else if (modelItems[0].ConentItem.type == LayouType.网页)
                 {
                     // A web region saves only its link text. Whatever text is in WebContent,
                     // including an empty string, is written as it stands.
-                    projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                    projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                  modelItems[0].ConentItem.WebContent));
                 }
             }
@@ -336,9 +336,9 @@ namespace DSCreatorDuo.AllPage
                                                                                        modelItems[0].ConentItem.MediaMute,
                                                                                        mediaArr));
                     }
-                    else if (modelItems[0].ConentItem.type == LayouType.时间)
+                    else if (modelItems[0].ConentItem.type == LayouType.网页)
                     {
-                        projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                        projectListInfo.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                      modelItems[0].ConentItem.WebContent));
                     }
                 }
@@ -381,9 +381,9 @@ namespace DSCreatorDuo.AllPage
                                                                                     modelItems[1].ConentItem.MediaMute,
                                                                                     mediaArr));
                     }
-                    else if (modelItems[1].ConentItem.type == LayouType.时间)
+                    else if (modelItems[1].ConentItem.type == LayouType.网页)
                     {
-                        projectListInfo.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                        projectListInfo.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                     modelItems[1].ConentItem.WebContent));
                     }
                 }
@@ -423,9 +423,9 @@ namespace DSCreatorDuo.AllPage
                                                                                        modelItems[2].ConentItem.MediaMute,
                                                                                        mediaArr));
                     }
-                    else if (modelItems[2].ConentItem.type == LayouType.时间)
+                    else if (modelItems[2].ConentItem.type == LayouType.网页)
                     {
-                        projectListInfo.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                        projectListInfo.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                      modelItems[2].ConentItem.WebContent));
                     }
                 }
@@ -491,9 +491,9 @@ namespace DSCreatorDuo.AllPage
                                                                                        dualModelItems1[0].ConentItem.MediaMute,
                                                                                        mediaArr));
                     }
-                    else if (dualModelItems1[0].ConentItem.type == LayouType.时间)
+                    else if (dualModelItems1[0].ConentItem.type == LayouType.网页)
                     {
-                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                        dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                  dualModelItems1[0].ConentItem.WebContent));
 
                     }
@@ -529,9 +529,9 @@ namespace DSCreatorDuo.AllPage
                                                                                            dualModelItems1[0].ConentItem.MediaMute,
                                                                                            mediaArr));
                         }
-                        else if (dualModelItems1[0].ConentItem.type == LayouType.时间)
+                        else if (dualModelItems1[0].ConentItem.type == LayouType.网页)
                         {
-                            dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                            dualListInfoFormmer.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                      dualModelItems1[0].ConentItem.WebContent));
                         }
                     }
@@ -569,9 +569,9 @@ namespace DSCreatorDuo.AllPage
                                                                                         dualModelItems1[1].ConentItem.MediaMute,
                                                                                         mediaArr));
                         }
-                        else if (dualModelItems1[1].ConentItem.type == LayouType.时间)
+                        else if (dualModelItems1[1].ConentItem.type == LayouType.网页)
                         {
-                            dualListInfoFormmer.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                            dualListInfoFormmer.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                         dualModelItems1[1].ConentItem.WebContent));
                         }
                     }
@@ -609,9 +609,9 @@ namespace DSCreatorDuo.AllPage
                                                                                            dualModelItems1[2].ConentItem.MediaMute,
                                                                                            mediaArr));
                         }
-                        else if (dualModelItems1[2].ConentItem.type == LayouType.时间)
+                        else if (dualModelItems1[2].ConentItem.type == LayouType.网页)
                         {
-                            dualListInfoFormmer.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                            dualListInfoFormmer.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                      dualModelItems1[2].ConentItem.WebContent));
                         }
                     }
@@ -672,9 +672,9 @@ namespace DSCreatorDuo.AllPage
                                                                                        dualModelItems2[0].ConentItem.MediaMute,
                                                                                        mediaArr));
                     }
-                    else if (dualModelItems2[0].ConentItem.type == LayouType.时间)
+                    else if (dualModelItems2[0].ConentItem.type == LayouType.网页)
                     {
-                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                        dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                  dualModelItems2[0].ConentItem.WebContent));
 
                     }
@@ -710,9 +710,9 @@ namespace DSCreatorDuo.AllPage
                                                                                            dualModelItems2[0].ConentItem.MediaMute,
                                                                                            mediaArr));
                         }
-                        else if (dualModelItems2[0].ConentItem.type == LayouType.时间)
+                        else if (dualModelItems2[0].ConentItem.type == LayouType.网页)
                         {
-                            dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                            dualListInfoLatter.Insert(0, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                      dualModelItems2[0].ConentItem.WebContent));
                         }
                     }
@@ -750,9 +750,9 @@ namespace DSCreatorDuo.AllPage
                                                                                         dualModelItems2[1].ConentItem.MediaMute,
                                                                                         mediaArr));
                         }
-                        else if (dualModelItems2[1].ConentItem.type == LayouType.时间)
+                        else if (dualModelItems2[1].ConentItem.type == LayouType.网页)
                         {
-                            dualListInfoLatter.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                            dualListInfoLatter.Insert(1, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                         dualModelItems2[1].ConentItem.WebContent));
                         }
                     }
@@ -789,9 +789,9 @@ namespace DSCreatorDuo.AllPage
                                                                                            dualModelItems2[2].ConentItem.MediaMute,
                                                                                            mediaArr));
                         }
-                        else if (dualModelItems2[2].ConentItem.type == LayouType.时间)
+                        else if (dualModelItems2[2].ConentItem.type == LayouType.网页)
                         {
-                            dualListInfoLatter.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.时间,
+                            dualListInfoLatter.Insert(2, LayoutContentItem.changeToJSON_Web(LayouType.网页,
                                                                                      dualModelItems2[2].ConentItem.WebContent));
                         }
                     }
