@@ -65,7 +65,7 @@ namespace DSCreatorDuo.AllPage
                         {
                             // Scrolling text requires size, animated and speed to be integer
                             // strings. Int32.Parse throws on anything else.
-                            modelItems[0].ConentItem = new LayoutContentItem(0, zone1Object["content"].ToString(), Int32.Parse(zone1Object["size"].ToString()), zone1Object["text_color"].ToString(), zone1Object["background_color"].ToString(), Int32.Parse(zone1Object["animated"].ToString()), Int32.Parse(zone1Object["speed"].ToString()));
+                            modelItems[0].ConentItem = new LayoutContentItem(LayouType.文本, zone1Object["content"].ToString(), Int32.Parse(zone1Object["size"].ToString()), zone1Object["text_color"].ToString(), zone1Object["background_color"].ToString(), Int32.Parse(zone1Object["animated"].ToString()), Int32.Parse(zone1Object["speed"].ToString()));
                         }
                         else if (zone1Object["type"].ToString() == "1")
                         {
@@ -73,7 +73,7 @@ namespace DSCreatorDuo.AllPage
                             // Json.NET prints a boolean true. Any other value gives false.
                             bool mute = zone1Object["mute"].ToString() == "True" ? true : false;
                             JArray mediaObject = zone1Object["content"].Value<JArray>();
-                            modelItems[0].ConentItem = new LayoutContentItem(1, Int32.Parse(zone1Object["animated"].ToString()), Int32.Parse(zone1Object["speed"].ToString()), mute, new List<MediaFileItem>() { });
+                            modelItems[0].ConentItem = new LayoutContentItem(LayouType.媒体, Int32.Parse(zone1Object["animated"].ToString()), Int32.Parse(zone1Object["speed"].ToString()), mute, new List<MediaFileItem>() { });
                             foreach (JObject item in mediaObject)
                             {
                                 // Only the last four characters are compared, in lower case, so
@@ -93,7 +93,7 @@ namespace DSCreatorDuo.AllPage
                         {
                             // Web content keeps only the content string. The other fields are
                             // ignored.
-                            modelItems[0].ConentItem = new LayoutContentItem(2, zone1Object["content"].ToString());
+                            modelItems[0].ConentItem = new LayoutContentItem(LayouType.网页, zone1Object["content"].ToString());
                         }
                     }
                 }
@@ -116,13 +116,13 @@ namespace DSCreatorDuo.AllPage
                         }
                         else if (zone2Object["type"].ToString() == "0")
                         {
-                            modelItems[1].ConentItem = new LayoutContentItem(0, zone2Object["content"].ToString(), Int32.Parse(zone2Object["size"].ToString()), zone2Object["text_color"].ToString(), zone2Object["background_color"].ToString(), Int32.Parse(zone2Object["animated"].ToString()), Int32.Parse(zone2Object["speed"].ToString()));
+                            modelItems[1].ConentItem = new LayoutContentItem(LayouType.文本, zone2Object["content"].ToString(), Int32.Parse(zone2Object["size"].ToString()), zone2Object["text_color"].ToString(), zone2Object["background_color"].ToString(), Int32.Parse(zone2Object["animated"].ToString()), Int32.Parse(zone2Object["speed"].ToString()));
                         }
                         else if (zone2Object["type"].ToString() == "1")
                         {
                             bool mute = zone2Object["mute"].ToString() == "True" ? true : false;
                             JArray mediaObject = zone2Object["content"].Value<JArray>();
-                            modelItems[1].ConentItem = new LayoutContentItem(1, Int32.Parse(zone2Object["animated"].ToString()), Int32.Parse(zone2Object["speed"].ToString()), mute, new List<MediaFileItem>() { });
+                            modelItems[1].ConentItem = new LayoutContentItem(LayouType.媒体, Int32.Parse(zone2Object["animated"].ToString()), Int32.Parse(zone2Object["speed"].ToString()), mute, new List<MediaFileItem>() { });
                             foreach (JObject item in mediaObject)
                             {
                                 // The extension test and index numbering match zone 1. Video files
@@ -139,7 +139,7 @@ namespace DSCreatorDuo.AllPage
                         }
                         else if (zone2Object["type"].ToString() == "2")
                         {
-                            modelItems[1].ConentItem = new LayoutContentItem(2, zone2Object["content"].ToString());
+                            modelItems[1].ConentItem = new LayoutContentItem(LayouType.网页, zone2Object["content"].ToString());
                         }
                     }
                 }
@@ -162,13 +162,13 @@ namespace DSCreatorDuo.AllPage
                         }
                         else if (zone3Object["type"].ToString() == "0")
                         {
-                            modelItems[2].ConentItem = new LayoutContentItem(0, zone3Object["content"].ToString(), Int32.Parse(zone3Object["size"].ToString()), zone3Object["text_color"].ToString(), zone3Object["background_color"].ToString(), Int32.Parse(zone3Object["animated"].ToString()), Int32.Parse(zone3Object["speed"].ToString()));
+                            modelItems[2].ConentItem = new LayoutContentItem(LayouType.文本, zone3Object["content"].ToString(), Int32.Parse(zone3Object["size"].ToString()), zone3Object["text_color"].ToString(), zone3Object["background_color"].ToString(), Int32.Parse(zone3Object["animated"].ToString()), Int32.Parse(zone3Object["speed"].ToString()));
                         }
                         else if (zone3Object["type"].ToString() == "1")
                         {
                             bool mute = zone3Object["mute"].ToString() == "True" ? true : false;
                             JArray mediaObject = zone3Object["content"].Value<JArray>();
-                            modelItems[2].ConentItem = new LayoutContentItem(1, Int32.Parse(zone3Object["animated"].ToString()), Int32.Parse(zone3Object["speed"].ToString()), mute, new List<MediaFileItem>() { });
+                            modelItems[2].ConentItem = new LayoutContentItem(LayouType.媒体, Int32.Parse(zone3Object["animated"].ToString()), Int32.Parse(zone3Object["speed"].ToString()), mute, new List<MediaFileItem>() { });
                             foreach (JObject item in mediaObject)
                             {
                                 // This is the same suffix rule as the other zones; keep all three
@@ -185,7 +185,7 @@ namespace DSCreatorDuo.AllPage
                         }
                         else if (zone3Object["type"].ToString() == "2")
                         {
-                            modelItems[2].ConentItem = new LayoutContentItem(2, zone3Object["content"].ToString());
+                            modelItems[2].ConentItem = new LayoutContentItem(LayouType.网页, zone3Object["content"].ToString());
                         }
                     }
                 }
