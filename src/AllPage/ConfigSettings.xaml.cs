@@ -810,16 +810,16 @@ namespace DSCreatorDuo.AllPage
             {
                 if (TempItem.Password == "")
                 {
-                    SettingPasswordDialog s1 = new SettingPasswordDialog(2, -1, TempItem.DeviceName, TempItem.DeviceUUID, TempItem.IPAddress);
-                    s1.ShowDialog();
+                    SettingPasswordDialog settingPasswordDialog = new SettingPasswordDialog(2, -1, TempItem.DeviceName, TempItem.DeviceUUID, TempItem.IPAddress);
+                    settingPasswordDialog.ShowDialog();
                 }
                 else
                 {
                     string uuid = MainWindow.mSQLiteDataBase.SearchUUID(TempItem.DeviceUUID);
                     if (uuid == "")
                     {
-                        EnterPasswordDialog e1 = new EnterPasswordDialog(-1, TempItem.DeviceName, TempItem.DeviceUUID, TempItem.Password);
-                        e1.ShowDialog();
+                        EnterPasswordDialog enterPasswordDialog = new EnterPasswordDialog(-1, TempItem.DeviceName, TempItem.DeviceUUID, TempItem.Password);
+                        enterPasswordDialog.ShowDialog();
                     }
                     else
                     {
