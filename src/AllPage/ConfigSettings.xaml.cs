@@ -575,30 +575,30 @@ namespace DSCreatorDuo.AllPage
         private string GetTime(string time)
         {
             int number = int.Parse(time);
-            int sec = number % 60;
-            int min = number / 60;
-            string str_sec = "";
-            string str_min = "";
+            int minute = number % 60;
+            int hour = number / 60;
+            string str_minute = "";
+            string str_hour = "";
 
-            if (sec < 10)
+            if (minute < 10)
             {
-                str_sec = "0" + sec.ToString();
+                str_minute = "0" + minute.ToString();
             }
             else
             {
-                str_sec = sec.ToString();
+                str_minute = minute.ToString();
             }
 
-            if (min < 10)
+            if (hour < 10)
             {
-                str_min = "0" + min.ToString();
+                str_hour = "0" + hour.ToString();
             }
             else
             {
-                str_min = min.ToString();
+                str_hour = hour.ToString();
             }
 
-            return (str_min + ":" + str_sec);
+            return (str_hour + ":" + str_minute);
         }
 
         private void GetSleepTimeinfo()
