@@ -347,32 +347,32 @@ namespace DSCreatorDuo.AllPage
             // exception is swallowed by the empty catch in GetUDP_Tick, and the rest of that
             // device's days are skipped.
             int num = int.Parse(time);
-            int x = num % 60;
-            int y = num / 60;
-            string xx = "";
-            string yy = "";
+            int minute = num % 60;
+            int hour = num / 60;
+            string str_minute = "";
+            string str_hour = "";
 
             // Both parts are padded by hand to two digits so every range lines up as HH:MM. The
             // hour is never wrapped, so 1500 minutes shows as "25:00".
-            if(x <10)
+            if(minute <10)
             {
-                xx = "0"+x.ToString();
+                str_minute = "0"+minute.ToString();
             }
             else
             {
-                xx = x.ToString();
+                str_minute = minute.ToString();
             }
            
-            if(y<10)
+            if(hour<10)
             {
-                yy = "0" + y.ToString();
+                str_hour = "0" + hour.ToString();
             }
             else
             {
-                yy = y.ToString();
+                str_hour = hour.ToString();
             }
             
-            return yy + ":" + xx;
+            return str_hour + ":" + str_minute;
         }
 
         /// <summary>
