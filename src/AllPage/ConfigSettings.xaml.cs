@@ -1066,15 +1066,15 @@ namespace DSCreatorDuo.AllPage
                     outputJson.Add("thu",jsonObject["thu"]);
                     outputJson.Add("fri",jsonObject["fri"]);
                     outputJson.Add("sat",jsonObject["sat"]);
-                    JArray garray = new JArray();
+                    JArray array_mon = new JArray();
                     foreach (var item in Monitems)
                     {
                         JObject content = new JObject();
                         content.Add("start_time", item.Start_time);
                         content.Add("end_time", item.End_time);
-                        garray.Add(content);
+                        array_mon.Add(content);
                     }
-                    outputJson.Add("mon",garray);
+                    outputJson.Add("mon",array_mon);
                     MouseoverDeviceItem.sleep_schedule = outputJson.ToString();
                     break;
                 case 2:
@@ -1094,15 +1094,15 @@ namespace DSCreatorDuo.AllPage
                     outputJson.Add("thu",jsonObject["thu"]);
                     outputJson.Add("fri",jsonObject["fri"]);
                     outputJson.Add("sat",jsonObject["sat"]);
-                    JArray iarray = new JArray();
+                    JArray array_tue = new JArray();
                     foreach (var item in Tuesitems)
                     {
                         JObject content = new JObject();
                         content.Add("start_time", item.Start_time);
                         content.Add("end_time", item.End_time);
-                        iarray.Add(content);
+                        array_tue.Add(content);
                     }
-                    outputJson.Add("tue",iarray);
+                    outputJson.Add("tue",array_tue);
                     MouseoverDeviceItem.sleep_schedule = outputJson.ToString();
                     break;
                 case 3:
@@ -1122,15 +1122,15 @@ namespace DSCreatorDuo.AllPage
                     outputJson.Add("thu",jsonObject["thu"]);
                     outputJson.Add("fri",jsonObject["fri"]);
                     outputJson.Add("sat",jsonObject["sat"]);
-                    JArray jarray = new JArray();
+                    JArray array_wed = new JArray();
                     foreach (var item in Wenitems)
                     {
                         JObject content = new JObject();
                         content.Add("start_time", item.Start_time);
                         content.Add("end_time", item.End_time);
-                        jarray.Add(content);
+                        array_wed.Add(content);
                     }
-                    outputJson.Add("wed",jarray);
+                    outputJson.Add("wed",array_wed);
                     MouseoverDeviceItem.sleep_schedule = outputJson.ToString();
                     break;
                 case 4:
@@ -1150,15 +1150,15 @@ namespace DSCreatorDuo.AllPage
                     outputJson.Add("sun",jsonObject["sun"]);
                     outputJson.Add("fri",jsonObject["fri"]);
                     outputJson.Add("sat",jsonObject["sat"]);
-                    JArray karray = new JArray();
+                    JArray array_thu = new JArray();
                     foreach (var item in Thritems)
                     {
                         JObject content = new JObject();
                         content.Add("start_time", item.Start_time);
                         content.Add("end_time", item.End_time);
-                        karray.Add(content);
+                        array_thu.Add(content);
                     }
-                    outputJson.Add("thu",karray);
+                    outputJson.Add("thu",array_thu);
                     MouseoverDeviceItem.sleep_schedule = outputJson.ToString();
                     break;
                 case 5:
@@ -1178,15 +1178,15 @@ namespace DSCreatorDuo.AllPage
                     outputJson.Add("thu",jsonObject["thu"]);
                     outputJson.Add("sun",jsonObject["sun"]);
                     outputJson.Add("sat",jsonObject["sat"]);
-                    JArray larray = new JArray();
+                    JArray array_fri = new JArray();
                     foreach (var item in Friitems)
                     {
                         JObject content = new JObject();
                         content.Add("start_time", item.Start_time);
                         content.Add("end_time", item.End_time);
-                        larray.Add(content);
+                        array_fri.Add(content);
                     }
-                    outputJson.Add("fri",larray);
+                    outputJson.Add("fri",array_fri);
                     MouseoverDeviceItem.sleep_schedule = outputJson.ToString();
                     break;
                 case 6:
@@ -1206,15 +1206,15 @@ namespace DSCreatorDuo.AllPage
                     outputJson.Add("thu",jsonObject["thu"]);
                     outputJson.Add("fri",jsonObject["fri"]);
                     outputJson.Add("sun",jsonObject["sun"]);
-                    JArray parray = new JArray();
+                    JArray array_sat = new JArray();
                     foreach (var item in Satitems)
                     {
                         JObject content = new JObject();
                         content.Add("start_time", item.Start_time);
                         content.Add("end_time", item.End_time);
-                        parray.Add(content);
+                        array_sat.Add(content);
                     }
-                    outputJson.Add("sat",parray);
+                    outputJson.Add("sat",array_sat);
                     MouseoverDeviceItem.sleep_schedule = outputJson.ToString();
                     break;
                 case 7:
@@ -1234,15 +1234,15 @@ namespace DSCreatorDuo.AllPage
                     outputJson.Add("thu",jsonObject["thu"]);
                     outputJson.Add("fri",jsonObject["fri"]);
                     outputJson.Add("sat",jsonObject["sat"]);
-                    JArray oarray = new JArray();
+                    JArray array_sun = new JArray();
                     foreach (var item in Sunitems)
                     {
                         JObject content = new JObject();
                         content.Add("start_time", item.Start_time);
                         content.Add("end_time", item.End_time);
-                        oarray.Add(content);
+                        array_sun.Add(content);
                     }
-                    outputJson.Add("sun",oarray);
+                    outputJson.Add("sun",array_sun);
                     MouseoverDeviceItem.sleep_schedule = outputJson.ToString();
                     break;
             }
