@@ -144,7 +144,7 @@ namespace DSCreatorDuo.AllPage
                     singleDay.Add(singleday);
 
                     // 創建一個空陣列，以供弱既時間段為不勾選則是資料結構為空之用
-                    JArray cantMon = new JArray();
+                    JArray emptyDay = new JArray();
 
                     // 創建空的日時段更改Json，對六日時段做赤子之前的初始化
                     JObject oneWeek= new JObject();
@@ -154,7 +154,7 @@ namespace DSCreatorDuo.AllPage
                     }
                     else
                     {
-                        oneWeek.Add("sun", cantMon);
+                        oneWeek.Add("sun", emptyDay);
                     }
                     if (monCheckBox.IsChecked == true)
                     {
@@ -162,7 +162,7 @@ namespace DSCreatorDuo.AllPage
                     }
                     else
                     {
-                        oneWeek.Add("mon", cantMon);
+                        oneWeek.Add("mon", emptyDay);
                     }
                     if (tueCheckBox.IsChecked == true)
                     {
@@ -170,7 +170,7 @@ namespace DSCreatorDuo.AllPage
                     }
                     else
                     {
-                        oneWeek.Add("tue", cantMon);
+                        oneWeek.Add("tue", emptyDay);
                     }
                     if (wedCheckBox.IsChecked == true)
                     {
@@ -178,7 +178,7 @@ namespace DSCreatorDuo.AllPage
                     }
                     else
                     {
-                        oneWeek.Add("wed", cantMon);
+                        oneWeek.Add("wed", emptyDay);
                     }
                     if (thrCheckBox.IsChecked == true)
                     {
@@ -186,7 +186,7 @@ namespace DSCreatorDuo.AllPage
                     }
                     else
                     {
-                        oneWeek.Add("thu", cantMon);
+                        oneWeek.Add("thu", emptyDay);
                     }
                     if (friCheckBox.IsChecked == true)
                     {
@@ -194,7 +194,7 @@ namespace DSCreatorDuo.AllPage
                     }
                     else
                     {
-                        oneWeek.Add("fri", cantMon);
+                        oneWeek.Add("fri", emptyDay);
                     }
                     if (satCheckBox.IsChecked == true)
                     {
@@ -202,7 +202,7 @@ namespace DSCreatorDuo.AllPage
                     }
                     else
                     {
-                        oneWeek.Add("sat", cantMon);
+                        oneWeek.Add("sat", emptyDay);
                     }
 
                     SendTimeSlotschedule_delegate(oneWeek);    // MainWindow recive schedule
