@@ -26,35 +26,35 @@ namespace DSCreatorDuo.UDPAndTCP
                 //一般設定頁面
                 if (MainWindow.ConfigSettings_TAG)
                 {
-                    JObject json1;
-                    try { json1 = JObject.Parse(stringData); } catch (Newtonsoft.Json.JsonReaderException) { continue; }
-                    DeviceInformation dd = new DeviceInformation();
-                    if (json1.ContainsKey("device_uuid")) { dd.device_uuid = json1["device_uuid"].ToString(); }
-                    if (json1.ContainsKey("client_uuid")) { dd.client_uuid = json1["client_uuid"].ToString(); }
-                    if (json1.ContainsKey("device_ip_address")) { dd.device_ip_address = json1["device_ip_address"].ToString(); }
-                    if (json1.ContainsKey("device_name")) { dd.device_name = json1["device_name"].ToString(); }
-                    if (json1.ContainsKey("device_password")) { dd.device_password = json1["device_password"].ToString(); }
-                    if (json1.ContainsKey("device_connection_type")) { dd.device_connection_type = json1["device_connection_type"].ToString(); }
-                    if (json1.ContainsKey("device_hdmi_status")) { dd.device_hdmi_status = json1["device_hdmi_status"].ToString(); }
-                    if (json1.ContainsKey("all_schedule_last_update_time")) { dd.all_schedule_last_update_time = json1["all_schedule_last_update_time"].ToString(); }
-                    dd.Classname = "ConfigSettings";
-                    MainWindow.DeviceInfoss.Add(dd);
+                    JObject json;
+                    try { json = JObject.Parse(stringData); } catch (Newtonsoft.Json.JsonReaderException) { continue; }
+                    DeviceInformation device = new DeviceInformation();
+                    if (json.ContainsKey("device_uuid")) { device.device_uuid = json["device_uuid"].ToString(); }
+                    if (json.ContainsKey("client_uuid")) { device.client_uuid = json["client_uuid"].ToString(); }
+                    if (json.ContainsKey("device_ip_address")) { device.device_ip_address = json["device_ip_address"].ToString(); }
+                    if (json.ContainsKey("device_name")) { device.device_name = json["device_name"].ToString(); }
+                    if (json.ContainsKey("device_password")) { device.device_password = json["device_password"].ToString(); }
+                    if (json.ContainsKey("device_connection_type")) { device.device_connection_type = json["device_connection_type"].ToString(); }
+                    if (json.ContainsKey("device_hdmi_status")) { device.device_hdmi_status = json["device_hdmi_status"].ToString(); }
+                    if (json.ContainsKey("all_schedule_last_update_time")) { device.all_schedule_last_update_time = json["all_schedule_last_update_time"].ToString(); }
+                    device.Classname = "ConfigSettings";
+                    MainWindow.DeviceInfoss.Add(device);
                 }
                 //全部排程頁面
                 if (MainWindow.AllSchedule_TAG)
                 {
-                    JObject json1;
-                    try { json1 = JObject.Parse(stringData); } catch (Newtonsoft.Json.JsonReaderException) { continue; }
-                    DeviceInfo dd = new DeviceInfo();
-                    if (json1.ContainsKey("device_uuid")) { dd.device_uuid = json1["device_uuid"].ToString(); }
-                    if (json1.ContainsKey("client_uuid")) { dd.client_uuid = json1["client_uuid"].ToString(); }
-                    if (json1.ContainsKey("device_ip_address")) { dd.device_ip_address = json1["device_ip_address"].ToString(); }
-                    if (json1.ContainsKey("device_name")) { dd.device_name = json1["device_name"].ToString(); }
-                    if (json1.ContainsKey("device_password")) { dd.device_password = json1["device_password"].ToString(); }
-                    if (json1.ContainsKey("device_connection_type")) { dd.device_connection_type = json1["device_connection_type"].ToString(); }
-                    if (json1.ContainsKey("device_hdmi_status")) { dd.device_hdmi_status = json1["device_hdmi_status"].ToString(); }
-                    if (json1.ContainsKey("all_schedule_last_update_time")) { dd.all_schedule_last_update_time = json1["all_schedule_last_update_time"].ToString(); }
-                    MainWindow.DeviceInfos.Add(dd);
+                    JObject json;
+                    try { json = JObject.Parse(stringData); } catch (Newtonsoft.Json.JsonReaderException) { continue; }
+                    DeviceInfo device = new DeviceInfo();
+                    if (json.ContainsKey("device_uuid")) { device.device_uuid = json["device_uuid"].ToString(); }
+                    if (json.ContainsKey("client_uuid")) { device.client_uuid = json["client_uuid"].ToString(); }
+                    if (json.ContainsKey("device_ip_address")) { device.device_ip_address = json["device_ip_address"].ToString(); }
+                    if (json.ContainsKey("device_name")) { device.device_name = json["device_name"].ToString(); }
+                    if (json.ContainsKey("device_password")) { device.device_password = json["device_password"].ToString(); }
+                    if (json.ContainsKey("device_connection_type")) { device.device_connection_type = json["device_connection_type"].ToString(); }
+                    if (json.ContainsKey("device_hdmi_status")) { device.device_hdmi_status = json["device_hdmi_status"].ToString(); }
+                    if (json.ContainsKey("all_schedule_last_update_time")) { device.all_schedule_last_update_time = json["all_schedule_last_update_time"].ToString(); }
+                    MainWindow.DeviceInfos.Add(device);
                 }
             }
         }
