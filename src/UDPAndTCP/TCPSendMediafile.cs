@@ -52,17 +52,17 @@ namespace DSCreatorDuo.UDPAndTCP
             byte[] sendbuffer = System.Text.Encoding.UTF8.GetBytes(s);
 
             IPEndPoint sentRemote = new IPEndPoint(IPAddress.Parse(chooseIp), 28881);
-            Socket SendSocket1 = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            Socket sendSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
             try
             {
-                SendSocket1.Connect(sentRemote);
+                sendSocket.Connect(sentRemote);
             }
             catch (Exception e)
             {
                 Console.WriteLine("連線失敗");
                 Console.WriteLine(e.ToString());
-                SendSocket1.Close();
+                sendSocket.Close();
                 Callback(ChooseIp,projectName,Index,Deviceindec,false);
                 return;
             }
@@ -70,7 +70,7 @@ namespace DSCreatorDuo.UDPAndTCP
             try
             {
                 //傳送檔名
-                SendSocket1.SendTo(sendbuffer, sentRemote);
+                sendSocket.SendTo(sendbuffer, sentRemote);
 
                 long lastTransferOffset = (PartialMediaFileSize != 0 ? PartialMediaFileSize : 0);
                 byte[] sendByte = null;
@@ -97,7 +97,7 @@ namespace DSCreatorDuo.UDPAndTCP
                                 messageSize--;
                                 fStream.Seek((long)lastTransferOffset, SeekOrigin.Begin);
                                 sendByte = binReader.ReadBytes(sendSize);
-                                SendSocket1.SendTo(sendByte, 0, sendSize, SocketFlags.None, sentRemote);
+                                sendSocket.SendTo(sendByte, 0, sendSize, SocketFlags.None, sentRemote);
                                 lastTransferOffset += sendSize;
                             }
 
@@ -106,7 +106,7 @@ namespace DSCreatorDuo.UDPAndTCP
                                 Array.Resize<byte>(ref sendByte, lastMessageSize);
                                 fStream.Seek((long)lastTransferOffset, SeekOrigin.Begin);
                                 sendByte = binReader.ReadBytes(lastMessageSize);
-                                SendSocket1.SendTo(sendByte, 0, lastMessageSize, SocketFlags.None, sentRemote);
+                                sendSocket.SendTo(sendByte, 0, lastMessageSize, SocketFlags.None, sentRemote);
                                 lastTransferOffset += lastMessageSize;
                             }
                             sendByte = null;
@@ -115,13 +115,13 @@ namespace DSCreatorDuo.UDPAndTCP
                 } while (lastTransferOffset < fileSize);
 
                 //辨別Client訊號  把文件傳送完畢之後可以關閉
-                SendSocket1.Shutdown(SocketShutdown.Both);
-                SendSocket1.Close();
+                sendSocket.Shutdown(SocketShutdown.Both);
+                sendSocket.Close();
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
-                SendSocket1.Close();
+                sendSocket.Close();
                 Callback(ChooseIp, projectName, Index, Deviceindec, false);
                 return;
             }

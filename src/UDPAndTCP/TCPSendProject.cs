@@ -20,21 +20,21 @@ namespace DSCreatorDuo.UDPAndTCP {
             byte[] sendbuffer = System.Text.Encoding.UTF8.GetBytes(TCPJSON.ToString(Newtonsoft.Json.Formatting.None) + "\n");
 
             IPEndPoint sentRemote = new IPEndPoint(IPAddress.Parse(chooseIp), 28880);
-            Socket SendSocket1 = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            Socket sendSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             try
             {
-                SendSocket1.Connect(sentRemote);
+                sendSocket.Connect(sentRemote);
             }
             catch (Exception e)
             {
                 Console.WriteLine("連線失敗");
                 Console.WriteLine(e.ToString());
-                SendSocket1.Close();
+                sendSocket.Close();
                 return "connect fail";
             }
 
             //傳送Json資料
-            SendSocket1.SendTo(sendbuffer, sentRemote);
+            sendSocket.SendTo(sendbuffer, sentRemote);
             //等待裝置回復
             IPEndPoint sender = new IPEndPoint(IPAddress.Any, 28880);
             EndPoint groupEP = sender;
@@ -46,10 +46,10 @@ namespace DSCreatorDuo.UDPAndTCP {
             {
                 byte[] recv = new byte[4096];
 
-                int recvLen = SendSocket1.ReceiveFrom(recv, ref groupEP);
+                int recvLen = sendSocket.ReceiveFrom(recv, ref groupEP);
                 if (recvLen == 0)
                 {
-                    SendSocket1.Close();
+                    sendSocket.Close();
                     return "connect fail";
                 }
                 byte[] recfinl = new byte[recvLen];
@@ -59,8 +59,8 @@ namespace DSCreatorDuo.UDPAndTCP {
                 try { JToken.Parse(recvString); whole = true; } catch (Newtonsoft.Json.JsonReaderException) { }
             } while (!whole);
 
-            SendSocket1.Shutdown(SocketShutdown.Both);
-            SendSocket1.Close();
+            sendSocket.Shutdown(SocketShutdown.Both);
+            sendSocket.Close();
             return recvString;
         }
 
