@@ -48,7 +48,7 @@ namespace DSCreatorDuo.UDPAndTCP
         public void StartTCPSendMediafile()
         {
             string s = projectName + "|" + md5Name + "|" + partialMediaFileSize.ToString() + "|" + mediaFileSize.ToString() + "#";
-            Console.WriteLine("StartTCPSendMediafile = " + s.ToString());
+            Console.WriteLine("StartTCPSendMediafile = " + s);
             byte[] sendbuffer = System.Text.Encoding.UTF8.GetBytes(s);
 
             IPEndPoint sentRemote = new IPEndPoint(IPAddress.Parse(chooseIp), 28881);
@@ -95,7 +95,7 @@ namespace DSCreatorDuo.UDPAndTCP
                             while (messageSize > 0)
                             {
                                 messageSize--;
-                                fStream.Seek((long)lastTransferOffset, SeekOrigin.Begin);
+                                fStream.Seek(lastTransferOffset, SeekOrigin.Begin);
                                 sendByte = binReader.ReadBytes(sendSize);
                                 sendSocket.SendTo(sendByte, 0, sendSize, SocketFlags.None, sentRemote);
                                 lastTransferOffset += sendSize;
@@ -104,7 +104,7 @@ namespace DSCreatorDuo.UDPAndTCP
                             if (lastMessageSize > 0)
                             {
                                 Array.Resize<byte>(ref sendByte, lastMessageSize);
-                                fStream.Seek((long)lastTransferOffset, SeekOrigin.Begin);
+                                fStream.Seek(lastTransferOffset, SeekOrigin.Begin);
                                 sendByte = binReader.ReadBytes(lastMessageSize);
                                 sendSocket.SendTo(sendByte, 0, lastMessageSize, SocketFlags.None, sentRemote);
                                 lastTransferOffset += lastMessageSize;
