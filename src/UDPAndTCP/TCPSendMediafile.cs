@@ -47,9 +47,9 @@ namespace DSCreatorDuo.UDPAndTCP
         //TCP開始傳送媒體檔
         public void StartTCPSendMediafile()
         {
-            string s = projectName + "|" + md5Name + "|" + partialMediaFileSize.ToString() + "|" + mediaFileSize.ToString() + "#";
-            Console.WriteLine("StartTCPSendMediafile = " + s);
-            byte[] sendbuffer = System.Text.Encoding.UTF8.GetBytes(s);
+            string header = projectName + "|" + md5Name + "|" + partialMediaFileSize.ToString() + "|" + mediaFileSize.ToString() + "#";
+            Console.WriteLine("StartTCPSendMediafile = " + header);
+            byte[] sendbuffer = System.Text.Encoding.UTF8.GetBytes(header);
 
             IPEndPoint sentRemote = new IPEndPoint(IPAddress.Parse(chooseIp), 28881);
             Socket sendSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
