@@ -36,8 +36,7 @@ namespace DSCreatorDuo.UDPAndTCP {
             //傳送Json資料
             sendSocket.SendTo(sendbuffer, sentRemote);
             //等待裝置回復
-            IPEndPoint sender = new IPEndPoint(IPAddress.Any, 28880);
-            EndPoint groupEP = sender;
+            EndPoint groupEP = new IPEndPoint(IPAddress.Any, 28880);
             string recvString;
             MemoryStream received = new MemoryStream();
             bool whole = false;
