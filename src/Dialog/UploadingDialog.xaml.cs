@@ -401,7 +401,7 @@ namespace DSCreatorDuo.Dialog
 						Md5Name = mediaFileItem[doneCount].MediaFileMD5Name,
 						PartialMediaFileSize = mediaFileItem[doneCount].PartialMediaFileSize,
 						MediaFileSize = mediaFileItem[doneCount].MediaFileSize,
-						FilePath1 = mediaFileItem[doneCount].FilePath
+						FilePath = mediaFileItem[doneCount].FilePath
 					}.StartTCPSendMediafile);
 					thread.Start();
 				}
@@ -758,7 +758,7 @@ namespace DSCreatorDuo.Dialog
 						Md5Name = mediaFileItem[0].MediaFileMD5Name,
 						PartialMediaFileSize = mediaFileItem[0].PartialMediaFileSize,
 						MediaFileSize = mediaFileItem[0].MediaFileSize,
-						FilePath1 = mediaFileItem[0].FilePath
+						FilePath = mediaFileItem[0].FilePath
 					}.StartTCPSendMediafile);
 					thread.Start();
 				}
@@ -960,7 +960,7 @@ namespace DSCreatorDuo.Dialog
 						Md5Name = mediaFileItem[0].MediaFileMD5Name,
 						PartialMediaFileSize = mediaFileItem[0].PartialMediaFileSize,
 						MediaFileSize = mediaFileItem[0].MediaFileSize,
-						FilePath1 = mediaFileItem[0].FilePath
+						FilePath = mediaFileItem[0].FilePath
 					}.StartTCPSendMediafile);
 					thread.Start();
 				}

@@ -14,7 +14,7 @@ namespace DSCreatorDuo.UDPAndTCP
         string md5Name;
         long partialMediaFileSize;
         long mediaFileSize;
-        string FilePath;
+        string filePath;
 
         UploadingDialog.UploadFileCallback Callback;
         int Index;
@@ -37,7 +37,7 @@ namespace DSCreatorDuo.UDPAndTCP
         public long PartialMediaFileSize { get { return partialMediaFileSize; } set { partialMediaFileSize = value; } }
         //媒體檔案尺寸
         public long MediaFileSize { get { return mediaFileSize; } set { mediaFileSize = value; } }
-        public string FilePath1 { get { return FilePath; } set { FilePath = value; } }
+        public string FilePath { get { return filePath; } set { filePath = value; } }
         //將媒體檔轉換為byte陣列
         public byte[] ConvertToByte(string imageFile)
         {
