@@ -118,7 +118,7 @@ namespace DSCreatorDuo
                     }
                     else if (mainZone1["type"].ToString() == "2")
                     {   //type = 2 时
-                        // Clock zones carry only their "content" string. No size, colour or speed
+                        // Web zones carry only their "content" string. No size, colour or speed
                         // is read.
                         dualModelItems2[0].ConentItem = new LayoutContentItem(LayouType.网页, mainZone1["content"].ToString());
                     }
