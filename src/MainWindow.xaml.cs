@@ -49,7 +49,7 @@ public partial class MainWindow : Window
 
 	public static List<string> receiveDeviceList = new List<string>();
 
-	public static List<DeviceInformation> DeviceInfoss = new List<DeviceInformation>();
+	public static List<DeviceInformation> DeviceInformations = new List<DeviceInformation>();
 
 	public static List<DeviceInfo> DeviceInfos = new List<DeviceInfo>();
 

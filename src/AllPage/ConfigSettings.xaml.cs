@@ -399,7 +399,7 @@ namespace DSCreatorDuo.AllPage
             Friitems.Clear();
             Satitems.Clear();
             Sunitems.Clear();
-            MainWindow.DeviceInfoss.Clear();
+            MainWindow.DeviceInformations.Clear();
             DeviceItems.Clear();
             DeviceList.ItemsSource = DeviceItems;
             CollectionViewSource.GetDefaultView(DeviceItems).Refresh();
@@ -447,7 +447,7 @@ namespace DSCreatorDuo.AllPage
             Friitems.Clear();
             Satitems.Clear();
             Sunitems.Clear();
-            MainWindow.DeviceInfoss.Clear();
+            MainWindow.DeviceInformations.Clear();
             DeviceItems.Clear();
             DeviceSetting.Visibility = Visibility.Collapsed;
 
@@ -548,11 +548,11 @@ namespace DSCreatorDuo.AllPage
         {
             MainWindow.ConfigSettings_TAG = false;
             GetUDP.Stop();
-            Console.WriteLine("DeviceInfoss = " + MainWindow.DeviceInfoss.Count.ToString());
+            Console.WriteLine("DeviceInformations = " + MainWindow.DeviceInformations.Count.ToString());
 
             List<string> devname = new List<string>();
 
-            foreach (DeviceInformation info in MainWindow.DeviceInfoss)
+            foreach (DeviceInformation info in MainWindow.DeviceInformations)
             {
                 Console.WriteLine("device_name = {0} device_ip_address = {1}", info.device_name, info.device_ip_address);
                 if (!devname.Contains(info.device_name)) // delete duplicate
@@ -569,7 +569,7 @@ namespace DSCreatorDuo.AllPage
 
             DeviceList.ItemsSource = DeviceItems;
             CollectionViewSource.GetDefaultView(DeviceItems).Refresh();
-            MainWindow.DeviceInfoss.Clear();
+            MainWindow.DeviceInformations.Clear();
         }
 
         private string GetTime(string time)

@@ -38,7 +38,7 @@ namespace DSCreatorDuo.UDPAndTCP
                     if (json.ContainsKey("device_hdmi_status")) { device.device_hdmi_status = json["device_hdmi_status"].ToString(); }
                     if (json.ContainsKey("all_schedule_last_update_time")) { device.all_schedule_last_update_time = json["all_schedule_last_update_time"].ToString(); }
                     device.Classname = "ConfigSettings";
-                    MainWindow.DeviceInfoss.Add(device);
+                    MainWindow.DeviceInformations.Add(device);
                 }
                 //全部排程頁面
                 if (MainWindow.AllSchedule_TAG)
