@@ -12,7 +12,6 @@ using Microsoft.Web.WebView2.Core;
 using DSCreatorDuo.EntityItem;
 using System.Diagnostics;
 using System.Reflection;
-using static System.Net.Mime.MediaTypeNames;
 using System.Linq.Expressions;
 using Newtonsoft.Json.Linq;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 using DSCreatorDuo.Dialog;
 
 namespace DSCreatorDuo.UDPAndTCP
