@@ -329,11 +329,11 @@ namespace DSCreatorDuo {
                     // gives an empty list.
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     // The frame's own XAML size is passed in, so the media page fits this zone
                     // (960×540 here).
@@ -386,11 +386,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H1_1.Navigate(new MediaPage(H1_1.Width, H1_1.Height, animated, speed, media_list, mute));
 
@@ -437,11 +437,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_2_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H1_2.Navigate(new MediaPage(H1_2.Width, H1_2.Height, animated, speed, media_list, mute));
 
@@ -486,11 +486,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_3_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H1_3.Navigate(new MediaPage(H1_3.Width, H1_3.Height, animated, speed, media_list, mute));
 
@@ -542,11 +542,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H2_1.Navigate(new MediaPage(H2_1.Width, H2_1.Height, animated, speed, media_list, mute));
 
@@ -590,11 +590,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_2_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H2_2.Navigate(new MediaPage(H2_2.Width, H2_2.Height, animated, speed, media_list, mute));
 
@@ -638,11 +638,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_3_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H2_3.Navigate(new MediaPage(H2_3.Width, H2_3.Height, animated, speed, media_list, mute));
 
@@ -693,11 +693,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H3_1.Navigate(new MediaPage(H3_1.Width, H3_1.Height, animated, speed, media_list, mute));
 
@@ -741,11 +741,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_2_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H3_2.Navigate(new MediaPage(H3_2.Width, H3_2.Height, animated, speed, media_list, mute));
 
@@ -789,11 +789,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_3_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H3_3.Navigate(new MediaPage(H3_3.Width, H3_3.Height, animated, speed, media_list, mute));
 
@@ -844,11 +844,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H4_1.Navigate(new MediaPage(H4_1.Width, H4_1.Height, animated, speed, media_list, mute));
 
@@ -892,11 +892,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_2_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H4_2.Navigate(new MediaPage(H4_2.Width, H4_2.Height, animated, speed, media_list, mute));
 
@@ -939,11 +939,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_3_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H4_3.Navigate(new MediaPage(H4_3.Width, H4_3.Height, animated, speed, media_list, mute));
 
@@ -1000,11 +1000,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
 
                     V0_1.Navigate(new MediaPage(V0_1.Width, V0_1.Height, animated, speed, media_list, mute));
@@ -1058,11 +1058,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V1_1.Navigate(new MediaPage(V1_1.Width, V1_1.Height, animated, speed, media_list, mute));
 
@@ -1106,11 +1106,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_2_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V1_2.Navigate(new MediaPage(V1_2.Width, V1_2.Height, animated, speed, media_list, mute));
 
@@ -1154,11 +1154,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_3_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V1_3.Navigate(new MediaPage(V1_3.Width, V1_3.Height, animated, speed, media_list, mute));
 
@@ -1212,11 +1212,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V2_1.Navigate(new MediaPage(V2_1.Width, V2_1.Height, animated, speed, media_list, mute));
 
@@ -1260,11 +1260,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_2_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V2_2.Navigate(new MediaPage(V2_2.Width, V2_2.Height, animated, speed, media_list, mute));
 
@@ -1308,11 +1308,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_3_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V2_3.Navigate(new MediaPage(V2_3.Width, V2_3.Height, animated, speed, media_list, mute));
 
@@ -1364,11 +1364,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V3_1.Navigate(new MediaPage(V3_1.Width, V3_1.Height, animated, speed, media_list, mute));
 
@@ -1412,11 +1412,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_2_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V3_2.Navigate(new MediaPage(V3_2.Width, V3_2.Height, animated, speed, media_list, mute));
 
@@ -1460,11 +1460,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_3_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     V3_3.Navigate(new MediaPage(V3_3.Width, V3_3.Height, animated, speed, media_list, mute));
 
@@ -1518,11 +1518,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
 
                     H0_43_1.Navigate(new MediaPage(H0_43_1.Width, H0_43_1.Height, animated, speed, media_list, mute));
@@ -1577,11 +1577,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(content);
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H1_43_1.Navigate(new MediaPage(H1_43_1.Width, H1_43_1.Height, animated, speed, media_list, mute));
 
@@ -1625,11 +1625,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_2_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H1_43_2.Navigate(new MediaPage(H1_43_2.Width, H1_43_2.Height, animated, speed, media_list, mute));
 
@@ -1673,11 +1673,11 @@ namespace DSCreatorDuo {
                     array = JArray.Parse(zone_3_Object["content"].ToString());
                     String[] media_list = new String[array.Count];
 
-                    int cunt1 = 0;
+                    int index = 0;
                     foreach (JObject item in array)
                     {
-                        media_list[cunt1] = item["file_path"].ToString();
-                        cunt1++;
+                        media_list[index] = item["file_path"].ToString();
+                        index++;
                     }
                     H1_43_3.Navigate(new MediaPage(H1_43_3.Width, H1_43_3.Height, animated, speed, media_list, mute));
 
